@@ -1,0 +1,43 @@
+using System;
+using Velletra.Base.Math;
+using Velletra.HoloScript.Runtime.Data;
+using Jint;
+using Jint.Native;
+using Jint.Native.Object;
+using Jint.Runtime;
+
+namespace Velletra.HoloScript.Environment
+{
+  public static class RayTestOptions_AutoJsConversions
+  {
+    public static JsValue ToJs(this RayTestOptions v, Engine e)
+    {
+      if (v == null) { return JsValue.Undefined; }
+      var jso = new JsObject(e);
+      var boolasBooloptionAdd = (JsValue)(v.onlySolidSurfaces == null ? JsValue.Undefined : v.onlySolidSurfaces.Value == false ? JsBoolean.False : (JsValue)JsBoolean.True);
+      if (!boolasBooloptionAdd.IsUndefined()) jso.Set("onlySolidSurfaces", boolasBooloptionAdd, true);
+      return jso;
+    }
+
+    public static bool JsIs(JsValue v)
+    {
+        if (v.IsUndefined()) return false;
+        
+        if (!v.IsObject()) return false;
+        var jso = (ObjectInstance) v;
+        
+        return true;
+    }
+
+    public static RayTestOptions FromJs(JsValue v, Engine e)
+    {
+      if (v.IsUndefined()) return null;
+      if (!v.IsObject()) throw new FormatException("Conversion from javascript to RayTestOptions: Value must be an object.");
+      var jso = (ObjectInstance)v;
+      var ret = new RayTestOptions();
+      var boolasBooloptionAdd = jso.HasOwnProperty("onlySolidSurfaces") ? (bool?)Jint.Runtime.TypeConverter.ToBoolean(jso.Get("onlySolidSurfaces")) : null;
+      if (boolasBooloptionAdd != null) ret.onlySolidSurfaces = boolasBooloptionAdd.Value;
+      return ret;
+    }
+  }
+}
