@@ -5,6 +5,7 @@ using System;
 using Google.Protobuf;
 using Jint;
 using Jint.Native;
+using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
@@ -13,7 +14,7 @@ namespace Velletra.HoloScript.Runtime.Op
 {
 	
 	[JsBindObject]
-	public partial class CrossRoomOpContext : IOpOp, IContextualPropertyAccessor
+	public partial class CrossRoomOpContext : ObjectInstance, IOpOp, IContextualPropertyAccessor
 	{
 		private readonly ScriptingSystem ss;
 		private readonly string targetRoomId;

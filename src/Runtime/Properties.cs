@@ -1,16 +1,8 @@
 using System;
 using System.Text.Json;
 using Jint.Runtime.Interop;
-using Velletra.Base.Log;
-using Velletra.Comm.CommKnowledge.Arguments;
-using Velletra.Comm.CommKnowledge;
-using Velletra.Comm.CommKnowledge.ErrorReporting;
-using Velletra.Comm.CommKnowledge.Parsers;
 using Velletra.Comm.Comm.LiveTypes;
 using Velletra.Comm.Prop;
-using Velletra.HoloScript.HostedObjects;
-using Velletra.HoloScript.Logger;
-using Velletra.HoloScript.Runtime.Processing;
 using Jint.Native.Function;
 using Jint.Native.Object;
 using Jint.Native;

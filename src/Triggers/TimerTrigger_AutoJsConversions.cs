@@ -6,12 +6,8 @@ using Jint.Native;
 using Jint.Native.Array;
 using Jint.Native.Object;
 using Velletra.Base;
-using Velletra.StrongTypes;
 using Velletra.Comm;
 using Velletra.Comm.Prop;
-using Velletra.Comm.Datum;
-using Velletra.Comm.Dxp.Stream;
-using RoomScriptingSystem.Triggers;
 
 namespace Velletra.HoloScript.RoomScriptingSystem.Triggers {
 public static class TimerTrigger_AutoJsConversions

@@ -1,5 +1,4 @@
 using Velletra.Base.Core;
-using Velletra.Base.Logging;
 using Velletra.Base.Settings;
 using Velletra.Comm.Prop;
 using Velletra.Comm.Prop.JournalInterop;

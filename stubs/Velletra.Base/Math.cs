@@ -64,6 +64,7 @@ namespace Velletra.Base.Math
 
         public Float3 TransformDirection(Float3 d) => new Float3(Float3.Dot(R0.XYZ, d), Float3.Dot(R1.XYZ, d), Float3.Dot(R2.XYZ, d));
         public Float3 Transform(Float3 p) => TransformDirection(p) + Translation;
+        public Float3 Transform3x3(Float3 d) => TransformDirection(d);
 
         public static Matrix34 FromColumns(Float3 x, Float3 y, Float3 z, Float3 t)
             => new Matrix34(new Float4(x.X, y.X, z.X, t.X), new Float4(x.Y, y.Y, z.Y, t.Y), new Float4(x.Z, y.Z, z.Z, t.Z));
@@ -206,6 +207,12 @@ namespace Velletra.Base.Math
     }
 
     // JS form {x,y,z}.
+    // JS form {x,y}.
+    public static class Float2_AutoJsConversions
+    {
+        public static Float2 FromJs(JsValue v, Engine e) => new Float2(JsShape.Num(v, "x", 0), JsShape.Num(v, "y", 0));
+    }
+
     public static class Float3_AutoJsConversions
     {
         public static bool JsIs(JsValue v) => JsShape.Has(v, "x", "y", "z");

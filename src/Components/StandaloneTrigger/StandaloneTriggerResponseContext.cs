@@ -1,5 +1,5 @@
-using Velletra.Comm.JsBindings;
 using Velletra.HoloScript.RoomScriptingSystem.Triggers;
+using Jint;
 using Jint.Native;
 using Jint.Native.Function;
 using System;

@@ -1,7 +1,7 @@
 using Velletra.HoloScript.Runtime.Data.Library;
 using Velletra.Comm.Comm.RestApi;
 using Velletra.HoloScript.Runtime.Selectors;
-using Esprima.Ast;
+using Jint;
 using System;
 using System.Collections.Generic;
 using System.Linq;

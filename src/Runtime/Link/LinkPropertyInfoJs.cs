@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Velletra.Comm.Prop.JournalInterop;
-using Velletra.HoloScript.Runtime.Utils;
 using Jint;
 using Jint.Native;
 using Jint.Native.Object;

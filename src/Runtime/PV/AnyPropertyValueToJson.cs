@@ -9,7 +9,6 @@ using Velletra.Comm.Prop.Gen;
 using Velletra.Comm.Prop.JournalInterop;
 using Velletra.Comm.Prop.JsonProp;
 using Velletra.Comm.Prop.TransformProp;
-using Velletra.HoloScript.Runtime.Libs;
 using Velletra.HoloScript.RoomScriptingSystem;
 using Jint;
 using Jint.Native;
@@ -17,7 +16,6 @@ using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Modules;
-using Esprima.Ast;
 
 namespace Velletra.HoloScript.Runtime.PV;
 
@@ -25,7 +23,7 @@ public static class AnyPropertyValueToJson
 {
 	public static JsValue ToJs<T>(IPropertyValue<T> p, Engine e) { return ToJs(p.Current.Value, e); }
 
-	public static JsValue ToJs<T>(Maybe<T> mv, Engine e) {
+	public static JsValue ToJs<T>(this Maybe<T> mv, Engine e) {
 		if(mv is null) return JsValue.Undefined;
 
 		try {
@@ -65,7 +63,7 @@ public static class AnyPropertyValueToJson
 		}
 	}
 
-	public static JsValue GenerateToJs(IGenerator g, IGeneratorContext gc, Engine e) {
+	public static JsValue GenerateToJs(this IGenerator g, IGeneratorContext gc, Engine e) {
 		try {
 			switch(g) {
 				case IGenerator<double> pv: return pv.Generate(gc);

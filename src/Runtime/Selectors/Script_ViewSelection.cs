@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Velletra.Base.Core;
-using Velletra.Base.Scripts.Js;
 using Velletra.Base.Settings;
 using Velletra.Comm.Prop;
-using Velletra.Comm.SystemBase;
 using Velletra.HoloScript.Runtime.Data;
 
 namespace Velletra.HoloScript.Runtime.Selectors

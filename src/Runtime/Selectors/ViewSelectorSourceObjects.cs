@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Velletra.Base.Settings;
 using Velletra.Comm.Prop;
+using JournalInterop = Velletra.Comm.Prop.JournalInterop;
 using Velletra.HoloScript.Runtime.Data;
 using Velletra.Base.Core;
 using Velletra.Base.Collections;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Velletra.Base.Settings;
 using Velletra.Comm.Prop;
+using JournalInterop = Velletra.Comm.Prop.JournalInterop;
 using Velletra.HoloScript.Runtime.Data;
 using Velletra.Base.Core;
 using Velletra.Base.Collections;

@@ -2,7 +2,6 @@ using System;
 using Jint;
 using Jint.Native;
 using Jint.Native.Object;
-using Velletra.Base.Scripts.Js;
 namespace Velletra.HoloScript.Runtime.Web
 {
     [JsBindInterface]

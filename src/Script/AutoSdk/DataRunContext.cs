@@ -11,7 +11,10 @@ namespace Velletra.HoloScript.Runtime
 		public static JsValue ToJs(this DataRunContext v, Engine e)
 		{
 			if (v == null) { return JsValue.Undefined; }
-			return new JsObject(e);
+			var obj = new JsObject(e);
+			var js_currentPath = Velletra.Comm.Prop.PropertyIdConverters.ToJs(v.currentPath, e);
+			if (!js_currentPath.IsUndefined()) obj.Set("currentPath", js_currentPath, true);
+			return obj;
 		}
 
 		public static bool JsIs(JsValue v)
@@ -19,6 +22,7 @@ namespace Velletra.HoloScript.Runtime
 			if (v.IsUndefined()) { return false; }
 			if (!v.IsObject()) { return false; }
 			var vObj = v.AsObject();
+			if (vObj.HasOwnProperty("currentPath") && !Velletra.Comm.Prop.PropertyIdConverters.JsIs(vObj.Get("currentPath"))) { return false; }
 			return true;
 		}
 

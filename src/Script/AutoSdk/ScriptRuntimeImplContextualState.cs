@@ -1,5 +1,3 @@
-using Velletra.HoloScript.Js;
-using Velletra.Utils;
 using Google.Protobuf;
 using Jint;
 using Jint.Native;
@@ -15,7 +13,15 @@ namespace Velletra.HoloScript.Runtime
 		public static JsValue ToJs(this IVelletraRuntimeImplContextualState v, Engine e)
 		{
 			if (v == null) { return JsValue.Undefined; }
-			return new JsObject(e);
+			var obj = new JsObject(e);
+			obj.Set("allowJournalOperations", v.allowJournalOperations ? JsBoolean.True : JsBoolean.False, true);
+			obj.Set("allowTransientOperations", v.allowTransientOperations ? JsBoolean.True : JsBoolean.False, true);
+			obj.Set("allowSetupFunctions", v.allowSetupFunctions ? JsBoolean.True : JsBoolean.False, true);
+			obj.Set("allowStartStateMachine", v.allowStartStateMachine ? JsBoolean.True : JsBoolean.False, true);
+			obj.Set("allowPropertyGenRegistration", v.allowPropertyGenRegistration ? JsBoolean.True : JsBoolean.False, true);
+			obj.Set("allowPropertyBinding", v.allowPropertyBinding ? JsBoolean.True : JsBoolean.False, true);
+			obj.Set("allowStandaloneTriggerSetup", v.allowStandaloneTriggerSetup ? JsBoolean.True : JsBoolean.False, true);
+			return obj;
 		}
 	}
 

@@ -194,23 +194,23 @@ namespace Velletra.HoloScript.RoomScriptingSystem
         {
             List<string> ret = null;
 
-            var p = new Esprima.JavaScriptParser(new Esprima.ParserOptions() {Comments = true, Tolerant = false});
+            var p = new Acornima.Parser(new Acornima.ParserOptions() {Tolerant = false});
             var module = p.ParseModule(scriptText);
             foreach (var c in module.ChildNodes)
             {
                 switch (c.Type)
                 {
-                    case Esprima.Ast.Nodes.ImportDeclaration:
-                        Esprima.Ast.ImportDeclaration id = c as Esprima.Ast.ImportDeclaration;
+                    case Acornima.Ast.NodeType.ImportDeclaration:
+                        Acornima.Ast.ImportDeclaration id = c as Acornima.Ast.ImportDeclaration;
                         if (id != null)
                         {
                             var decl = id.Source;
                             if (decl != null)
                             {
-                                if (decl.TokenType == Esprima.TokenType.StringLiteral)
+                                if (decl.Kind == Acornima.TokenKind.StringLiteral)
                                 {
                                     ret = ret ?? new List<string>();
-                                    ret.Add(decl.StringValue);
+                                    ret.Add(decl.Value);
                                 }
                             }
                         }
@@ -233,7 +233,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem
         {
             try
             {
-                var p = new Esprima.JavaScriptParser(new Esprima.ParserOptions() {Comments = true, Tolerant = false});
+                var p = new Acornima.Parser(new Acornima.ParserOptions() {Tolerant = false});
                 var module = p.ParseModule(script);
                 errors = null;
                 return true;

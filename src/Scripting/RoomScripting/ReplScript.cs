@@ -18,7 +18,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem
     {
         private ScriptingSystem sys;
         private List<IScriptLiveComponent> liveComponents = new List<IScriptLiveComponent>();
-        private Esprima.ParserOptions parserOptions;
+        private ScriptParsingOptions parserOptions;
         private string moduleBuildingName = "";
         private StringBuilder moduleBuilder;
 
@@ -28,9 +28,9 @@ namespace Velletra.HoloScript.RoomScriptingSystem
         {
             this.sys = sys;
             OriginatingPropertyContainer = sys.PropertiesRoot.GetContainer("objects").GetContainer("repl");
-            parserOptions = new Esprima.ParserOptions()
+            parserOptions = new ScriptParsingOptions()
             {
-                RegExpParseMode = Esprima.RegExpParseMode.AdaptToInterpreted,
+                CompileRegex = false,
                 Tolerant = true,
             };
         }

@@ -12,6 +12,8 @@ using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
 using Jint.Runtime.Modules;
+using Velletra.HoloScript.Runtime.Data;
+using Velletra.HoloScript.Runtime.Selectors;
 
 namespace Velletra.HoloScript.Runtime {
   [JsBindObject(JsName = "ViewSelector")]
@@ -91,17 +93,17 @@ namespace Velletra.HoloScript.Runtime {
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects objectsByName(string name, Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions? ops = null) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceObjects(stringMatcher: ops.BuildStringMatcher(name)));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceObjects(byName: ops.BuildStringMatcher(name)));
     }
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects objectsByType(string type) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceObjects(type: type));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceObjects(byType: type));
     }
 
     [JsBindMethod(JsName = "object")]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects objectById(string objectId) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceObjects(objectId: objectId));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterObjects(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceObjects(byId: objectId));
     }
 
     [JsBindMethod]
@@ -111,17 +113,17 @@ namespace Velletra.HoloScript.Runtime {
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers usersByName(string name, Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions? ops = null) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceUsers(stringMatcher: ops.BuildStringMatcher(name)));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceUsers(byName: ops.BuildStringMatcher(name)));
     }
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers userByConnectionId(string connectionId) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceUsers(connectionId: connectionId));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceUsers(byConnectionId: connectionId));
     }
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers userByUserId(string userId) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceUsers(userId: userId));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterUsers(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceUsers(byUserId: userId));
     }
 
     [JsBindMethod]
@@ -151,17 +153,17 @@ namespace Velletra.HoloScript.Runtime {
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets assetsByName(string name, Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions? ops = null) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceAssets(stringMatcher: ops.BuildStringMatcher(name)));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceAssets(byName: ops.BuildStringMatcher(name)));
     }
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets assetsByType(string type) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceAssets(type: type));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceAssets(byType: type));
     }
 
     [JsBindMethod]
     public Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets asset(string objectId) {
-      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceAssets(objectId: objectId));
+      return new Velletra.HoloScript.Runtime.Selectors.ViewSelectorJsAdapterAssets(this.ss, new Velletra.HoloScript.Runtime.Selectors.ViewSelectorSourceAssets(byId: objectId));
     }
 
     [JsBindMethod]

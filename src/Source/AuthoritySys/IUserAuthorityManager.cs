@@ -5,6 +5,6 @@ namespace Velletra.HoloScript.AuthoritySys
 {
   public interface IUserAuthorityManager
   {
-    IUserAuthorityHook RequestAuthorityStatus(string authorityToKey, bool continuousMode);
+    IUserAuthorityHook RequestAuthorityStatus(string authorityToKey, bool continuousMode = false);
   }
 }

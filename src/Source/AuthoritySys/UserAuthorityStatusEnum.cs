@@ -1,3 +1,5 @@
+using Velletra.Comm.Comm.LiveTypes;
+
 namespace Velletra.HoloScript.AuthoritySys
 {
   public enum UserAuthorityStatusEnum

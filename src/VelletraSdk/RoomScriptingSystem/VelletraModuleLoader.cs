@@ -5,7 +5,6 @@ using Jint.Runtime.Modules;
 using Velletra.Base.Settings;
 using Jint.Runtime.Environments;
 using System.Linq;
-using Velletra.Base.Utils;
 using System.Collections.Generic;
 
 namespace Velletra.HoloScript.RoomScriptingSystem

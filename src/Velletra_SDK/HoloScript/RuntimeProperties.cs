@@ -2,6 +2,7 @@
 
 using System;
 
+using Jint;
 using Jint.Native;
 using Jint.Runtime;
 using Jint.Runtime.Interop;
@@ -18,7 +19,6 @@ using Velletra.Comm.Prop;
 
 namespace Velletra.HoloScript.Runtime.Prop
 {
-    [JsBindObject]
     public partial class RuntimeProperties : Jint.Native.Object.ObjectInstance {
 /// unregisters custom generator
         private JsValue unregisterCustomGeneratorFunctionImpl(JsValue thisObject, JsValue[] arguments)
@@ -374,7 +374,7 @@ namespace Velletra.HoloScript.Runtime.Prop
                 jarg0 = darg0 ?? JsValue.Undefined;
 
                 var res = ((Function)arg4_local_0).Call(jarg0);
-                return ProtobufConversions.FromJs<Velletra.Comm.Prop.PropertyId>(res, Engine);
+                return PropertyIdConverters.FromJs(res);
             };
 
             System.Func<LinkGeneratorMetadata, bool> arg5 = null;

@@ -13,10 +13,6 @@ using Velletra.Comm.Prop.TransformProp;
 using Velletra.Comm.Prop.VectorProp;
 using Velletra.Comm.Prop.StringProp;
 using Velletra.Comm.Prop.BoolProp;
-using Velletra.Comm.Prop.IntProp;
-using Velletra.Comm.Prop.VelletraFunction;
-using Velletra.Comm.Md.MetaGens;
-using Velletra.Comm.Md.MdProp;
 
 namespace Velletra.HoloScript.Runtime.Data
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Velletra.Comm.Prop;
+using TransformProp = Velletra.Comm.Prop.TransformProp;
 using Velletra.Comm.Prop.JournalInterop;
 using Velletra.HoloScript.Runtime.Data;
 using Jint;

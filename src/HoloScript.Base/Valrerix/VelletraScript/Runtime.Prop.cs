@@ -3,10 +3,10 @@ using Velletra.Comm.Comm.LiveTypes;
 using Velletra.Comm.Prop;
 using Velletra.Comm.Prop.Gen;
 using Velletra.Comm.Prop.TransformProp;
-using Velletra.Comm.Roomscript;
 using Velletra.HoloScript.Runtime;
 using Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator;
 using Jint.Native;
+using Jint.Native.Function;
 using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
@@ -17,7 +17,6 @@ using System.Collections.Generic;
 
 namespace Velletra.HoloScript.Runtime.Prop
 {
-    [JsBindObject]
     public partial class RuntimeProperties : ObjectInstance
     {
         /// <summary>

@@ -93,13 +93,13 @@ namespace Velletra.HoloScript.Runtime.Selectors
         public ViewSelectorJsAdapterParts components() { return new ViewSelectorJsAdapterParts(ss, new ViewSelectorPartTransformDescendent(impl)); }
 
         [JsBindMethod]
-        public ViewSelectorJsAdapterParts componentById(string componentId) { return new ViewSelectorJsAdapterParts(ss, new ViewSelectorPartTransformDescendent(impl, componentId: componentId)); }
+        public ViewSelectorJsAdapterParts componentById(string componentId) { return new ViewSelectorJsAdapterParts(ss, new ViewSelectorPartTransformDescendent(impl, byId: componentId)); }
 
         [JsBindMethod]
         public ViewSelectorJsAdapterParts componentByName(string name, ViewSelectorStringMatchOptions ops = null) { return new ViewSelectorJsAdapterParts(ss, new ViewSelectorPartTransformDescendent(impl, ops.BuildStringMatcher(name))); }
 
         [JsBindMethod]
-        public ViewSelectorJsAdapterParts componentByType(string type, ViewSelectorStringMatchOptions ops = null) { return new ViewSelectorJsAdapterParts(ss, new ViewSelectorPartTransformDescendent(impl, type: type)); }
+        public ViewSelectorJsAdapterParts componentByType(string type, ViewSelectorStringMatchOptions ops = null) { return new ViewSelectorJsAdapterParts(ss, new ViewSelectorPartTransformDescendent(impl, byType: type)); }
 
         public ViewSelectorJsAdapterObjects(Engine eng) : base(eng) { }
 

@@ -1,4 +1,5 @@
 #pragma warning disable 660, 661
+using Jint;
 
 namespace Velletra.HoloScript.Runtime.Data
 {

@@ -1,4 +1,5 @@
 #pragma warning disable 660, 661
+using Jint;
 
 namespace Velletra.HoloScript.Runtime.Data
 {
@@ -13,7 +14,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			val__hitPropertyId = Velletra.Comm.Prop.PropertyIdConverters.ToJs(v.hitPropertyId, e);
 			if (!val__hitPropertyId.IsUndefined()) obj.Set("hitPropertyId", val__hitPropertyId);
 			Jint.Native.JsValue val__hitObjectId = Jint.Native.JsValue.Undefined;
-			val__hitObjectId = Velletra.HoloScript.Runtime.Data.ProtobufConversions.ToJs(v.hitObjectId, e);
+			val__hitObjectId = ProtobufConversions.ToJs(v.hitObjectId, e);
 			if (!val__hitObjectId.IsUndefined()) obj.Set("hitObjectId", val__hitObjectId);
 			Jint.Native.JsValue val__pointerRayOrigin = Jint.Native.JsValue.Undefined;
 			val__pointerRayOrigin = Velletra.Base.Math.Float3_AutoJsConversions.ToJs(v.pointerRayOrigin, e);
@@ -69,7 +70,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			global::Velletra.HoloScript.Runtime.Data.RayIntersection result = new global::Velletra.HoloScript.Runtime.Data.RayIntersection();
 			if (obj.HasOwnProperty("hitPropertyId")) result.hitPropertyId = Velletra.Comm.Prop.PropertyIdConverters.FromJs(obj.Get("hitPropertyId"));
 			if (!obj.HasOwnProperty("hitObjectId")) result.hitObjectId = default(global::Velletra.Comm.Comm.LiveTypes.ObjectId);
-			else result.hitObjectId = Velletra.HoloScript.Runtime.Data.ProtobufConversions.FromJs<global::Velletra.Comm.Comm.LiveTypes.ObjectId>(obj.Get("hitObjectId"));
+			else result.hitObjectId = ProtobufConversions.FromJs<global::Velletra.Comm.Comm.LiveTypes.ObjectId>(obj.Get("hitObjectId"));
 			
 			if (!obj.HasOwnProperty("pointerRayOrigin")) throw new System.FormatException("Conversion from javascript to RayIntersection: Required property 'pointerRayOrigin' is not present.");
 			result.pointerRayOrigin = Velletra.Base.Math.Float3_AutoJsConversions.FromJs(obj.Get("pointerRayOrigin"), e);

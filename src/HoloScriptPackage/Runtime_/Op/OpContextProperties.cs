@@ -1,3 +1,5 @@
+using Jint;
+
 namespace Velletra.HoloScript.Runtime.Op
 {
     public partial class OpContextProperties : Jint.Native.Object.ObjectInstance

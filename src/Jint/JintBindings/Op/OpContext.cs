@@ -4,6 +4,7 @@ using Velletra.HoloScript.RoomScriptingSystem;
 using System;
 using Jint;
 using Jint.Native;
+using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
@@ -11,7 +12,7 @@ using Jint.Runtime.Interop;
 namespace Velletra.HoloScript.Runtime.Op
 {
     [JsBindObject]
-	public partial class OpContext : IOpOp
+	public partial class OpContext : ObjectInstance, IOpOp
 	{
 		private readonly OpContextOptions ops;
 		private readonly ScriptingSystem ss;

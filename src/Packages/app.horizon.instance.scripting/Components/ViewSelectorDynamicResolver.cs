@@ -1,5 +1,4 @@
 using Velletra.Base.Settings;
-using Velletra.Comm.JsBindings;
 using Velletra.Comm.Prop;
 using Velletra.HoloScript.Runtime.Selectors;
 using Jint.Native.Array;

@@ -125,13 +125,13 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
             Jint.Native.JsObject obj = new Jint.Native.JsObject(e);
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.ToJs<Velletra.Comm.Comm.LiveTypes.ScalarPropertyValue>(v.defaultValue, e);
+                jsVal = ProtobufConversions.ToJs(v.defaultValue, e);
                 if (!jsVal.IsUndefined())
                     obj.Set("defaultValue", jsVal, true);
             }
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.ToJs<Velletra.Comm.Comm.LiveTypes.ScalarGeneratorMetadata>(v.meta, e);
+                jsVal = ProtobufConversions.ToJs(v.meta, e);
                 if (!jsVal.IsUndefined())
                     obj.Set("meta", jsVal, true);
             }
@@ -179,13 +179,13 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 if (!obj.HasOwnProperty("defaultValue"))
                     newObj.defaultValue = null;
                 else
-                    newObj.defaultValue = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.ScalarPropertyValue>(obj.Get("defaultValue"));
+                    newObj.defaultValue = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.ScalarPropertyValue>(obj.Get("defaultValue"));
             }
             {
                 if (!obj.HasOwnProperty("meta"))
                     newObj.meta = null;
                 else
-                    newObj.meta = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.ScalarGeneratorMetadata>(obj.Get("meta"));
+                    newObj.meta = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.ScalarGeneratorMetadata>(obj.Get("meta"));
             }
             {
                 if (obj.HasOwnProperty("order")) {
@@ -212,13 +212,13 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
             Jint.Native.JsObject obj = new Jint.Native.JsObject(e);
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.ToJs<Velletra.Comm.Comm.LiveTypes.StringPropertyValue>(v.defaultValue, e);
+                jsVal = ProtobufConversions.ToJs(v.defaultValue, e);
                 if (!jsVal.IsUndefined())
                     obj.Set("defaultValue", jsVal, true);
             }
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.ToJs<Velletra.Comm.Comm.LiveTypes.StringGeneratorMetadata>(v.meta, e);
+                jsVal = ProtobufConversions.ToJs(v.meta, e);
                 if (!jsVal.IsUndefined())
                     obj.Set("meta", jsVal, true);
             }
@@ -266,13 +266,13 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 if (!obj.HasOwnProperty("defaultValue"))
                     newObj.defaultValue = null;
                 else
-                    newObj.defaultValue = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.StringPropertyValue>(obj.Get("defaultValue"));
+                    newObj.defaultValue = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.StringPropertyValue>(obj.Get("defaultValue"));
             }
             {
                 if (!obj.HasOwnProperty("meta"))
                     newObj.meta = null;
                 else
-                    newObj.meta = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.StringGeneratorMetadata>(obj.Get("meta"));
+                    newObj.meta = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.StringGeneratorMetadata>(obj.Get("meta"));
             }
             {
                 if (obj.HasOwnProperty("order")) {
@@ -299,13 +299,13 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
             Jint.Native.JsObject obj = new Jint.Native.JsObject(e);
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.ToJs<Velletra.Comm.Comm.LiveTypes.LinkPropertyValue>(v.defaultValue, e);
+                jsVal = ProtobufConversions.ToJs(v.defaultValue, e);
                 if (!jsVal.IsUndefined())
                     obj.Set("defaultValue", jsVal, true);
             }
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.ToJs<Velletra.Comm.Comm.LiveTypes.LinkGeneratorMetadata>(v.meta, e);
+                jsVal = ProtobufConversions.ToJs(v.meta, e);
                 if (!jsVal.IsUndefined())
                     obj.Set("meta", jsVal, true);
             }
@@ -353,13 +353,13 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 if (!obj.HasOwnProperty("defaultValue"))
                     newObj.defaultValue = null;
                 else
-                    newObj.defaultValue = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.LinkPropertyValue>(obj.Get("defaultValue"));
+                    newObj.defaultValue = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.LinkPropertyValue>(obj.Get("defaultValue"));
             }
             {
                 if (!obj.HasOwnProperty("meta"))
                     newObj.meta = null;
                 else
-                    newObj.meta = Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator.ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.LinkGeneratorMetadata>(obj.Get("meta"));
+                    newObj.meta = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.LinkGeneratorMetadata>(obj.Get("meta"));
             }
             {
                 if (obj.HasOwnProperty("order")) {

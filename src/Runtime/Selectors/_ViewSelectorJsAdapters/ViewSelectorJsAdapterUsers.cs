@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using Velletra.Comm.Prop;
 using Velletra.Comm;
-using Velletra.Comm.Conn;
 using Velletra.HoloScript.Runtime.Data;
 using Velletra.HoloScript.Runtime.Op;
-using Velletra.HoloScript.Runtime.Tasks;
 using Velletra.HoloScript.RoomScriptingSystem;
 using Jint.Native;
 using Jint.Native.Function;
@@ -13,7 +11,6 @@ using Jint.Native.Object;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Modules;
 using System.Text.Json.Serialization;
-using AutoJsBindGeneration;
 
 namespace Velletra.HoloScript.Runtime.Selectors
 {

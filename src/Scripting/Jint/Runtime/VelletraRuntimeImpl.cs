@@ -1,13 +1,7 @@
 using Velletra.Base.ProcessSys;
-using Velletra.Base.Tele;
-using Velletra.Base.Tele.Constants;
 using Velletra.Comm.Comm.LiveTypes;
-using Velletra.Comm.Connection;
-using Velletra.Comm.Connection.LiveApi;
-using Velletra.Comm.Group;
 using Velletra.Comm.Journal;
 using Velletra.Comm.Prop;
-using Velletra.Comm.Prop.Entity;
 using Velletra.Comm.ScriptCore;
 using Velletra.HoloScript.RoomScriptingSystem;
 using Google.Protobuf;
@@ -16,11 +10,6 @@ using Jint.Native;
 using Jint.Native.Function;
 using System;
 using System.Collections.Generic;
-using Velletra.Comm.Prop.Contextual;
-using Velletra.Comm.Prop.Binding;
-using Velletra.Comm.Prop.Value;
-using Velletra.Comm.Prop.P2p;
-using static Velletra.HoloScript.RoomScriptingSystem.Trigger;
 using static Velletra.Comm.Journal.SelfJournalUpdateResult;
 using Velletra.Base.Math;
 using Jint.Native.Object;
@@ -28,22 +17,13 @@ using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
 using Jint.Runtime.Modules;
-using static Velletra.HoloScript.RoomScriptingSystem.TriggerSetup;
-using ValueType = Jint.Runtime.ValueType;
 using Jint.Native.Json;
-using Velletra.Base.Comm.Tele;
-using Velletra.Base.Comm.Tele.Monitoring;
-using Velletra.Comm.Gateway.Rooms;
 using System.Security.Cryptography.X509Certificates;
 using static Velletra.HoloScript.Runtime.DataRunContext;
 using Jint.Native.Array;
 using Velletra.Base;
-using Velletra.Base.Exec;
-using Velletra.Base.Comm.Api.Configuration;
-using Velletra.Comm.Initialization;
 using Velletra.HoloScript.Runtime.PV;
 using Velletra.HoloScript.Runtime.Constants;
-using Velletra.Comm.Prop.Activity;
 
 namespace Velletra.HoloScript.Runtime
 {

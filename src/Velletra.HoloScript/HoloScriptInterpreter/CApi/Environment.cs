@@ -5,7 +5,6 @@ using Velletra.HoloScript.RoomScriptingSystem.Triggers;
 using Velletra.HoloScript.RoomScriptingSystem;
 using Velletra.HoloScript.Runtime.Selectors;
 using Jint;
-using Velletra.HoloScript.Emitters;
 using Velletra.HoloScript.Runtime.Data;
 using Velletra.Comm.Prop.TransformProp;
 using System.Linq;
@@ -14,11 +13,9 @@ using System.Text.Json.Nodes;
 using Velletra.Comm.Prop.ContainerContext;
 using Velletra.Base.Scheduler;
 using System;
-using Velletra.HoloScript.Runtime.TransformUtil;
 using Velletra.Base.Core;
 using Jint.Native.Json;
 using Velletra.HoloScript.RoomScriptingSystem.ScriptComponents;
-using Velletra.HoloScript.RoomScriptingSystem.Triggers.ScriptJSTriggerImplementations;
 
 namespace Velletra.HoloScript.Environment
 {

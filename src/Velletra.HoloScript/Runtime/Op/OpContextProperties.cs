@@ -11,7 +11,6 @@ using Jint.Native.Object;
 
 namespace Velletra.HoloScript.Runtime.Op
 {
-	[JsBindObject]
 	public partial class OpContextProperties : ObjectInstance
 	{
 		[JsBindMethod]

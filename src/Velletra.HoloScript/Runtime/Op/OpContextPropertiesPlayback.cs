@@ -119,7 +119,7 @@ namespace Velletra.HoloScript.Runtime.Op
 		private Function __playLayer_backingField;
 		private Function __playLayer
 		{
-			get { return __playLayer_backingField ?? (__playLayer_backingField = new ClrFunction( Engine, "playLayer", playLayerFunctionImpl, 0, PropertyFlag.LengthFlags)); }
+			get { return __playLayer_backingField ?? (__playLayer_backingField = new ClrFunction( Engine, "playLayer", playLayerFunctionImpl, 0, PropertyFlag.Configurable)); }
 		}
 		private PropertyDescriptor __play_property_backingField;
 		private PropertyDescriptor __play_property
@@ -129,7 +129,7 @@ namespace Velletra.HoloScript.Runtime.Op
 		private Function __play_backingField;
 		private Function __play
 		{
-			get { return __play_backingField ?? (__play_backingField = new ClrFunction( Engine, "play", playFunctionImpl, 0, PropertyFlag.LengthFlags)); }
+			get { return __play_backingField ?? (__play_backingField = new ClrFunction( Engine, "play", playFunctionImpl, 0, PropertyFlag.Configurable)); }
 		}
 
 		public override JsValue Get(JsValue property, JsValue receiver)

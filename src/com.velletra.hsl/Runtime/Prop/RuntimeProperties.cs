@@ -7,9 +7,6 @@ using Velletra.Comm.Prop;
 using Google.Protobuf;
 using Google.Protobuf.WellKnownTypes;
 using Jint.Native.Object;
-using Velletra.HoloScript.Runtime.Live;
-using Velletra.Callbacks;
-using Velletra.Base;
 
 namespace Velletra.HoloScript.Runtime.Prop
 {
@@ -88,7 +85,7 @@ namespace Velletra.HoloScript.Runtime.Prop
                     {
                         global::Jint.Native.JsValue safearg0 = global::Jint.Native.JsValue.Undefined;
                         safearg0 = (darg0 ?? global::Jint.Native.JsValue.Undefined);
-                        return Jint.JsValueExtensions.As<global::Velletra.Comm.Prop.TransformProp.TransformComplete>(global::Jint.JsValueExtensions.Call(function, safearg0));
+                        return global::Velletra.Comm.Prop.TransformProp.TransformCompleteConverters.FromJs(global::Jint.JsValueExtensions.Call(function, safearg0));
                     });
                 }
                 System.Func<Velletra.Comm.Comm.LiveTypes.TransformGeneratorMetadata, bool> narg5 = default(System.Func<Velletra.Comm.Comm.LiveTypes.TransformGeneratorMetadata, bool>);

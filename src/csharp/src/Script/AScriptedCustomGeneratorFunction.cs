@@ -13,7 +13,6 @@ using Velletra.Comm.Prop.BoolProp;
 using Velletra.Comm.Prop.JsonProp;
 using Velletra.Comm.Prop.TransformProp;
 using Velletra.HoloScript.Runtime;
-using Velletra.HoloScript.Runtime.PD;
 using Velletra.HoloScript.Runtime.PV;
 
 using Jint;

@@ -1,5 +1,3 @@
-using Esprima;
-using Esprima.Ast;
 using Jint;
 using Jint.Native;
 using Jint.Native.Function;
@@ -8,11 +6,9 @@ using Jint.Native.String;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
-using Velletra.Base;
 using System.Collections.Concurrent;
 
 using Velletra.Comm;
-using Velletra.HoloScript.Runtime.Init;
 
 namespace Velletra.HoloScript.Runtime.Op
 {

@@ -3,7 +3,6 @@ using Velletra.Comm.Prop.JsonProp;
 using Velletra.Comm.Prop.StringProp;
 using Velletra.HoloScript.RoomScriptingSystem;
 using Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerator;
-using Esprima.Ast;
 using Jint;
 using Jint.Native;
 using Jint.Native.Object;

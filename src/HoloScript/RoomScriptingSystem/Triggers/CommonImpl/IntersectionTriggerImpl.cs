@@ -7,7 +7,6 @@ using Velletra.Comm.Prop.Gen;
 using Velletra.HoloScript.Runtime;
 using Velletra.HoloScript.Runtime.PV;
 using Velletra.HoloScript.Runtime.Selectors;
-using Velletra.Logging;
 using Jint.Native;
 using Velletra.Base.Settings;
 

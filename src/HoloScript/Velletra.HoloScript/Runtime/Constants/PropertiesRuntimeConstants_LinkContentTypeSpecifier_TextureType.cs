@@ -6,7 +6,6 @@ using Jint.Native.Array;
 using Jint.Native.Function;
 using Jint.Native.Number;
 using Jint.Native.Object;
-using Jint.Interop;
 using Jint.Runtime;
 using Jint.Runtime.Modules;
 using Jint.Runtime.Descriptors;

@@ -6,11 +6,9 @@ using Jint.Native.Array;
 using Jint.Native.Function;
 using Jint.Native.Number;
 using Jint.Native.Object;
-using Jint.Interop;
 using Jint.Runtime;
 using Jint.Runtime.Modules;
 using Jint.Runtime.Descriptors;
-using Esprima;
 
 namespace Velletra.HoloScript.Runtime.Constants
 {

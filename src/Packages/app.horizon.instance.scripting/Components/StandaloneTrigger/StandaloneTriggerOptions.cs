@@ -1,4 +1,3 @@
-using Velletra.Comm.JsBindings;
 using Velletra.Comm.Prop;
 
 namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTrigger

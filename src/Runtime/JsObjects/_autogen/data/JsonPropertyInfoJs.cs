@@ -1,14 +1,9 @@
 #pragma warning disable
 
-using Velletra.Base.DevUtils;
 using Velletra.Base.Settings;
 using Velletra.Comm.Comm.LiveApi;
 using Velletra.Comm.Comm.LiveTypes;
-using Velletra.Comm.Comm.Usings;
-using Velletra.Comm.Intr;
 using Velletra.Comm.Prop;
-using Velletra.Comm.Prop.Base;
-using Velletra.Comm.Prop.Build;
 using Velletra.Comm.Prop.Gen;
 using Velletra.Comm.Prop.JournalInterop;
 using Velletra.Comm.Prop.JsonProp;

@@ -1,7 +1,6 @@
 using Velletra.Comm.Comm.LiveTypes;
 using Velletra.HoloScript.AuthoritySys;
 using Velletra.HoloScript.Runtime;
-using Esprima;
 using Jint;
 using Jint.Native;
 using Jint.Native.Json;
@@ -74,7 +73,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.Once
             if (string.IsNullOrWhiteSpace(initPayload.Json))
                 completedInitPayload = JsValue.Undefined;
             else
-                completedInitPayload = new JsonParser(ss.Engine).Parse(initPayload.Json, new ParserOptions { Tolerant = true });
+                completedInitPayload = new JsonParser(ss.Engine).Parse(initPayload.Json);
 
             ss.RuntimeImpl.ExecuteSafelyAndSquashExceptions(new VelletraRuntimeImplContextualStateForSetupLive(),
                 scriptContext,

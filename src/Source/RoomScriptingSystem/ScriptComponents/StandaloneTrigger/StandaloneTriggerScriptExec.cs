@@ -182,7 +182,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 triggerableState = false;
                 compiledTrigger.trigger.Deactivate();
             }
-            else if (obj.Status == UserAuthorityStatusEnum.Initializing || obj.Status == UserAuthorityStatusEnum.NoControl || obj.Status == UserAuthorityStatusEnum.RemoteInControl)
+            else if (obj.Status == UserAuthorityStatusEnum.Initializing || obj.Status == UserAuthorityStatusEnum.LocallyAuthorized || obj.Status == UserAuthorityStatusEnum.RemoteInControl)
             {
                 if (!init && cooldownTrigger != null) cooldownTrigger.Activate(); //Don't kick cooldown off during startup process
                 else if (bufferedTriggers != null && bufferedTriggers.Count > 0)

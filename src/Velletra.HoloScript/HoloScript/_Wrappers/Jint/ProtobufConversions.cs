@@ -10,7 +10,7 @@ using System.Linq;
 
 internal static class ProtobufConversions
 {
-	internal static JsValue ToJs(IMessage msg, Engine e)
+	internal static JsValue ToJs(this IMessage msg, Engine e)
 	{
 		if (msg == null)
 			return JsValue.Undefined;

@@ -1,6 +1,3 @@
-using Velletra.Comm.Comm.ApiExtensions;
-using Velletra.Comm.Comm.Base;
-using Velletra.Comm.Comm.Comm;
 using Velletra.Comm.Comm.NotifyApi;
 using Jint;
 using Jint.Native;

@@ -5,7 +5,6 @@ using Velletra.Base.Core;
 using Velletra.Base.Settings;
 using Velletra.Comm.Prop;
 using Velletra.HoloScript.Runtime.Data;
-using Velletra.HoloScript.Runtime.RTBootstrap;
 
 namespace Velletra.HoloScript.Runtime.Selectors {
     public class ViewSelectorAsAssets : ViewSelector {

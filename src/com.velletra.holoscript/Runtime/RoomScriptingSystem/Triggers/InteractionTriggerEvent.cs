@@ -1,5 +1,4 @@
 using Velletra.Base;
-using Velletra.Comm.Prop.Definition;
 using Velletra.HoloScript.Runtime.Data;
 using Jint.Native;
 

@@ -1,4 +1,3 @@
-using Velletra.Comm.Prop.Definition;
 using Velletra.Comm.Prop;
 using Velletra.Base;
 

@@ -1,6 +1,5 @@
 using Velletra.Base;
 using Velletra.Comm.Prop;
-using Velletra.Comm.Prop.Definition;
 using Velletra.HoloScript.Runtime.Data;
 
 namespace Velletra.HoloScript.RoomScriptingSystem.Triggers

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Velletra.Sys;
 using Jint;
 using Velletra.Comm.Comm.LiveTypes;
 using Velletra.Comm.Prop;

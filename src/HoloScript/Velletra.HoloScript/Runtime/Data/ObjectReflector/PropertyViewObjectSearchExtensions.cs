@@ -3,6 +3,7 @@ using Velletra.Comm.Prop;
 using Velletra.Comm.Prop.ContainerContext;
 using Velletra.Comm.Prop.StringProp;
 using Velletra.Comm.Prop.TransformProp;
+using JournalInterop = Velletra.Comm.Prop.JournalInterop;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,7 @@ namespace Velletra.HoloScript.Runtime.Data
 {
     public static class PropertyViewObjectSearchExtensions
     {
-        public static IEnumerable<PropertySetManager> AllObjects(PropertySetManager from)
+        public static IEnumerable<PropertySetManager> AllObjects(this PropertySetManager from)
         {
             PropertySetManager root = from.SearchForContainer(PropertyId.Root);
             PropertySetManager objects = root.SearchForContainer(JournalInterop.PropertyDefs.ObjectsContainer);
@@ -21,7 +22,7 @@ namespace Velletra.HoloScript.Runtime.Data
                     yield return child;
         }
 
-        public static IEnumerable<PropertySetManager> AllUsers(PropertySetManager from)
+        public static IEnumerable<PropertySetManager> AllUsers(this PropertySetManager from)
         {
             PropertySetManager usersGlob = from.SearchForContainer(JournalInterop.PropertyDefs.UsersGlobals);
 
@@ -30,7 +31,7 @@ namespace Velletra.HoloScript.Runtime.Data
                     yield return child;
         }
 
-        public static IEnumerable<PropertySetManager> AllAssets(PropertySetManager from)
+        public static IEnumerable<PropertySetManager> AllAssets(this PropertySetManager from)
         {
             PropertySetManager root = from.SearchForContainer(PropertyId.Root);
             PropertySetManager assetsPropSetMan = root.SearchForContainer(JournalInterop.PropertyDefs.AssetsContainer);
@@ -190,7 +191,7 @@ namespace Velletra.HoloScript.Runtime.Data
             {
                 return linkVal.Current.Hook(hook);
             }
-            else if (pv is IPropertyValue<Comm.Comm.LiveTypes.Float4> vecVal)
+            else if (pv is IPropertyValue<Base.Math.Float4> vecVal)
             {
                 return vecVal.Current.Hook(hook);
             }
@@ -251,7 +252,7 @@ namespace Velletra.HoloScript.Runtime.Data
         /// <summary>
         /// Takes any view that represents a part of an object, and locates the container that is the root of that object.
         /// </summary>
-        public static PropertySetManager FindObjectRoot(PropertySetManager from)
+        public static PropertySetManager FindObjectRoot(this PropertySetManager from)
         {
             //Find the component that has our object root..
             PropertySetManager foundObCont = (from.GetPropPathType() == "part") ? from.Parent : from; // Go to from's parent if from is a part
@@ -259,7 +260,7 @@ namespace Velletra.HoloScript.Runtime.Data
             return foundObCont;
         }
 
-        public static PropertySetManager FindTransformParent(PropertySetManager from)
+        public static PropertySetManager FindTransformParent(this PropertySetManager from)
         {
             PropertyId parStack = from.GetParentId();
             if (Equals(parStack, null) || Equals(parStack, PropertyId.Empty))
@@ -268,7 +269,7 @@ namespace Velletra.HoloScript.Runtime.Data
             return from.SearchForContainer(parStack);
         }
 
-        public static IEnumerable<PropertySetManager> FindTransformChildren(PropertySetManager from, Func<PropertySetManager, bool> preFilter)
+        public static IEnumerable<PropertySetManager> FindTransformChildren(this PropertySetManager from, Func<PropertySetManager, bool> preFilter)
         {
             return FindObjectRoot(from)
                         .AllComponentsOf()
@@ -276,7 +277,7 @@ namespace Velletra.HoloScript.Runtime.Data
                         .Where(comp => comp.IsViewATransformChildOf(from));
         }
 
-        public static IEnumerable<PropertySetManager> FindTransformDescendents(PropertySetManager from, Func<PropertySetManager, bool> preFilter)
+        public static IEnumerable<PropertySetManager> FindTransformDescendents(this PropertySetManager from, Func<PropertySetManager, bool> preFilter)
         {
             return FindObjectRoot(from)
                         .AllComponentsOf()

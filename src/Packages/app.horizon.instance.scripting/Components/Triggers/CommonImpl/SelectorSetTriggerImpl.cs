@@ -1,5 +1,4 @@
 using Velletra.Base.Settings;
-using Velletra.Comm.JsBindings;
 using Velletra.Comm.Prop;
 using Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTrigger;
 using Velletra.HoloScript.Runtime.Selectors;

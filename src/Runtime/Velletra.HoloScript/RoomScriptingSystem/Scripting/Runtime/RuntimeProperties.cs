@@ -11,12 +11,10 @@ using Velletra.Comm.Prop.BoolProp;
 using Velletra.Comm.Prop.ColorProp;
 using Velletra.Comm.Prop.JsonProp;
 using Velletra.Comm.Prop.LinkProp;
-using Velletra.Comm.Prop.PredicateDslProp;
 using Velletra.Comm.Prop.ScalarProp;
 using Velletra.Comm.Prop.StringProp;
 using Velletra.Comm.Prop.TransformProp;
 using Velletra.Comm.Prop.VectorProp;
-using Velletra.HoloScript.RoomScriptingSystem.BindContexts;
 using Jint.Native.Object;
 using System.Collections.Generic;
 using Velletra.HoloScript.RoomScriptingSystem.ScriptComponents;
@@ -30,6 +28,14 @@ using LinkGeneratorMetadata = Velletra.Comm.Comm.LiveTypes.LinkGeneratorMetadata
 using BooleanGeneratorMetadata = Velletra.Comm.Comm.LiveTypes.BooleanGeneratorMetadata;
 using JsonGeneratorMetadata = Velletra.Comm.Comm.LiveTypes.JsonGeneratorMetadata;
 using TransformGeneratorMetadata = Velletra.Comm.Comm.LiveTypes.TransformGeneratorMetadata;
+using ScalarProp = Velletra.Comm.Prop.ScalarProp;
+using VectorProp = Velletra.Comm.Prop.VectorProp;
+using ColorProp = Velletra.Comm.Prop.ColorProp;
+using StringProp = Velletra.Comm.Prop.StringProp;
+using LinkProp = Velletra.Comm.Prop.LinkProp;
+using BoolProp = Velletra.Comm.Prop.BoolProp;
+using JsonProp = Velletra.Comm.Prop.JsonProp;
+using TransformProp = Velletra.Comm.Prop.TransformProp;
 
 namespace Velletra.HoloScript.Runtime.Prop
 {
@@ -39,7 +45,7 @@ namespace Velletra.HoloScript.Runtime.Prop
     [JsBindObject]
     public partial class RuntimeProperties : ObjectInstance
     {
-        private readonly List<JsValue> keys;
+        private List<JsValue> keys;
         private readonly RoomScriptingSystem.ScriptingSystem sys;
 
         public RuntimeProperties(RoomScriptingSystem.ScriptingSystem sys) : this(sys.Engine)

@@ -1,9 +1,5 @@
-using Base.Core.HoloScript.Runtime.HoloScript;
 using Velletra.Base.Core;
 using Velletra.Comm.Prop;
-using Velletra.HoloScript.Runtime.RTBootstrap;
-using Esprima;
-using Esprima.Ast;
 using System;
 using System.Linq;
 

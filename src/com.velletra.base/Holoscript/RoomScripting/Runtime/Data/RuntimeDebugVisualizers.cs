@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Velletra.Base.Math;
 using Velletra.Comm.Prop;
+using TransformProp = Velletra.Comm.Prop.TransformProp;
 using Velletra.HoloScript.RoomScriptingSystem;
 using Jint;
 using Jint.Native;

@@ -1,4 +1,3 @@
-using Velletra.Base.Extension;
 using Velletra.Base.Math;
 
 using Velletra.Comm;
@@ -8,7 +7,6 @@ using Velletra.Comm.Prop.ScalarProp;
 using Velletra.Comm.Prop.VectorProp;
 using Velletra.Comm.Prop.Gen;
 
-using Velletra.HoloScript.Runtime.Arch;
 
 using Google.Protobuf.Collections;
 using Google.Protobuf;

@@ -1,0 +1,112 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading.Tasks;
+using Velletra.Base.Scheduler;
+using Velletra.Comm.Comm.LiveApi;
+using Velletra.Comm.Comm.NotifyApi;
+using Velletra.Comm.LiveJournal;
+using Velletra.Comm.Prop;
+using Velletra.Comm.Prop.Gen;
+using Velletra.HoloScript.AuthoritySys;
+using Velletra.HoloScript.Environment;
+using Velletra.HoloScript.RoomScriptingSystem;
+using Velletra.HoloScript.RoomScriptingSystem.Triggers;
+
+namespace Velletra.HoloScript.Host
+{
+    // The host's part: an in-memory room with one local user, the environment, and the scripting system over them.
+    public class ConsoleRoom
+    {
+        private readonly TextWriter output;
+        private readonly Stopwatch clock = Stopwatch.StartNew();
+        private IReplScript repl;
+
+        public HostScheduler Scheduler { get; } = new HostScheduler();
+        public InMemorySession Session { get; }
+        public PropertySetManager PropertiesRoot { get; }
+        public LiveJournal Journal { get; }
+        public LiveOpsSystem Ops { get; }
+        public ConsoleEnvironment Environment { get; }
+        public ScriptingSystem System { get; }
+
+        public ConsoleRoom(TextWriter output, string notifyDataPath, string serverEndpoint = null)
+        {
+            this.output = output;
+            Session = new InMemorySession("room-lobby", "user-ada", "conn-ada-1",
+                serverEndpoint ?? global::System.Environment.GetEnvironmentVariable("VELLETRA_SERVER_ENDPOINT") ?? "http://localhost:5080");
+            var factorySet = new GeneratorFactorySet();
+            PropertiesRoot = new PropertySetManager(factorySet);
+            Journal = new LiveJournal(PropertiesRoot);
+            Ops = new LiveOpsSystem(Journal);
+            var authority = new JournalledAuthorizationManager(Journal, Session, Journal);
+            Environment = new ConsoleEnvironment(output, new LoadingStatusAlwaysComplete(Scheduler),
+                new JsonFileNotifyCommunicationData(notifyDataPath, Session.LocalCommUser.Value.Id));
+            System = new ScriptingSystem(Session, Session, Scheduler, Journal, PropertiesRoot, Ops, authority, Environment, factorySet);
+            System.DebugMessages.MessageAdded += m => output.WriteLine(m);
+        }
+
+        public ILiveScript LoadModuleFile(string path) =>
+            System.LoadAndExecuteModule(File.ReadAllText(path), Path.GetFileNameWithoutExtension(path), "1.0.0", new ModuleFileContext(PropertiesRoot, Path.GetFileNameWithoutExtension(path)));
+
+        // Moves the room clock (/time) on and runs the scheduler's due work.
+        public void Advance(double seconds)
+        {
+            Scheduler.Advance(seconds);
+            PropertiesRoot.SetTime(Scheduler.Time);
+            Scheduler.Pump();
+        }
+
+        // One console line: answers a pending dialog, fires the pointer stand-in ("!interact <path> [type]"), or goes to the REPL.
+        public async Task<string> Execute(string line)
+        {
+            if (Environment.Dialogs.HasPendingDialog)
+            {
+                Environment.Dialogs.Answer(line);
+                return "";
+            }
+            if (line.StartsWith("!interact "))
+            {
+                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                var fired = Environment.Pointer.Interact(new PropertyId(parts[1]), parts.Length > 2 ? parts[2] : InteractionTrigger.InteractionType_Interact);
+                return $"{fired} interaction trigger(s) fired.";
+            }
+            repl ??= System.OpenReplScript();
+            try
+            {
+                return await repl.ContinueExecute(line);
+            }
+            catch (Exception e)
+            {
+                return $"Error: {e.Message}";
+            }
+        }
+
+        public async Task RunRepl(TextReader input)
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                var result = await Execute(line);
+                if (!string.IsNullOrEmpty(result))
+                    output.WriteLine(result);
+                Advance(clock.Elapsed.TotalSeconds - Scheduler.Time);
+            }
+        }
+
+        public void Shutdown() => System.Shutdown();
+    }
+
+    // What started a module loaded from a file: the module's own container, /objects/<module name>.
+    public class ModuleFileContext : IScriptInitiatorContext
+    {
+        public ModuleFileContext(PropertySetManager root, string name)
+        {
+            UniqueScriptId = name;
+            OriginatingPropertyContainer = root.GetContainer("objects").GetContainer(name);
+        }
+
+        public PropertySetManager OriginatingPropertyContainer { get; }
+        public string UniqueScriptId { get; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace Velletra.HoloScript.Host
+{
+    // The start: builds the room and the scripting system, loads the module files it is given, then runs the REPL on standard input.
+    public static class Program
+    {
+        public static async Task<int> Main(string[] args)
+        {
+            var room = new ConsoleRoom(Console.Out, Path.Combine(AppContext.BaseDirectory, "notify-data.json"));
+            foreach (var file in args)
+                room.LoadModuleFile(file);
+            room.Advance(0);
+            await room.RunRepl(Console.In);
+            room.Shutdown();
+            return 0;
+        }
+    }
+}

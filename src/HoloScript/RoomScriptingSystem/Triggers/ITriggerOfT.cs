@@ -1,0 +1,6 @@
+namespace Velletra.HoloScript.RoomScriptingSystem.Triggers
+{
+    public interface ITrigger<TEvent> : ITrigger
+    {
+    }
+}

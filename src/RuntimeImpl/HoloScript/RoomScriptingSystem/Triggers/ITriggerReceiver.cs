@@ -1,0 +1,10 @@
+using Jint;
+using Jint.Native;
+
+namespace Velletra.HoloScript.RoomScriptingSystem.Triggers
+{
+    public interface ITriggerReceiver
+    {
+        JsValue ReceiveTrigger(ITrigger trig, Engine e);
+    }
+}

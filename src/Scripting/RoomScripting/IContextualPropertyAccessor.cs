@@ -1,0 +1,10 @@
+using Velletra.Comm.Prop;
+
+namespace Velletra.HoloScript.RoomScriptingSystem
+{
+    public interface IContextualPropertyAccessor
+    {
+        PropertySetManager ContextualPropertyContext { get; }
+        PropertyId ResolvePropertyId(PropertyId propId);
+    }
+}

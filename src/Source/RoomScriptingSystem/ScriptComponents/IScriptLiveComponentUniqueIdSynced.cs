@@ -1,0 +1,7 @@
+namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents
+{
+    public interface IScriptLiveComponentUniqueIdSynced : IScriptLiveComponent
+    {
+        string UniqueId { get; }
+    }
+}

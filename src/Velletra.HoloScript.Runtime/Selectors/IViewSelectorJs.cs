@@ -1,0 +1,7 @@
+namespace Velletra.HoloScript.Runtime.Selectors
+{
+	public interface IViewSelectorJs
+	{
+		ViewSelector Impl { get; }
+	}
+}
