@@ -46,8 +46,10 @@ namespace Velletra.HoloScript.Host
             System.DebugMessages.MessageAdded += m => output.WriteLine(m);
         }
 
-        public ILiveScript LoadModuleFile(string path) =>
-            System.LoadAndExecuteModule(File.ReadAllText(path), Path.GetFileNameWithoutExtension(path), "1.0.0", new ModuleFileContext(PropertiesRoot, Path.GetFileNameWithoutExtension(path)));
+        public ILiveScript LoadModuleFile(string path) => LoadModule(File.ReadAllText(path), Path.GetFileNameWithoutExtension(path));
+
+        public ILiveScript LoadModule(string script, string name) =>
+            System.LoadAndExecuteModule(script, name, "1.0.0", new ModuleFileContext(PropertiesRoot, name));
 
         // Moves the room clock (/time) on and runs the scheduler's due work.
         public void Advance(double seconds)

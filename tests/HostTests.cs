@@ -1,6 +1,4 @@
-using System.IO;
 using System.Threading.Tasks;
-using Velletra.HoloScript.Host;
 using Xunit;
 
 namespace Velletra.HoloScript.Tests
@@ -10,8 +8,8 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task ReplLineReadsTheRoomClockType()
         {
-            var room = new ConsoleRoom(new StringWriter(), "notify-data.json");
-            Assert.Equal("scalar", await room.Execute("require('@velletra/runtime').cav.data.prop.getPropertyType('/time')"));
+            var t = new TestRoom();
+            Assert.Equal("scalar", await t.Eval("cav.data.prop.getPropertyType('/time')"));
         }
     }
 }
