@@ -27,6 +27,7 @@ namespace Velletra.HoloScript.Host
         public PropertySetManager PropertiesRoot { get; }
         public LiveJournal Journal { get; }
         public LiveOpsSystem Ops { get; }
+        public RoomUsers Users { get; }
         public ConsoleEnvironment Environment { get; }
         public ScriptingSystem System { get; }
 
@@ -39,6 +40,7 @@ namespace Velletra.HoloScript.Host
             PropertiesRoot = new PropertySetManager(factorySet);
             Journal = new LiveJournal(PropertiesRoot);
             Ops = new LiveOpsSystem(Journal);
+            Users = new RoomUsers(PropertiesRoot, Session);
             var authority = new JournalledAuthorizationManager(Journal, Session, Journal);
             Environment = new ConsoleEnvironment(output, new LoadingStatusAlwaysComplete(Scheduler),
                 new JsonFileNotifyCommunicationData(notifyDataPath, Session.LocalCommUser.Value.Id));

@@ -128,7 +128,7 @@ namespace Velletra.HoloScript.Runtime
             {
                 return this.__sub_property;
             }
-            return null;
+            return Jint.Runtime.Descriptors.PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, Jint.Runtime.Descriptors.PropertyDescriptor desc)

@@ -90,6 +90,7 @@ namespace Velletra.Comm.LiveJournal
             public OpInfo<Operation> Info;
             public string Key;
             public IDisposable Undo;
+            public int Hidden;
         }
 
         private readonly List<Entry> entries = new List<Entry>();
@@ -146,8 +147,23 @@ namespace Velletra.Comm.LiveJournal
             if (e == null) return false;
             entries.Remove(e);
             operations.Remove(e.Info);
-            e.Undo?.Dispose();
+            if (e.Hidden == 0) e.Undo?.Dispose();
             return true;
+        }
+
+        // A local render of a removal: the op's effect is taken back until the render is reverted.
+        internal bool Hide(string opId)
+        {
+            var e = entries.FirstOrDefault(x => x.Info.Id == opId);
+            if (e == null) return false;
+            if (e.Hidden++ == 0) e.Undo?.Dispose();
+            return true;
+        }
+
+        internal void Unhide(string opId)
+        {
+            var e = entries.FirstOrDefault(x => x.Info.Id == opId);
+            if (e != null && --e.Hidden == 0) e.Undo = applier.Apply(e.Info.Op, e.Info.Id, null, false);
         }
 
         internal void Restore(OpInfo<Operation> info)

@@ -78,7 +78,7 @@ namespace Velletra.Comm.LiveJournal
                     case Operation.OpOneofCase.UpdatePropertyValue: return Update(op.UpdatePropertyValue.V1, tag, upPrioritize);
                     case Operation.OpOneofCase.DeclareProperty: return Declare(op.DeclareProperty.V1);
                     case Operation.OpOneofCase.CreateObject: return Create(op, opId);
-                    case Operation.OpOneofCase.RemoveOps: return RemoveOps(op.RemoveOps.V2);
+                    case Operation.OpOneofCase.RemoveOps: return RemoveOps(op.RemoveOps.V2, opId != null);
                     case Operation.OpOneofCase.Line2D: return Line2D(op.Line2D.V1, opId != null);
                     case Operation.OpOneofCase.Line3D: return Line3D(op.Line3D.V1, opId != null);
                     case Operation.OpOneofCase.Text2D: return Text2D(op.Text2D.V1, opId != null);
@@ -265,10 +265,17 @@ namespace Velletra.Comm.LiveJournal
             });
         }
 
-        private IDisposable RemoveOps(OpRemoveOps.Types.V2 v)
+        // Posted: the ops leave the journal (restored on revert). Rendered locally: their effect is hidden meanwhile.
+        private IDisposable RemoveOps(OpRemoveOps.Types.V2 v, bool lasting)
         {
+            var ids = (v?.OpIds ?? Enumerable.Empty<string>()).ToList();
+            if (!lasting)
+            {
+                var hidden = ids.Where(journal.Hide).ToList();
+                return new DelegatedDisposalHelper(() => hidden.ForEach(journal.Unhide));
+            }
             var removed = new List<OpInfo<Operation>>();
-            foreach (var id in v?.OpIds ?? Enumerable.Empty<string>())
+            foreach (var id in ids)
             {
                 var info = journal.FindOperation(id);
                 if (info != null && journal.Remove(id)) removed.Add(info);

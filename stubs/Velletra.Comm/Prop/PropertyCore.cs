@@ -34,7 +34,7 @@ namespace Velletra.Comm.Prop
     {
         public static bool Same<T>(T a, T b)
         {
-            if (a is JsonNode ja || b is JsonNode) return JsonNode.DeepEquals(a as JsonNode, b as JsonNode);
+            if (a is JsonNode || b is JsonNode) return JsonNode.DeepEquals(a as JsonNode, b as JsonNode);
             return EqualityComparer<T>.Default.Equals(a, b);
         }
     }

@@ -1234,7 +1234,7 @@ namespace Velletra.HoloScript.Runtime.PV
             }
 
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

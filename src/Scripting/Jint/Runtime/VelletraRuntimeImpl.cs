@@ -104,7 +104,7 @@ namespace Velletra.HoloScript.Runtime
         {
             if (property == "vectorQuadraticPointToPoint")
                 return __vectorQuadraticPointToPoint_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -165,7 +165,7 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
                 {
                     return _LinkContentTypeSpecifier_MaterialType_property;
                 }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -272,7 +272,7 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
                 {
                     return _UNRECOGNIZED_property;
                 }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -363,7 +363,7 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
                 {
                     return _UNRECOGNIZED_property;
                 }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -443,7 +443,7 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
                 {
                     return _UNRECOGNIZED_property;
                 }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

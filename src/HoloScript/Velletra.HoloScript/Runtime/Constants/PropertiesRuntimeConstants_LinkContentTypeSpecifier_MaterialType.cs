@@ -61,7 +61,7 @@ namespace Velletra.HoloScript.Runtime.Constants
             if(property == "AllMaterials") return _AllMaterials_property;
             if(property == "UNRECOGNIZED") return _UNRECOGNIZED_property;
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -81,7 +81,7 @@ namespace Velletra.HoloScript.Runtime.Constants
             if(property == "Profiles") return _Profiles_property;
             if(property == "UNRECOGNIZED") return _UNRECOGNIZED_property;
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

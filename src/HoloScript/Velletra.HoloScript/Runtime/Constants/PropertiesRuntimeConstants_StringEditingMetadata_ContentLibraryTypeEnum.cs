@@ -86,7 +86,7 @@ namespace Velletra.HoloScript.Runtime.Constants
             if(property == "SKyboxes") return _SKyboxes_property;
             if(property == "UNRECOGNIZED") return _UNRECOGNIZED_property;
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

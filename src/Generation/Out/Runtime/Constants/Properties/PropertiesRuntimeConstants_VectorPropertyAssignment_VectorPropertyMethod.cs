@@ -91,7 +91,7 @@ namespace Velletra.HoloScript.Runtime.Constants
                 return _UNRECOGNIZED_property;
             }
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
