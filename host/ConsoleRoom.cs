@@ -61,7 +61,7 @@ namespace Velletra.HoloScript.Host
             Scheduler.Pump();
         }
 
-        // One console line: answers a pending dialog, fires the pointer stand-in ("!interact <path> [type]"), or goes to the REPL.
+        // One console line: answers a pending dialog, fires the pointer stand-in ("!interact <path> [type]"), binds a property ("!bind"), marks a playable ("!playable"), or goes to the REPL.
         public async Task<string> Execute(string line)
         {
             if (Environment.Dialogs.HasPendingDialog)
@@ -74,6 +74,25 @@ namespace Velletra.HoloScript.Host
                 var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 var fired = Environment.Pointer.Interact(new PropertyId(parts[1]), parts.Length > 2 ? parts[2] : InteractionTrigger.InteractionType_Interact);
                 return $"{fired} interaction trigger(s) fired.";
+            }
+            if (line.StartsWith("!bind "))
+            {
+                // The property UI's part: assigns a property to a custom generator function ("!bind <property> <function id>").
+                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                var prop = parts.Length < 3 ? null : PropertiesRoot.SearchForGenericProperty(new PropertyId(parts[1])).Value;
+                if (prop == null)
+                    return "Usage: !bind <existing property> <function id>";
+                var gen = Activator.CreateInstance(typeof(CustomFunctionGenerator<>).MakeGenericType(prop.ValueType), parts[2], null);
+                typeof(IProperty<>).MakeGenericType(prop.ValueType).GetMethod("UpdateValue").Invoke(prop, new[] { "console-bind", 0, gen });
+                return $"{parts[1]} bound to {parts[2]}.";
+            }
+            if (line.StartsWith("!playable "))
+            {
+                // The 3D client's part: marks a container as an animation playable ("!playable <container> [enabled property] [weight property]").
+                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                PropertiesRoot.SearchForContainer(new PropertyId(parts[1])).AddContainerContext(
+                    new Velletra.Comm.Prop.ContainerContext.APlayableContainerContext(parts.Length > 2 ? parts[2] : null, parts.Length > 3 ? parts[3] : null));
+                return $"{parts[1]} is playable.";
             }
             repl ??= System.OpenReplScript();
             try

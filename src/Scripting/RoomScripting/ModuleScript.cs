@@ -71,7 +71,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem
             ModuleLoadedAsName = sys.ModuleLoader.PushUniqueModuleName(ModuleName);
 
             initCancel = new CancellationTokenSource();
-            DoInitialize(initCancel.Token);
+            initTask = DoInitialize(initCancel.Token);
 
             return ModuleLoadedAsName;
         }

@@ -410,7 +410,7 @@ namespace Velletra.HoloScript.Runtime.Data
                         $"Assigning to a transform property must provide either a TransformDataSRT, TransformDataLookAt, or TransformSet.");
                 }
             }
-            else if (_prop.Value is IProperty<JsObject>) {
+            else if (_prop.Value is IProperty<System.Text.Json.Nodes.JsonObject>) {
                 try
                 {
                     var val = ProtobufConversions.FromJs<JsonPropertyValue>(value);
@@ -440,7 +440,7 @@ namespace Velletra.HoloScript.Runtime.Data
 
         public override PropertyDescriptor GetOwnProperty(JsValue property)
         {
-            if (!property.IsString()) return null;
+            if (!property.IsString()) return PropertyDescriptor.Undefined;
 
             if (property == "propertyId") return _propertyId_property;
             if (property == "absoluteId") return _absoluteId_property;
@@ -451,7 +451,7 @@ namespace Velletra.HoloScript.Runtime.Data
             if (cont.AllChildren.ContainsKey(property.AsString()))
                 return new PropertyDescriptor(property, false, true, false);
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -247,7 +247,7 @@ namespace Velletra.Comm.LiveJournal
             {
                 var l = new List<IDisposable>
                 {
-                    Str(c, "objecttype", type), Str(c, "contentId", content), Str(c, "creatorId", v.CreatorId),
+                    Str(c, "type", "object"), Str(c, "objecttype", type), Str(c, "contentId", content), Str(c, "creatorId", v.CreatorId),
                     Str(c, "name", string.IsNullOrEmpty(content) ? type : content), c.DefineTransformProperty("transform", null, null),
                 };
                 if (t.ChatMessage != null) l.Add(Str(c, "text", t.ChatMessage.InitialText));

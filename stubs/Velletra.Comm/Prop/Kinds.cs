@@ -281,7 +281,7 @@ namespace Velletra.Comm.Prop.VectorProp
         public LT.VectorPropertyValue ToPb() => new LT.VectorPropertyValue { Constant = LT.PbMathConversions.ToPb(Value) };
     }
 
-    // p + v t + a t^2 / 2
+    // p + v t + a t^2 (propertyGenHelpers.vectorQuadraticPointToPoint picks v = (end - start) / time - a time to reach end at t = time)
     public class VectorGeneratorQuadratic : IGenerator<Float4>
     {
         public VectorGeneratorQuadratic(IGenerator<Float4> p, IGenerator<Float4> v, IGenerator<Float4> a, IGenerator<double> t) { P = p; V = v; A = a; T = t; }
@@ -295,7 +295,7 @@ namespace Velletra.Comm.Prop.VectorProp
             var t = (float)T.Generate(ctx);
             var r = P?.Generate(ctx) ?? default;
             if (V != null) r = r + V.Generate(ctx) * t;
-            if (A != null) r = r + A.Generate(ctx) * (0.5f * t * t);
+            if (A != null) r = r + A.Generate(ctx) * (t * t);
             return r;
         }
 

@@ -20,7 +20,8 @@ namespace Velletra.Comm.Prop
     }
 
     // A property's value is produced by its top assignment (highest priority, then the latest); below all
-    // assignments lies the declared default. Assignments come from journal ops, local renders, transients
+    // assignments lies the declared default; an assignment without a generator shows what lies below it.
+    // Assignments come from journal ops, local renders, transients
     // or direct UpdateValue calls; removing one reveals the next. The value is re-evaluated whenever a
     // property the generator read (including /time for "t") changes.
     public abstract class PropertyBase<T, TMeta> : IProperty<T>, IPropertyDiagnostics, IAnyPropertyValue, IHasSubProperties, IDisposable
@@ -119,7 +120,7 @@ namespace Velletra.Comm.Prop
 
         private Maybe<T> EvaluateAt(int i, List<Layer> order)
         {
-            if (i >= 0 && i < order.Count) return order[i].Ctx.Evaluate(order[i].Gen, Reevaluate);
+            if (i >= 0 && i < order.Count) return order[i].Gen == null ? EvaluateAt(i + 1, order) : order[i].Ctx.Evaluate(order[i].Gen, Reevaluate);
             var d = decls.LastOrDefault();
             if (d?.Gen == null) return new Maybe<T>(KindDefault);
             defaultCtx ??= new GeneratorContext(Container, AbsoluteId, null);
@@ -149,7 +150,7 @@ namespace Velletra.Comm.Prop
                 {
                     dirty = false;
                     var order = Ordered();
-                    live.Value = order.Count > 0 ? order[0].Gen : decls.LastOrDefault()?.Gen;
+                    live.Value = order.FirstOrDefault(l => l.Gen != null)?.Gen ?? decls.LastOrDefault()?.Gen;
                     current.Value = EvaluateAt(0, order);
                 } while (dirty && ++n < 16);
             }

@@ -84,27 +84,31 @@ namespace Velletra.Comm.Prop.TransformProp
             _ => Matrix34.Identity,
         };
 
-        public TransformDataSRT CompleteToSrt() => startData as TransformDataSRT ?? TransformMath.ToSrt(ToMatrix());
-
-        public TransformDataSQT CompleteToSqt()
-        {
-            var s = CompleteToSrt();
-            return new TransformDataSQT { translation = s.translation, rotation = TransformMath.QuatFromMatrix(Matrix34.FromEulerDegrees(s.euler)), scale = s.scale };
-        }
-
-        public TransformDataLookAt CompleteToLookAt()
-        {
-            if (startData is TransformDataLookAt l) return l;
-            var m = ToMatrix();
-            return new TransformDataLookAt { eye = m.Translation, lookAt = m.Translation + m.Column(2).Normalized, nominalUp = m.Column(1).Normalized };
-        }
-
         public IGenerator<TransformComplete> ToConstGenerator() => new TransformGeneratorConst(this);
 
         public bool Equals(TransformComplete o) => o is not null && Equals(startData, o.startData) && updates.Count == o.updates.Count;
         public override bool Equals(object o) => Equals(o as TransformComplete);
         public override int GetHashCode() => startData?.GetHashCode() ?? 0;
         public override string ToString() => startData?.ToString() ?? "identity";
+    }
+
+    // The data forms of a transform value; a missing value (null) is the identity.
+    public static class TransformCompleteExtensions
+    {
+        public static TransformDataSRT CompleteToSrt(this TransformComplete c) => c?.startData as TransformDataSRT ?? TransformMath.ToSrt(c?.ToMatrix() ?? Matrix34.Identity);
+
+        public static TransformDataSQT CompleteToSqt(this TransformComplete c)
+        {
+            var s = c.CompleteToSrt();
+            return new TransformDataSQT { translation = s.translation, rotation = TransformMath.QuatFromMatrix(Matrix34.FromEulerDegrees(s.euler)), scale = s.scale };
+        }
+
+        public static TransformDataLookAt CompleteToLookAt(this TransformComplete c)
+        {
+            if (c?.startData is TransformDataLookAt l) return l;
+            var m = c?.ToMatrix() ?? Matrix34.Identity;
+            return new TransformDataLookAt { eye = m.Translation, lookAt = m.Translation + m.Column(2).Normalized, nominalUp = m.Column(1).Normalized };
+        }
     }
 
     internal static class TransformMath
