@@ -324,9 +324,11 @@ namespace Velletra.Comm.Prop
                         foreach (var ch in c.children.Values) Visit(ch);
                     }
                     if (!owner.removed) Visit(owner);
+                    // A container that still carries such a context stays in the set (e.g. a local render replaced by its posted op).
                     foreach (var k in r.dict.Keys.ToList())
-                        if (!found.TryGetValue(k, out var e) || e.container != r.dict[k].container || !Equals(e.context, r.dict[k].context))
+                        if (!found.TryGetValue(k, out var e) || e.container != r.dict[k].container)
                             r.dict.Remove(k);
+                        else r.dict[k].context = e.context;
                     foreach (var kv in found)
                         if (!r.dict.ContainsKey(kv.Key)) r.dict.Add(kv.Key, kv.Value);
                 }
