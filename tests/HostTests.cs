@@ -1,4 +1,6 @@
+using System.IO;
 using System.Threading.Tasks;
+using Velletra.HoloScript.RoomScriptingSystem;
 using Xunit;
 
 namespace Velletra.HoloScript.Tests
@@ -6,10 +8,18 @@ namespace Velletra.HoloScript.Tests
     public class HostTests
     {
         [Fact]
-        public async Task ReplLineReadsTheRoomClockType()
+        public async Task TheExampleModuleGoesLiveAndTheReplAnswers()
         {
             var t = new TestRoom();
-            Assert.Equal("scalar", await t.Eval("cav.data.prop.getPropertyType('/time')"));
+            t.Room.LoadModuleFile("examples/hello.js");
+            t.Room.Advance(0);
+            Assert.Equal(ModuleScript.ModuleLoadStatusEnum.Live, t.Room.System.GetModuleStatus("hello").Value);
+
+            await t.Room.RunRepl(new StringReader("require('@velletra/runtime').cav.data.prop.getPropertyType('/time')\n" +
+                "require('@velletra/runtime').cav.beginAutoCommitOperations().prop.updateScalar('/objects/hello/counter', 5)\n"));
+            Assert.Contains("[Info] hello from /objects/hello", t.Output.ToString());
+            Assert.Contains("scalar", t.Output.ToString());
+            Assert.Contains("[Info] counter is now 5", t.Output.ToString());
         }
     }
 }
