@@ -58,7 +58,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         public override IDisposable ConstructLiveSelector(PropertySetManager src, out Velletra.Base.Settings.IReadonlyNotifyDictionary<PropertyId, PropertySetManager> outCollection)
         {
-            var baseCont = src.SearchForContainer(JournalInterop.PropertyDefs.ObjectsContainer);
+            var baseCont = src.SearchForContainer(JournalInterop.PropertyDefs.AssetsContainer);
             if (byId != null)
             {
                 baseCont = baseCont.GetContainer(byId);
