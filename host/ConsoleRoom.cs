@@ -1,12 +1,15 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Velletra.Base.Scheduler;
 using Velletra.Comm.Comm.LiveApi;
 using Velletra.Comm.Comm.NotifyApi;
 using Velletra.Comm.LiveJournal;
 using Velletra.Comm.Prop;
+using Velletra.Comm.Prop.ContainerContext;
+using Velletra.Comm.Prop.JournalInterop;
 using Velletra.Comm.Prop.Gen;
 using Velletra.HoloScript.AuthoritySys;
 using Velletra.HoloScript.Environment;
@@ -61,7 +64,7 @@ namespace Velletra.HoloScript.Host
             Scheduler.Pump();
         }
 
-        // One console line: answers a pending dialog, fires the pointer stand-in ("!interact <path> [type]"), binds a property ("!bind"), marks a playable ("!playable"), or goes to the REPL.
+        // One console line: answers a pending dialog, runs one of the host's commands (the 3D client's part), or goes to the REPL.
         public async Task<string> Execute(string line)
         {
             if (Environment.Dialogs.HasPendingDialog)
@@ -69,30 +72,34 @@ namespace Velletra.HoloScript.Host
                 Environment.Dialogs.Answer(line);
                 return "";
             }
-            if (line.StartsWith("!interact "))
+            var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            switch (parts.FirstOrDefault())
             {
-                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                var fired = Environment.Pointer.Interact(new PropertyId(parts[1]), parts.Length > 2 ? parts[2] : InteractionTrigger.InteractionType_Interact);
-                return $"{fired} interaction trigger(s) fired.";
-            }
-            if (line.StartsWith("!bind "))
-            {
-                // The property UI's part: assigns a property to a custom generator function ("!bind <property> <function id>").
-                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                var prop = parts.Length < 3 ? null : PropertiesRoot.SearchForGenericProperty(new PropertyId(parts[1])).Value;
-                if (prop == null)
-                    return "Usage: !bind <existing property> <function id>";
-                var gen = Activator.CreateInstance(typeof(CustomFunctionGenerator<>).MakeGenericType(prop.ValueType), parts[2], null);
-                typeof(IProperty<>).MakeGenericType(prop.ValueType).GetMethod("UpdateValue").Invoke(prop, new[] { "console-bind", 0, gen });
-                return $"{parts[1]} bound to {parts[2]}.";
-            }
-            if (line.StartsWith("!playable "))
-            {
-                // The 3D client's part: marks a container as an animation playable ("!playable <container> [enabled property] [weight property]").
-                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                PropertiesRoot.SearchForContainer(new PropertyId(parts[1])).AddContainerContext(
-                    new Velletra.Comm.Prop.ContainerContext.APlayableContainerContext(parts.Length > 2 ? parts[2] : null, parts.Length > 3 ? parts[3] : null));
-                return $"{parts[1]} is playable.";
+                case "!interact":
+                    // Pointer input: "!interact <path> [type]".
+                    var fired = Environment.Pointer.Interact(new PropertyId(parts[1]), parts.Length > 2 ? parts[2] : InteractionTrigger.InteractionType_Interact);
+                    return $"{fired} interaction trigger(s) fired.";
+                case "!bind":
+                    // The property editor: assigns a property to a custom generator function ("!bind <property> <function id>").
+                    var prop = parts.Length < 3 ? null : PropertiesRoot.SearchForGenericProperty(new PropertyId(parts[1])).Value;
+                    if (prop == null)
+                        return "Usage: !bind <existing property> <function id>";
+                    var gen = Activator.CreateInstance(typeof(CustomFunctionGenerator<>).MakeGenericType(prop.ValueType), parts[2], null);
+                    typeof(IProperty<>).MakeGenericType(prop.ValueType).GetMethod("UpdateValue").Invoke(prop, new[] { "console-bind", 0, gen });
+                    return $"{parts[1]} bound to {parts[2]}.";
+                case "!playable":
+                    // A loaded animation: marks a container as a playable ("!playable <container> [enabled property] [weight property]").
+                    PropertiesRoot.SearchForContainer(new PropertyId(parts[1])).AddContainerContext(
+                        new APlayableContainerContext(parts.Length > 2 ? parts[2] : null, parts.Length > 3 ? parts[3] : null));
+                    return $"{parts[1]} is playable.";
+                case "!asset":
+                    // A loaded asset: "/assets/<id>" with its asset type and name ("!asset <id> <asset type> [name]").
+                    var asset = PropertiesRoot.SearchForContainer(PropertyDefs.AssetsContainer.Push(parts[1]));
+                    asset.AddContainerContext(new LoadedAssetContext());
+                    asset.DefineStringProperty("type", "asset", null);
+                    asset.DefineStringProperty("assettype", parts[2], null);
+                    asset.DefineStringProperty("name", string.Join(' ', parts.Skip(3)), null);
+                    return $"{asset.AbsoluteId} loaded.";
             }
             repl ??= System.OpenReplScript();
             try
@@ -118,6 +125,11 @@ namespace Velletra.HoloScript.Host
         }
 
         public void Shutdown() => System.Shutdown();
+    }
+
+    // Stand-in for the 3D client's loaded asset: marks an /assets/<id> container ("!asset").
+    public class LoadedAssetContext : IBaseAssetPropertyContext
+    {
     }
 
     // What started a module loaded from a file: the module's own container, /objects/<module name>.

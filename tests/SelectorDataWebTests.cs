@@ -87,22 +87,12 @@ namespace Velletra.HoloScript.Tests
             Assert.Contains("byName() not available on non source users", t.Output.ToString());
         }
 
-        private class AssetContext : IBaseAssetPropertyContext { }
-
         [Fact]
         public async Task AssetSelectorsFindLoadedAssets()
         {
             var t = await Room();
             await t.Run("cav.on({ synced: false }).selectorSet({ bufferedSeconds: 0 }, cav.view.assets()).then(e => out.log('assets ' + e.allViews.length))");
-            // What the 3D client does when it loads assets: /assets/<id> containers with an asset context.
-            foreach (var (id, name, type) in new[] { ("tex1", "Brick Wall", "texture"), ("mat1", "Brick", "material") })
-            {
-                var c = t.Room.PropertiesRoot.SearchForContainer(new PropertyId("/assets/" + id));
-                c.AddContainerContext(new AssetContext());
-                c.DefineStringProperty("type", "asset", null);
-                c.DefineStringProperty("name", name, null);
-                c.DefineStringProperty("assettype", type, null);
-            }
+            await t.Run("!asset tex1 texture Brick Wall", "!asset mat1 material Brick");
             t.Room.Advance(0.1);
             Assert.Equal("assets 2", t.Logged().Last());
             Assert.Equal("/assets/tex1,/assets/mat1|/assets/mat1|/assets/tex1,/assets/mat1|/assets/tex1|/assets/tex1||/assets/mat1|/assets/tex1",
