@@ -1,3 +1,4 @@
+// The host (the room client's part) for a console: its environment, with stand-ins for the 3D client's ray tests, debug drawing and dialogs.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+// The console host: the in-memory room and the scripting system, with stand-ins for the 3D client's loaded assets, playables and property editor.
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,3 +1,4 @@
+// Stand-in for the 3D room client's pointer input: interaction triggers fired by a console command.
 using System;
 using System.Collections.Generic;
 using System.Linq;

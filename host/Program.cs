@@ -1,3 +1,4 @@
+// The start of the program: the console host.
 using System;
 using System.IO;
 using System.Threading.Tasks;
