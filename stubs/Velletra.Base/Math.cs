@@ -46,7 +46,6 @@ namespace Velletra.Base.Math
     public record struct Color4F(float R, float G, float B, float A)
     {
         public static Color4F Black => new Color4F(0, 0, 0, 1);
-        public static Color4F White => new Color4F(1, 1, 1, 1);
     }
 
     public record struct Span(float Min, float Max);

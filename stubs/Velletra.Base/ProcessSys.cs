@@ -100,11 +100,6 @@ namespace Velletra.Base.ProcessSys
     {
         private readonly List<ProgressStep> steps = new List<ProgressStep>();
 
-        public IReadOnlyList<ProgressStep> Steps
-        {
-            get { lock (steps) return steps.ToArray(); }
-        }
-
         public ProgressStep Current
         {
             get { lock (steps) return steps.LastOrDefault(); }

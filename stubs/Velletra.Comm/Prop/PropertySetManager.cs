@@ -71,13 +71,6 @@ namespace Velletra.Comm.Prop
             time?.Assign("clock", int.MaxValue, new ScalarGeneratorConst(seconds), null);
         }
 
-        public double AdvanceTime(double seconds)
-        {
-            var t = CurrentTime + seconds;
-            SetTime(t);
-            return t;
-        }
-
         // ---- tree change notification (root)
         internal IDisposable HookTree(Action a)
         {
