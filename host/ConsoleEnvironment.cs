@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Velletra.Base.Math;
+using Velletra.Base.Scheduler;
 using Velletra.Comm;
 using Velletra.Comm.Comm;
 using Velletra.Comm.Comm.NotifyApi;
@@ -16,11 +17,12 @@ namespace Velletra.HoloScript.Host
     // The host's environment: what a 3D room client hands the scripting system, here for a console.
     public class ConsoleEnvironment : IScriptingEnvironment
     {
-        public ConsoleEnvironment(TextWriter output, ILoadingStatus loadingStatus, INotifyCommunicationData notifySystem)
+        public ConsoleEnvironment(TextWriter output, IScheduler scheduler, INotifyCommunicationData notifySystem)
         {
             Pointer = new PointerTriggerFactory();
             NotifySystem = notifySystem;
-            LoadingStatus = loadingStatus;
+            NetworkRequestImpl = new HttpNetworkRequestImplementation(scheduler);
+            LoadingStatus = new LoadingStatusAlwaysComplete(scheduler);
             DebugVisualizer = new PrintingDebugVisualizer(output);
             UiConnector = Dialogs = new ConsoleUiConnector(output);
         }
@@ -31,7 +33,7 @@ namespace Velletra.HoloScript.Host
 
         public ITriggerFactory TriggerFactory => Pointer;
         public INotifyCommunicationData NotifySystem { get; }
-        public INetworkRequestImplementation NetworkRequestImpl { get; } = new HttpNetworkRequestImplementation();
+        public INetworkRequestImplementation NetworkRequestImpl { get; }
         public IRayTesting RayTest { get; } = new GroundPlaneRayTest();
         public ILinkFollower LinkFollower { get; } = new WindowsConsoleLinkFollower();
         public ILoadingStatus LoadingStatus { get; }

@@ -46,7 +46,7 @@ namespace Velletra.HoloScript.Host
             Ops = new LiveOpsSystem(Journal);
             Users = new RoomUsers(PropertiesRoot, Session);
             var authority = new JournalledAuthorizationManager(Journal, Session, Journal);
-            Environment = new ConsoleEnvironment(output, new LoadingStatusAlwaysComplete(Scheduler),
+            Environment = new ConsoleEnvironment(output, Scheduler,
                 new JsonFileNotifyCommunicationData(notifyDataPath, Session.LocalCommUser.Value.Id));
             System = new ScriptingSystem(Session, Session, Scheduler, Journal, PropertiesRoot, Ops, authority, Environment, factorySet);
             System.DebugMessages.MessageAdded += m => output.WriteLine(m);
@@ -113,12 +113,17 @@ namespace Velletra.HoloScript.Host
             }
         }
 
+        // Reads REPL lines until the input ends; while it waits for a line, the room clock follows real time and the scheduler runs.
         public async Task RunRepl(TextReader input)
         {
-            string line;
-            while ((line = input.ReadLine()) != null)
+            while (true)
             {
-                var result = await Execute(line);
+                var next = Task.Run(input.ReadLine);
+                while (!next.Wait(50))
+                    Advance(clock.Elapsed.TotalSeconds - Scheduler.Time);
+                if (next.Result == null)
+                    return;
+                var result = await Execute(next.Result);
                 if (!string.IsNullOrEmpty(result))
                     output.WriteLine(result);
                 Advance(clock.Elapsed.TotalSeconds - Scheduler.Time);

@@ -227,7 +227,7 @@ namespace Velletra.HoloScript.Tests
             await t.Run("x.prop.updateScalar('/room/v', 1); x.commit()");
             Next(t, s);
             var sw = Stopwatch.StartNew();
-            while (!t.Output.ToString().Contains("Failure to post cross room ops") && sw.Elapsed < TimeSpan.FromSeconds(5)) await Task.Delay(20);
+            while (!t.Output.ToString().Contains("Failure to post cross room ops") && sw.Elapsed < TimeSpan.FromSeconds(5)) { t.Room.Advance(0); await Task.Delay(20); }
             Assert.Contains("Failure to post cross room ops", t.Output.ToString());
         }
     }

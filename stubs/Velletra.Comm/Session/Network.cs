@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Google.Protobuf;
 using Velletra.Base.ProcessSys;
+using Velletra.Base.Scheduler;
 using Velletra.Comm.Comm.LiveTypes;
 
 namespace Velletra.Comm.Comm
@@ -34,33 +35,38 @@ namespace Velletra.Comm.Comm
         INetworkRequest Delete(Uri uri);
     }
 
+    // Requests complete on the scheduler: the response (or failure) is handed over when the host pumps it.
     public class HttpNetworkRequestImplementation : INetworkRequestImplementation
     {
+        private readonly IScheduler scheduler;
         private readonly HttpClient client;
 
-        public HttpNetworkRequestImplementation(HttpClient client = null)
+        public HttpNetworkRequestImplementation(IScheduler scheduler, HttpClient client = null)
         {
+            this.scheduler = scheduler;
             this.client = client ?? new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
         }
 
-        public INetworkRequest Get(Uri uri) => new HttpNetworkRequest(client, HttpMethod.Get, uri, null);
-        public INetworkRequest Post(Uri uri, string body) => new HttpNetworkRequest(client, HttpMethod.Post, uri, body);
-        public INetworkRequest Put(Uri uri, string body) => new HttpNetworkRequest(client, HttpMethod.Put, uri, body);
-        public INetworkRequest Patch(Uri uri, string body) => new HttpNetworkRequest(client, HttpMethod.Patch, uri, body);
-        public INetworkRequest Delete(Uri uri) => new HttpNetworkRequest(client, HttpMethod.Delete, uri, null);
+        public INetworkRequest Get(Uri uri) => new HttpNetworkRequest(scheduler, client, HttpMethod.Get, uri, null);
+        public INetworkRequest Post(Uri uri, string body) => new HttpNetworkRequest(scheduler, client, HttpMethod.Post, uri, body);
+        public INetworkRequest Put(Uri uri, string body) => new HttpNetworkRequest(scheduler, client, HttpMethod.Put, uri, body);
+        public INetworkRequest Patch(Uri uri, string body) => new HttpNetworkRequest(scheduler, client, HttpMethod.Patch, uri, body);
+        public INetworkRequest Delete(Uri uri) => new HttpNetworkRequest(scheduler, client, HttpMethod.Delete, uri, null);
     }
 
     // One request: Timeout in seconds (<= 0: none); any HTTP status comes back as code, transport failures and time-outs throw.
     public class HttpNetworkRequest : INetworkRequest
     {
+        private readonly IScheduler scheduler;
         private readonly HttpClient client;
         private readonly HttpMethod method;
         private readonly Uri uri;
         private readonly string body;
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
 
-        public HttpNetworkRequest(HttpClient client, HttpMethod method, Uri uri, string body)
+        public HttpNetworkRequest(IScheduler scheduler, HttpClient client, HttpMethod method, Uri uri, string body)
         {
+            this.scheduler = scheduler;
             this.client = client;
             this.method = method;
             this.uri = uri;
@@ -72,7 +78,18 @@ namespace Velletra.Comm.Comm
 
         public void AddHeader(string name, string value) => headers.Add(new KeyValuePair<string, string>(name, value));
 
-        public async Task<NetworkStringResponse> RunAsyncString(IProcessFeedback feedback)
+        public Task<NetworkStringResponse> RunAsyncString(IProcessFeedback feedback)
+        {
+            var done = new TaskCompletionSource<NetworkStringResponse>();
+            SendAsync().ContinueWith(t => scheduler.InsertTaskImmediate(() =>
+            {
+                if (t.IsFaulted) done.SetException(t.Exception.InnerExceptions);
+                else done.SetResult(t.Result);
+            }, $"{method} {uri}"));
+            return done.Task;
+        }
+
+        private async Task<NetworkStringResponse> SendAsync()
         {
             using var req = new HttpRequestMessage(method, uri);
             if (body != null)
