@@ -1,10 +1,6 @@
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Google.Protobuf;
 using Velletra.Comm.Comm.LiveTypes;
@@ -145,39 +141,6 @@ namespace Velletra.HoloScript.Tests
 
     public class CrossSpaceOperationsTests
     {
-        // A loopback REST server: records each request (method, path, body) and answers with the given status.
-        private sealed class LoopbackServer : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-            public readonly BlockingCollection<(string method, string path, string body)> Requests = new BlockingCollection<(string, string, string)>();
-            public string Endpoint { get; }
-
-            public LoopbackServer(int status = 200)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                Endpoint = $"http://127.0.0.1:{port}";
-                listener.Prefixes.Add(Endpoint + "/");
-                listener.Start();
-                Task.Run(async () =>
-                {
-                    while (listener.IsListening)
-                    {
-                        HttpListenerContext ctx;
-                        try { ctx = await listener.GetContextAsync(); } catch { return; }
-                        using (var r = new StreamReader(ctx.Request.InputStream))
-                            Requests.Add((ctx.Request.HttpMethod, ctx.Request.Url.AbsolutePath, await r.ReadToEndAsync()));
-                        ctx.Response.StatusCode = status;
-                        ctx.Response.Close();
-                    }
-                });
-            }
-
-            public void Dispose() => listener.Close();
-        }
-
         // Pumps the room until a request arrives (at most 5 s).
         private static (string method, string path, string body) Next(TestRoom t, LoopbackServer s)
         {
@@ -196,7 +159,7 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task CommitPostsTheOperationsToTheTargetRoom()
         {
-            using var s = new LoopbackServer();
+            using var s = new LoopbackServer((r, b) => (200, ""));
             var t = new TestRoom(serverEndpoint: s.Endpoint);
             await t.Run("var x = cav.crossSpaceOperations('r2'); x.prop.updateScalar('/room/v', 1); x.prop.updateScalar('/room/w', 2); x.commit()");
             var r = Next(t, s);
@@ -208,7 +171,7 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task CancelDropsQueuedOperationsAndAnEmptyCommitPostsNothing()
         {
-            using var s = new LoopbackServer();
+            using var s = new LoopbackServer((r, b) => (200, ""));
             var t = new TestRoom(serverEndpoint: s.Endpoint);
             await t.Run("var x = cav.crossSpaceOperations('r3'); x.prop.updateScalar('/room/a', 1); x.cancel(); x.commit()",
                 "x.prop.updateScalar('/room/b', 2); x.commit(); x.commit()");
@@ -220,7 +183,7 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task RelativeIdsAreRefusedAndServerFailuresReported()
         {
-            using var s = new LoopbackServer(500);
+            using var s = new LoopbackServer((r, b) => (500, ""));
             var t = new TestRoom(serverEndpoint: s.Endpoint);
             await t.Run("var x = cav.crossSpaceOperations('r4'); x.prop.updateScalar('v', 1)");
             Assert.Contains("must use absolute id paths only", t.Output.ToString());

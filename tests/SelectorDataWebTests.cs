@@ -1,13 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Velletra.Comm.Prop;
-using Velletra.Comm.Prop.ContainerContext;
 using Xunit;
 
 namespace Velletra.HoloScript.Tests
@@ -200,44 +195,9 @@ namespace Velletra.HoloScript.Tests
 
     public class WebRequestTests
     {
-        // A loopback server answering what it got ({method, path, body, accept, x}) as JSON with status 200 (404 for /missing; /plain answers plain text).
-        private sealed class Loopback : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-            public string Url { get; }
-
-            public Loopback()
-            {
-                Url = $"http://127.0.0.1:{FreePort()}/";
-                listener.Prefixes.Add(Url);
-                listener.Start();
-                Task.Run(async () =>
-                {
-                    while (listener.IsListening)
-                    {
-                        HttpListenerContext c;
-                        try { c = await listener.GetContextAsync(); } catch { return; }
-                        var body = new StreamReader(c.Request.InputStream).ReadToEnd();
-                        var json = System.Text.Json.JsonSerializer.Serialize(new { method = c.Request.HttpMethod, path = c.Request.Url.AbsolutePath, body, accept = c.Request.Headers["Accept"], x = c.Request.Headers["X-Test"] });
-                        var bytes = Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath == "/plain" ? "plain words" : json);
-                        c.Response.StatusCode = c.Request.Url.AbsolutePath == "/missing" ? 404 : 200;
-                        c.Response.OutputStream.Write(bytes);
-                        c.Response.Close();
-                    }
-                });
-            }
-
-            public void Dispose() => listener.Close();
-        }
-
-        internal static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
+        // Answers what it got ({method, path, body, accept, x}) as JSON with status 200 (404 for /missing; /plain answers plain text).
+        private static LoopbackServer Echo() => new LoopbackServer((r, body) => (r.Url.AbsolutePath == "/missing" ? 404 : 200, r.Url.AbsolutePath == "/plain" ? "plain words" :
+            System.Text.Json.JsonSerializer.Serialize(new { method = r.HttpMethod, path = r.Url.AbsolutePath, body, accept = r.Headers["Accept"], x = r.Headers["X-Test"] })));
 
         // Responses arrive on other threads and are handed to the scheduler: pump it until the condition holds (at most 5 s).
         private static async Task<bool> Until(TestRoom t, Func<Task<bool>> done, double advance = 0)
@@ -257,7 +217,7 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task WebGetCallsBackWithCodeTextAndJson()
         {
-            using var server = new Loopback();
+            using var server = Echo();
             var t = new TestRoom();
             await t.Run($"cav.web.webGet({{url:'{server.Url}data'}}, r => out.log('web ' + r.code + ' ' + r.json.method + ' ' + r.json.path + ' ' + (r.text == JSON.stringify(r.json))))");
             Assert.True(await Until(t, Logged(t, 1)));
@@ -267,7 +227,7 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task EveryMethodReachesTheServerWithItsBodyAndHeaders()
         {
-            using var server = new Loopback();
+            using var server = Echo();
             var t = new TestRoom();
             await t.Run($"var u = '{server.Url}', cb = r => out.log('web ' + r.code + ' ' + r.json.method + ' ' + r.json.body + ' ' + r.json.accept + ' ' + r.json.x)",
                 "cav.web.webPost({url:u + 'p', headers:{'X-Test':'h1'}}, {n:1}, cb); cav.web.webPut({url:u + 'p'}, {n:2}, cb); cav.web.webPatch({url:u + 'p'}, 'three', cb)",
@@ -282,9 +242,9 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task FailuresCallBackWithCodeMinusOne()
         {
-            using var server = new Loopback();
+            using var server = Echo();
             var t = new TestRoom();
-            await t.Run($"var cb = r => out.log('web ' + r.code + ' ' + (r.json === undefined) + ' ' + (r.text.length > 0)); cav.web.webGet({{url:'http://127.0.0.1:{FreePort()}/x'}}, cb)",
+            await t.Run($"var cb = r => out.log('web ' + r.code + ' ' + (r.json === undefined) + ' ' + (r.text.length > 0)); cav.web.webGet({{url:'http://127.0.0.1:{LoopbackServer.FreePort()}/x'}}, cb)",
                 $"cav.web.webGet({{url:'{server.Url}plain'}}, cb)",
                 $"cav.web.webGet({{url:'{server.Url}x', accept:'text/plain'}}, r => out.log('web text ' + r.code + ' ' + JSON.parse(r.text).accept + ' ' + JSON.stringify(r.json)))");
             Assert.True(await Until(t, Logged(t, 3)));
@@ -297,7 +257,7 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task WebGeneratorsFeedBoundPropertiesOnceTheRequestCompletes()
         {
-            using var server = new Loopback();
+            using var server = Echo();
             var t = new TestRoom();
             await t.Run("var o = cav.beginAutoCommitOperations(); o.prop.updateString('/room/ws', 'none'); o.prop.updateJson('/room/wj', {}); o.prop.updateScalar('/room/q', 7)",
                 $"var req = d => ({{url:'{server.Url}gen/' + d.q, method:'GET', accept:'application/json'}}), deps = {{scalar:{{q:{{defaultValue:{{ref:{{id:'/room/q'}}}}}}}}}}",
