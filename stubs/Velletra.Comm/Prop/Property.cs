@@ -112,7 +112,7 @@ namespace Velletra.Comm.Prop
                 if (!decls.Remove(d)) return;
                 meta.Value = decls.LastOrDefault()?.Meta ?? new TMeta { Name = Name };
                 Reevaluate();
-                if (IsUnused) Container.RemoveProperty(this);
+                if (decls.Count == 0) Container.RemoveProperty(this); // the last declaration takes the property away
             });
         }
 

@@ -98,10 +98,8 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.Decls
                 case AnyPropertyDeclaration.ValueTypeOneofCase.Transform:
                     declarationHook = container.DefineTransformProperty(propId.MainId(), null, decl.Transform.Meta.FromPb());
                     var defValProp = (IProperty<TransformComplete>)container.GetTransformProperty(propId.MainId());
-                    var defineHook = declarationHook;
-                    var defaultHook = defValProp.UpdateValue(WellKnownAssignmentIds.ContentAssigned,
+                    defValProp.UpdateValue(WellKnownAssignmentIds.ContentAssigned,
                         WellKnownAssignmentIds.ContentAssignedPriority, TransformSetGeneratorTranslator.ToGenerator(decl.Transform.Default));
-                    declarationHook = new Velletra.Base.Core.DelegatedDisposalHelper(() => { defaultHook.Dispose(); defineHook.Dispose(); });
                     break;
                 default:
                     break;
