@@ -33,9 +33,8 @@ namespace Velletra.Base.Scheduler
         public void Advance(double seconds) => Time += seconds;
 
         public IDisposable InsertTaskImmediate(Action task, string name) => InsertTaskAt(double.NegativeInfinity, task, name);
-        public IDisposable InsertTaskDelayed(double delaySeconds, Action task, string name) => InsertTaskAt(Time + delaySeconds, task, name);
 
-        public IDisposable InsertTaskAt(double time, Action task, string name)
+        private IDisposable InsertTaskAt(double time, Action task, string name)
         {
             var t = new ScheduledTask { Work = task, Name = name, Due = time };
             lock (gate)

@@ -41,10 +41,10 @@ namespace Velletra.Comm.Comm
         private readonly IScheduler scheduler;
         private readonly HttpClient client;
 
-        public HttpNetworkRequestImplementation(IScheduler scheduler, HttpClient client = null)
+        public HttpNetworkRequestImplementation(IScheduler scheduler)
         {
             this.scheduler = scheduler;
-            this.client = client ?? new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
+            client = new HttpClient { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
         }
 
         public INetworkRequest Get(Uri uri) => new HttpNetworkRequest(scheduler, client, HttpMethod.Get, uri, null);
@@ -122,14 +122,12 @@ namespace Velletra.Comm.Comm.RestApi
 {
     public class ErrorInfo
     {
-        public ErrorInfo(string message, int code = 0)
+        public ErrorInfo(string message)
         {
             Message = message;
-            Code = code;
         }
 
         public string Message { get; }
-        public int Code { get; }
     }
 
     // POSTs an OperationCollection as protobuf JSON to {endpoint}/rooms/{roomId}/journal/operations; a non-2xx answer throws.

@@ -73,14 +73,13 @@ namespace Velletra.Comm.Comm.NotifyApi
         public IEnumerable<INotifyDataConnection> ActiveConnections { get; init; }
     }
 
-    // Reads the file on construction and again on each StartListening call; the connected user (whose room/object membership
-    // counts) is connectedUserId, else the file's "userId".
+    // Reads the file on construction and again on each StartListening call; the connected user's room/object membership counts.
     public class JsonFileNotifyCommunicationData : INotifyCommunicationData, INotifyObjectsSystem, INotifyRoomsSystem
     {
         private readonly string path;
         private readonly string connectedUserId;
 
-        public JsonFileNotifyCommunicationData(string path, string connectedUserId = null)
+        public JsonFileNotifyCommunicationData(string path, string connectedUserId)
         {
             this.path = path;
             this.connectedUserId = connectedUserId;
@@ -91,8 +90,6 @@ namespace Velletra.Comm.Comm.NotifyApi
         public INotifyRoomsSystem RoomsSystem => this;
         public IReadOnlyDictionary<string, INotifyDataObject> ObjectsInfo { get; private set; }
         public IReadOnlyDictionary<string, INotifyDataRoom> RoomsInfo { get; private set; }
-        public IReadOnlyDictionary<string, INotifyDataUser> UsersInfo { get; private set; }
-        public string ConnectedUserId { get; private set; }
 
         public void StartListeningAll(Action onComplete, Action<ErrorInfo> onError)
         {
@@ -124,7 +121,7 @@ namespace Velletra.Comm.Comm.NotifyApi
         public void Load()
         {
             var root = JsonNode.Parse(File.ReadAllText(path), null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
-            var me = connectedUserId ?? S(root, "userId");
+            var me = connectedUserId;
 
             var users = A(root, "users").ToDictionary(u => S(u, "id"), u => (INotifyDataUser)new NotifyDataUser
             {
@@ -199,8 +196,6 @@ namespace Velletra.Comm.Comm.NotifyApi
                 };
             });
 
-            ConnectedUserId = me;
-            UsersInfo = users;
             ObjectsInfo = objects;
             RoomsInfo = rooms;
         }

@@ -50,7 +50,7 @@ namespace Velletra.Comm.Comm.LiveApi
         }
 
         public string SessionId { get; }
-        public string ServerEndpoint { get; set; }
+        public string ServerEndpoint { get; }
         public IReadonlySetting<ISessionCommunicationUser> LocalCommUser => localUser;
         public IReadonlyNotifyList<ISessionCommunicationRemoteUser> ConnectedUsers => connectedUsers;
 
