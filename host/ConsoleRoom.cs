@@ -73,38 +73,38 @@ namespace Velletra.HoloScript.Host
                 Environment.Dialogs.Answer(line);
                 return "";
             }
-            var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            switch (parts.FirstOrDefault())
-            {
-                case "!interact":
-                    // Pointer input: "!interact <path> [type]".
-                    var fired = Environment.Pointer.Interact(new PropertyId(parts[1]), parts.Length > 2 ? parts[2] : InteractionTrigger.InteractionType_Interact);
-                    return $"{fired} interaction trigger(s) fired.";
-                case "!bind":
-                    // The property editor: assigns a property to a custom generator function ("!bind <property> <function id>").
-                    var prop = parts.Length < 3 ? null : PropertiesRoot.SearchForGenericProperty(new PropertyId(parts[1])).Value;
-                    if (prop == null)
-                        return "Usage: !bind <existing property> <function id>";
-                    var gen = Activator.CreateInstance(typeof(CustomFunctionGenerator<>).MakeGenericType(prop.ValueType), parts[2], null);
-                    typeof(IProperty<>).MakeGenericType(prop.ValueType).GetMethod("UpdateValue").Invoke(prop, new[] { "console-bind", 0, gen });
-                    return $"{parts[1]} bound to {parts[2]}.";
-                case "!playable":
-                    // A loaded animation: marks a container as a playable ("!playable <container> [enabled property] [weight property]").
-                    PropertiesRoot.SearchForContainer(new PropertyId(parts[1])).AddContainerContext(
-                        new APlayableContainerContext(parts.Length > 2 ? parts[2] : null, parts.Length > 3 ? parts[3] : null));
-                    return $"{parts[1]} is playable.";
-                case "!asset":
-                    // A loaded asset: "/assets/<id>" with its asset type and name ("!asset <id> <asset type> [name]").
-                    var asset = PropertiesRoot.SearchForContainer(PropertyDefs.AssetsContainer.Push(parts[1]));
-                    asset.AddContainerContext(new LoadedAssetContext());
-                    asset.DefineStringProperty("type", "asset", null);
-                    asset.DefineStringProperty("assettype", parts[2], null);
-                    asset.DefineStringProperty("name", string.Join(' ', parts.Skip(3)), null);
-                    return $"{asset.AbsoluteId} loaded.";
-            }
-            repl ??= System.OpenReplScript();
             try
             {
+                var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                switch (parts.FirstOrDefault())
+                {
+                    case "!interact":
+                        // Pointer input: "!interact <path> [type]".
+                        var fired = Environment.Pointer.Interact(new PropertyId(parts[1]), parts.Length > 2 ? parts[2] : InteractionTrigger.InteractionType_Interact);
+                        return $"{fired} interaction trigger(s) fired.";
+                    case "!bind":
+                        // The property editor: assigns a property to a custom generator function ("!bind <property> <function id>").
+                        var prop = parts.Length < 3 ? null : PropertiesRoot.SearchForGenericProperty(new PropertyId(parts[1])).Value;
+                        if (prop == null)
+                            return "Usage: !bind <existing property> <function id>";
+                        var gen = Activator.CreateInstance(typeof(CustomFunctionGenerator<>).MakeGenericType(prop.ValueType), parts[2], null);
+                        typeof(IProperty<>).MakeGenericType(prop.ValueType).GetMethod("UpdateValue").Invoke(prop, new[] { "console-bind", 0, gen });
+                        return $"{parts[1]} bound to {parts[2]}.";
+                    case "!playable":
+                        // A loaded animation: marks a container as a playable ("!playable <container> [enabled property] [weight property]").
+                        PropertiesRoot.SearchForContainer(new PropertyId(parts[1])).AddContainerContext(
+                            new APlayableContainerContext(parts.Length > 2 ? parts[2] : null, parts.Length > 3 ? parts[3] : null));
+                        return $"{parts[1]} is playable.";
+                    case "!asset":
+                        // A loaded asset: "/assets/<id>" with its asset type and name ("!asset <id> <asset type> [name]").
+                        var asset = PropertiesRoot.SearchForContainer(PropertyDefs.AssetsContainer.Push(parts[1]));
+                        asset.AddContainerContext(new LoadedAssetContext());
+                        asset.DefineStringProperty("type", "asset", null);
+                        asset.DefineStringProperty("assettype", parts[2], null);
+                        asset.DefineStringProperty("name", string.Join(' ', parts.Skip(3)), null);
+                        return $"{asset.AbsoluteId} loaded.";
+                }
+                repl ??= System.OpenReplScript();
                 return await repl.ContinueExecute(line);
             }
             catch (Exception e)

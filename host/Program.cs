@@ -12,7 +12,17 @@ namespace Velletra.HoloScript.Host
         {
             var room = new ConsoleRoom(Console.Out, Path.Combine(AppContext.BaseDirectory, "notify-data.json"));
             foreach (var file in args)
-                room.LoadModuleFile(file);
+            {
+                try
+                {
+                    room.LoadModuleFile(file);
+                }
+                catch (IOException e)
+                {
+                    Console.Error.WriteLine($"Cannot load module file '{file}': {e.Message}");
+                    return 1;
+                }
+            }
             room.Advance(0);
             await room.RunRepl(Console.In);
             room.Shutdown();

@@ -17,9 +17,9 @@ namespace Velletra.HoloScript.Tests
 
             await t.Room.RunRepl(new StringReader("require('@velletra/runtime').cav.data.prop.getPropertyType('/time')\n" +
                 "require('@velletra/runtime').cav.beginAutoCommitOperations().prop.updateScalar('/objects/hello/counter', 5)\n"));
-            Assert.Contains("[Info] hello from /objects/hello", t.Output.ToString());
+            t.Room.Shutdown();
             Assert.Contains("scalar", t.Output.ToString());
-            Assert.Contains("[Info] counter is now 5", t.Output.ToString());
+            Assert.Equal(new[] { "hello from /objects/hello", "counter is now 5" }, t.Logged());
         }
     }
 }

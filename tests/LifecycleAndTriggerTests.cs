@@ -212,6 +212,19 @@ namespace Velletra.HoloScript.Tests
     public class TriggerTests
     {
         [Fact]
+        public async Task APredicateThatThrowsIsReportedAndTheChangeStillLands()
+        {
+            var t = new TestRoom();
+            await t.Run("cav.self.a = 0",
+                "cav.on({ synced: false }).valueScalar('a').when(e => { if (e.value == 2) throw new Error('boom'); return true }).then(e => out.log('then ' + e.value))",
+                "cav.on({ synced: false }).valueScalar('a').then(e => out.log('other ' + e.value))",
+                "cav.self.a = 2", "cav.self.a = 3");
+            Assert.Equal(new[] { "other 2", "then 3", "other 3" }, t.Logged());
+            Assert.Contains("when(): Error: boom", t.Output.ToString());
+            Assert.Equal("3", await t.Eval("cav.data.prop.findScalar('a').value"));
+        }
+
+        [Fact]
         public async Task TimerFiresOnceTimePassesItsDelayAndRepeatsUntilStopped()
         {
             var t = new TestRoom();

@@ -20,7 +20,7 @@ namespace Velletra.Base.Settings
         new T Value { get; set; }
     }
 
-    // Holds a value and raises ChangedEvent(new, old) whenever it changes.
+    // Holds a value and raises ChangedEvent(new, old) whenever it changes; a handler that throws is reported and the others still run.
     public abstract class ReadonlySettingBase<T> : IReadonlySetting<T>
     {
         protected T current;
@@ -32,7 +32,11 @@ namespace Velletra.Base.Settings
             if (EqualityComparer<T>.Default.Equals(current, v)) return;
             var old = current;
             current = v;
-            ChangedEvent?.Invoke(v, old);
+            foreach (SettingChangedHandler<T> h in ChangedEvent?.GetInvocationList() ?? Array.Empty<Delegate>())
+            {
+                try { h(v, old); }
+                catch (Exception e) { DebugOutput.Info($"A setting's change handler failed: {e.Message}"); }
+            }
         }
     }
 
