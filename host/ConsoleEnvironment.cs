@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using Velletra.Base.Math;
 using Velletra.Base.Scheduler;
 using Velletra.Comm;
@@ -25,6 +27,16 @@ namespace Velletra.HoloScript.Host
             LoadingStatus = new LoadingStatusAlwaysComplete(scheduler);
             DebugVisualizer = new PrintingDebugVisualizer(output);
             UiConnector = Dialogs = new ConsoleUiConnector(output);
+        }
+
+        // Fills the roles and policy stand-ins from the host's data file.
+        public void LoadPolicies(string path)
+        {
+            var root = JsonNode.Parse(File.ReadAllText(path), null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip });
+            foreach (var r in root["roles"].AsArray())
+                RolesMaintainer.SetRoles((string)r["userId"], (string)r["context"], r["roles"].AsArray().Select(x => (string)x).ToArray());
+            foreach (var a in root["allow"].AsObject())
+                Policies.Allow(a.Key, a.Value.AsArray().Select(x => (string)x).ToArray());
         }
 
         public PointerTriggerFactory Pointer { get; }

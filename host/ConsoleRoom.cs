@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Velletra.Base.Scheduler;
+using Velletra.Base.Settings;
 using Velletra.Comm.Comm.LiveApi;
 using Velletra.Comm.Comm.NotifyApi;
 using Velletra.Comm.LiveJournal;
@@ -35,7 +36,8 @@ namespace Velletra.HoloScript.Host
         public ConsoleEnvironment Environment { get; }
         public ScriptingSystem System { get; }
 
-        public ConsoleRoom(TextWriter output, string notifyDataPath, string serverEndpoint = null)
+        // The host's data files (notify-data.json, policy-data.json) are read from dataFolder.
+        public ConsoleRoom(TextWriter output, string dataFolder, string serverEndpoint = null)
         {
             this.output = output;
             Session = new InMemorySession("room-lobby", "user-ada", "conn-ada-1",
@@ -47,15 +49,20 @@ namespace Velletra.HoloScript.Host
             Users = new RoomUsers(PropertiesRoot, Session);
             var authority = new JournalledAuthorizationManager(Journal, Session, Journal);
             Environment = new ConsoleEnvironment(output, Scheduler,
-                new JsonFileNotifyCommunicationData(notifyDataPath, Session.LocalCommUser.Value.Id));
+                new JsonFileNotifyCommunicationData(Path.Combine(dataFolder, "notify-data.json"), Session.LocalCommUser.Value.Id));
+            Environment.LoadPolicies(Path.Combine(dataFolder, "policy-data.json"));
             System = new ScriptingSystem(Session, Session, Scheduler, Journal, PropertiesRoot, Ops, authority, Environment, factorySet);
             System.DebugMessages.MessageAdded += m => output.WriteLine(m);
         }
 
         public ILiveScript LoadModuleFile(string path) => LoadModule(File.ReadAllText(path), Path.GetFileNameWithoutExtension(path));
 
-        public ILiveScript LoadModule(string script, string name) =>
-            System.LoadAndExecuteModule(script, name, "1.0.0", new ModuleFileContext(PropertiesRoot, name));
+        public ILiveScript LoadModule(string script, string name)
+        {
+            var module = (ModuleScript)System.LoadAndExecuteModule(script, name, "1.0.0", new ModuleFileContext(PropertiesRoot, name));
+            module.ModuleStatus.Bind(s => output.WriteLine($"Module '{name}' is {s}."));
+            return module;
+        }
 
         // Moves the room clock (/time) on and runs the scheduler's due work.
         public void Advance(double seconds)

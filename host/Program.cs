@@ -10,7 +10,7 @@ namespace Velletra.HoloScript.Host
     {
         public static async Task<int> Main(string[] args)
         {
-            var room = new ConsoleRoom(Console.Out, Path.Combine(AppContext.BaseDirectory, "notify-data.json"));
+            var room = new ConsoleRoom(Console.Out, AppContext.BaseDirectory);
             foreach (var file in args)
             {
                 try

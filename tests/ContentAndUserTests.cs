@@ -210,24 +210,16 @@ namespace Velletra.HoloScript.Tests
         [Fact]
         public async Task PolicyEvalAsksTheEvaluatorWithTheLocalUsersClientAndSessionRoles()
         {
+            // host/policy-data.json: user-ada is an editor as a client and the host of her room (room-lobby).
             var t = new TestRoom();
-            var env = t.Room.Environment;
-            env.Policies.Allow("edit", "editor");
-            env.Policies.Allow("kick", "host");
-            env.Policies.Allow("edit@c1", "owner");
-            env.RolesMaintainer.SetRoles("user-ada", "client", "editor");
-            Assert.Equal("true false", await t.Eval("cav.policyEval('edit') + ' ' + cav.policyEval('kick')"));
-            env.RolesMaintainer.SetRoles("user-ada", "room-lobby", "host");
-            Assert.Equal("true", await t.Eval("cav.policyEval('kick')"));
-            Assert.Equal("false true", await t.Eval("cav.contentPolicyEval('edit', 'c1') + ' ' + cav.contentPolicyEval('edit', 'c2')"));
+            Assert.Equal("true true false", await t.Eval("[cav.policyEval('edit'), cav.policyEval('kick'), cav.policyEval('ban')].join(' ')"));
+            Assert.Equal("false true", await t.Eval("cav.contentPolicyEval('edit', 'obj-chair') + ' ' + cav.contentPolicyEval('edit', 'c2')"));
         }
 
         [Fact]
         public async Task PolicyEvalIsFalseWithoutALocalUser()
         {
             var t = new TestRoom();
-            t.Room.Environment.Policies.Allow("edit", "editor");
-            t.Room.Environment.RolesMaintainer.SetRoles("user-ada", "client", "editor");
             t.Room.Session.SetLocalUser(null, null);
             Assert.Equal("false false", await t.Eval("cav.policyEval('edit') + ' ' + cav.contentPolicyEval('edit', 'c1')"));
         }

@@ -12,7 +12,7 @@ namespace Velletra.HoloScript.Tests
 
         public TestRoom(string serverEndpoint = null)
         {
-            Room = new ConsoleRoom(Output, "notify-data.json", serverEndpoint);
+            Room = new ConsoleRoom(Output, System.AppContext.BaseDirectory, serverEndpoint);
         }
 
         private bool started;
