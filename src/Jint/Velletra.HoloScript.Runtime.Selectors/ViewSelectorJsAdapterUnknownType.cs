@@ -206,7 +206,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
                 return __map_property;
             }
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

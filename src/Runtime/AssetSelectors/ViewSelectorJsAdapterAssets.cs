@@ -246,7 +246,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
             }
 
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

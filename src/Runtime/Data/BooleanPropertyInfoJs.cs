@@ -149,7 +149,7 @@ public class BooleanPropertyInfoJs : ObjectInstance {
 			return _value_property;
 		if(property == "errorState")
 			return _errorState_property;
-		return null;
+		return PropertyDescriptor.Undefined;
 	}
 
 	protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc) {

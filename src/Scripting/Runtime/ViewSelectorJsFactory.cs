@@ -235,12 +235,12 @@ namespace Velletra.HoloScript.Runtime {
 
     public override PropertyDescriptor GetOwnProperty(JsValue property) {
       if (!property.IsString()) {
-        return null!;
+        return PropertyDescriptor.Undefined;
       }
       var name = property.AsString();
       var function = FunctionFor(name);
       if (function == null) {
-        return null!;
+        return PropertyDescriptor.Undefined;
       }
       if (!descriptors.TryGetValue(name, out var descriptor)) {
         descriptor = new PropertyDescriptor(function, false, true, true);

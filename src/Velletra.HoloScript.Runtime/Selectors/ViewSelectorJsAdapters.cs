@@ -390,7 +390,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 			{
 				return __parent_property;
 			}
-			return null;
+			return PropertyDescriptor.Undefined;
 		}
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

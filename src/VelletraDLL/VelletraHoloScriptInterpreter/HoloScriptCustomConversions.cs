@@ -44,10 +44,10 @@ namespace Velletra.HoloScript.Runtime.Data
 
         public override PropertyDescriptor GetOwnProperty(JsValue property)
         {
-            if (!property.IsString()) return null;
+            if (!property.IsString()) return PropertyDescriptor.Undefined;
             if (meta != null && meta.ContainsKey(property.AsString()))
                 return new PropertyDescriptor(property, false, true, false);
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -65,7 +65,7 @@ namespace Velletra.HoloScript.Runtime.Data
                 return __testRay_property;
             if (property == "testParabola")
                 return __testParabola_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -223,7 +223,7 @@ namespace Velletra.HoloScript.Runtime.Data
         {
             if (property == "roomView")
                 return __roomView_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -364,7 +364,7 @@ namespace Velletra.HoloScript.Runtime.Data
                 return _spaces_property;
             if (property == "localConnectionId")
                 return __localConnectionId_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -148,7 +148,7 @@ namespace Velletra.HoloScript.Runtime.Data
                 return _value_property;
             if (property == "errorState")
                 return _errorState_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

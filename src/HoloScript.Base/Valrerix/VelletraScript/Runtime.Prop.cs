@@ -166,7 +166,7 @@ namespace Velletra.HoloScript.Runtime.Prop
             if (property == "registerBooleanStatefulCustomGenerator") return __registerBooleanStatefulCustomGenerator_property;
             if (property == "registerJsonStatefulCustomGenerator") return __registerJsonStatefulCustomGenerator_property;
             if (property == "registerTransformStatefulCustomGenerator") return __registerTransformStatefulCustomGenerator_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc) => throw new InvalidOperationException("Instance does not support setting new properties.");
         public override List<JsValue> GetOwnPropertyKeys(Types types = Types.String | Types.Symbol) => keys ?? (keys = new List<JsValue>

@@ -145,7 +145,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
             if (property == "componentById") return __componentById_property;
             if (property == "componentByName") return __componentByName_property;
             if (property == "componentByType") return __componentByType_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc) { throw new InvalidOperationException("Instance does not support setting new properties."); }

@@ -142,7 +142,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			{
 				return __findParent_property;
 			}
-			return null;
+			return PropertyDescriptor.Undefined;
 		}
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc) { throw new InvalidOperationException("Instance does not support setting new properties."); }

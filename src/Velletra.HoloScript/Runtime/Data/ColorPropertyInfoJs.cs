@@ -117,7 +117,7 @@ namespace Velletra.HoloScript.Runtime.Data
             if (property == (JsValue)"meta") return _meta_property;
             if (property == (JsValue)"value") return _value_property;
             if (property == (JsValue)"errorState") return _errorState_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

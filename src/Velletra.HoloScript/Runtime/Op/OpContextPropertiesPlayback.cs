@@ -150,7 +150,7 @@ namespace Velletra.HoloScript.Runtime.Op
 		{
 			if( property == "play" ) return __play_property;
 			if( property == "playLayer" ) return __playLayer_property;
-			return null;
+			return PropertyDescriptor.Undefined;
 		}
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

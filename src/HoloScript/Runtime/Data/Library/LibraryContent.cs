@@ -110,7 +110,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
 			if (property == "membership") return _membership_property;
 			if (property == "holoMetadata") return _holoMetadata_property;
 			if (property == "scriptMetadata") return _scriptMetadata_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

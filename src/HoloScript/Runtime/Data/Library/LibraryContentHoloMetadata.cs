@@ -52,7 +52,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
 		{
 			if (property == "aabb") return _aabb_property;
 			if (property == "metadata") return _metadata_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

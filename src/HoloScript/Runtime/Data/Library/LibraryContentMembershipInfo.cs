@@ -68,7 +68,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
 		{
 			if (property == "membershipSource") return _membershipSource_property;
 			if (property == "access") return _access_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -120,7 +120,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			else if (property == (JsValue)("getById"))
 				return this.__getById_property;
 
-			else return null;
+			else return PropertyDescriptor.Undefined;
 		}
 
 		protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -194,7 +194,7 @@ public class DataUsers : ObjectInstance
             return __isObjectHeldBy_property;
         }
 
-        return null;
+        return PropertyDescriptor.Undefined;
     }
 
     protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -207,7 +207,7 @@ public class JsonPropertyInfoJs : ObjectInstance
             return _errorState_property;
         }
 
-        return null;
+        return PropertyDescriptor.Undefined;
     }
 
     protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

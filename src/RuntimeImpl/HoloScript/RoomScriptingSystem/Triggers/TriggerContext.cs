@@ -268,7 +268,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.Triggers
                 return __valueJson_property;
             }
 
-            return null;
+            return PropertyDescriptor.Undefined;
         }
         
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc) 

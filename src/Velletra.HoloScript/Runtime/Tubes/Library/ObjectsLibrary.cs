@@ -75,7 +75,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
             if (property == "moduleName") { return _moduleName_property; }
             if (property == "moduleVersion") { return _moduleVersion_property; }
             if (property == "metadata") { return _metadata_property; }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -207,7 +207,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
             if (property == "userSort") { return _userSort_property; }
             if (property == "members") { return _members_property; }
             if (property == "activeConnections") { return _activeConnections_property; }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -289,7 +289,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
             if (property == "connectionId") { return _connectionId_property; }
             if (property == "roomId") { return _roomId_property; }
             if (property == "startTime") { return _startTime_property; }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -373,7 +373,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
             if (property == "joinStatus") { return _joinStatus_property; }
             if (property == "inviteDate") { return _inviteDate_property; }
             if (property == "lastAccess") { return _lastAccess_property; }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
@@ -449,7 +449,7 @@ namespace Velletra.HoloScript.Runtime.Data.Library
             if (property == "id") { return _id_property; }
             if (property == "screenName") { return _screenName_property; }
             if (property == "location") { return _location_property; }
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -425,7 +425,7 @@ namespace Velletra.HoloScript.Runtime.Data {
                 return __getPropertyType_property;
             }
             
-            return null;
+            return Jint.Runtime.Descriptors.PropertyDescriptor.Undefined;
         }
         
         protected override void SetOwnProperty(JsValue property, Jint.Runtime.Descriptors.PropertyDescriptor desc) {

@@ -194,7 +194,7 @@ namespace Velletra.HoloScript.Runtime.Op
             if (property == "updatePlaybackStop") return __updatePlaybackStop_property;
             if (property == "updatePlaybackPlay") return __updatePlaybackPlay_property;
             if (property == "updatePlaybackPause") return __updatePlaybackPause_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)

@@ -167,7 +167,7 @@ namespace Velletra.HoloScript.Runtime.Data
 				return this._value_property;
 			else if (property == (JsValue)("errorState"))
 				return this._errorState_property;
-			else return null;
+			else return PropertyDescriptor.Undefined;
 		}
 		#endregion
 

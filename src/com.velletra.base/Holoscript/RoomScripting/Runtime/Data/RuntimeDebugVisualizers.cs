@@ -197,7 +197,7 @@ namespace Velletra.HoloScript.Runtime.Data
                 return __debugRay_property;
             if (property == "debugDrawTexture")
                 return __debugDrawTexture_property;
-            return null;
+            return PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(JsValue property, PropertyDescriptor desc)
