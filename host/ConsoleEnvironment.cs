@@ -1,4 +1,4 @@
-// The host (the room client's part) for a console: its environment, with stand-ins for the 3D client's ray tests, debug drawing and dialogs.
+// The host (the room client's part) for a console: its environment, with stand-ins for the 3D client's ray tests, debug drawing, dialogs and space switching.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,7 @@ namespace Velletra.HoloScript.Host
             LoadingStatus = new LoadingStatusAlwaysComplete(scheduler);
             DebugVisualizer = new PrintingDebugVisualizer(output);
             UiConnector = Dialogs = new ConsoleUiConnector(output);
+            LinkFollower = new ConsoleLinkFollower(output);
         }
 
         // Fills the roles and policy stand-ins from the host's data file.
@@ -47,7 +48,7 @@ namespace Velletra.HoloScript.Host
         public INotifyCommunicationData NotifySystem { get; }
         public INetworkRequestImplementation NetworkRequestImpl { get; }
         public IRayTesting RayTest { get; } = new GroundPlaneRayTest();
-        public ILinkFollower LinkFollower { get; } = new WindowsConsoleLinkFollower();
+        public ILinkFollower LinkFollower { get; }
         public ILoadingStatus LoadingStatus { get; }
         public IDebugVisualizer DebugVisualizer { get; }
         public IPolicyEvaluator PolicyEvaluator => Policies;
@@ -103,6 +104,17 @@ namespace Velletra.HoloScript.Host
             output.WriteLine($"[debug] ray {id} from {from} to {to} color {color} size {size}{(delete ? " (delete)" : "")}");
         public void DebugDrawTexture(PropertyId textureContext, Float3 position, string id = null, bool delete = false, float size = 0.3f) =>
             output.WriteLine($"[debug] texture {id} of {textureContext} at {position} size {size}{(delete ? " (delete)" : "")}");
+    }
+
+    // Stand-in for the 3D client's space switching: prints the request; links open through the library's WindowsConsoleLinkFollower.
+    public class ConsoleLinkFollower : ILinkFollower
+    {
+        private readonly TextWriter output;
+        private readonly WindowsConsoleLinkFollower links = new WindowsConsoleLinkFollower();
+        public ConsoleLinkFollower(TextWriter output) { this.output = output; }
+
+        public void OpenSystemUrl(string url) => links.OpenSystemUrl(url);
+        public void ChangeOpenedSpace(string roomId, string promptMsg) => output.WriteLine($"[join space] {roomId}: {promptMsg}");
     }
 
     // Stand-in for the 3D client's dialogs: prints the dialog; the next console line answers it.

@@ -177,8 +177,8 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             var debug = Lifecycle.CaptureDebugOutput();
             await t.Run("cav.openSystemLink('ftp://files.example/x')", "cav.userJoinSpace('room-2', 'Go?')");
-            Assert.Equal(new[] { "OpenSystemUrl only opens absolute http or https links. Request ignored.",
-                "Default console ILinkFollower implementation cannot implement ChangeOpenedSpace." }, debug);
+            Assert.Equal(new[] { "OpenSystemUrl only opens absolute http or https links. Request ignored." }, debug);
+            Assert.Contains("[join space] room-2: Go?", t.Output.ToString());
             await t.Run("cav.presentOkDialog('Saved', 'Note', () => out.log('ok ' + cav.ctx.allowSetupFunctions))", "anything");
             await t.Run("cav.presentYesNoDialog('Reset?', 'Ask', 'Yes', 'No', () => out.log('yes'), () => out.log('no'))", "no");
             await t.Run("cav.presentYesNoDialog('Reset?', 'Ask', 'Yes', 'No', () => out.log('yes'), () => out.log('no'))", "yes");
@@ -326,13 +326,16 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("const o = cav.beginAutoCommitOperations(); var a = o.create.createObject('c1'), b = o.create.createObject('c2');",
                 "o.prop.updateTransformSrt(b + '/transform', { translation: { x: 3, y: 0, z: 0 } })",
-                "cav.on({ synced: false }).intersection({ mode: 'anyintersection' }, cav.view.propIds([a]), { radius: 1 }, cav.view.propIds([b]), { radius: 1 }).then(e => out.log('hit ' + e.closestDistance + ' ' + (e.intersectorsB[0] == b)))");
+                "cav.on({ synced: false }).intersection({ mode: 'anyintersection' }, cav.view.propIds([a]), { radius: 1 }, cav.view.propIds([b]), { radius: 1 }).then(e => out.log('hit ' + e.closestDistance + ' ' + (e.intersectorsB[0] == b)))",
+                // Without selector B, B is the script's own origin with B's shape.
+                "cav.on({ synced: false }).intersection({ mode: 'anyintersection' }, cav.view.propIds([a]), { radius: 1 }, null, { radius: 3 }).then(e => out.log('self ' + e.closestDistance))");
             t.Room.Advance(0.3);
             t.Room.Advance(0.3);
-            Assert.Empty(t.Logged());
+            Assert.DoesNotContain(t.Logged(), l => l.StartsWith("hit"));
             await t.Run("o.prop.updateTransformSrt(b + '/transform', { translation: { x: 1.5, y: 0, z: 0 } })");
             t.Room.Advance(0.3);
-            Assert.Equal(new[] { "hit -0.5 true" }, t.Logged());
+            Assert.Equal(new[] { "hit -0.5 true" }, t.Logged().Where(l => l.StartsWith("hit")));
+            Assert.Equal(new[] { "self -4" }, t.Logged().Where(l => l.StartsWith("self")).Distinct());
         }
 
         [Fact]

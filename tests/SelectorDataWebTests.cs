@@ -257,14 +257,18 @@ namespace Velletra.HoloScript.Tests
         {
             using var server = Echo();
             var t = new TestRoom();
+            // The script's interpret runs only when the host pumps the scheduler, never beside it on another thread.
+            var interpretedInPump = new System.Collections.Concurrent.ConcurrentQueue<bool>();
+            t.Room.System.DebugMessages.MessageAdded += m => { if (m.Text == "interpret") interpretedInPump.Enqueue(System.Environment.StackTrace.Contains(nameof(Velletra.Base.Scheduler.HostScheduler.Pump))); };
             await t.Run("var o = cav.beginAutoCommitOperations(); o.prop.updateString('/room/ws', 'none'); o.prop.updateJson('/room/wj', {}); o.prop.updateScalar('/room/q', 7)",
                 $"var req = d => ({{url:'{server.Url}gen/' + d.q, method:'GET', accept:'application/json'}}), deps = {{scalar:{{q:{{defaultValue:{{ref:{{id:'/room/q'}}}}}}}}}}",
-                "cav.web.registerStringWebRequestGenerator('ws-fn', 'WS', '', deps, req, (d, r) => ({value: r.json.path + ' ' + d.q}), null, 'initial')",
+                "cav.web.registerStringWebRequestGenerator('ws-fn', 'WS', '', deps, req, (d, r) => (out.log('interpret'), {value: r.json.path + ' ' + d.q}), null, 'initial')",
                 "cav.web.registerJsonWebRequestGenerator('wj-fn', 'WJ', '', deps, req, (d, r) => ({value: {m: r.json.method}}), null, {m:'none'})",
                 "cav.web.registerStringWebRequestGenerator('wb-fn', 'WB', '', {}, req, (d, r) => ({value: 'never'}), null, 'initial'); o.prop.updateString('/room/wb', '')",
                 "!bind /room/ws ws-fn", "!bind /room/wj wj-fn", "!bind /room/wb wb-fn");
             Assert.Equal("initial none", await t.Eval("cav.data.prop.findString('/room/ws').value + ' ' + cav.data.prop.findJson('/room/wj').value.m"));
             Assert.True(await Until(t, async () => await t.Eval("cav.data.prop.findString('/room/ws').value + ' ' + cav.data.prop.findJson('/room/wj').value.m") == "/gen/7 7 GET", 1));
+            Assert.Equal(new[] { true }, interpretedInPump);
             // A request that cannot be built leaves the property in error.
             Assert.Contains("reading 'q'", await t.Eval("cav.data.prop.findString('/room/wb').errorState"));
         }

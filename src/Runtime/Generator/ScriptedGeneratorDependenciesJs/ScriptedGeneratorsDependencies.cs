@@ -208,6 +208,8 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
 
             sys.WebRequestQueue.IssueWebRequest(requestInfo).Task.ContinueWith(t =>
             {
+                sys.Scheduler.InsertTaskImmediate(() =>
+                {
                 try
                 {
                     var interpretation = SourceGeneratorFunc.InterpretResponse(aggregatedSubGen, t.Result);
@@ -217,6 +219,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 {
                     FinalizePolledValue(new Maybe<T>(default(T), e), 5);
                 }
+                }, nameof(DoPollValue));
             });
         }
 

@@ -267,7 +267,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.Triggers.CommonImpl
             if (vs == null)
             {
                 //Assume self
-                outList.Add(Tuple.Create<Matrix34, IGeometricObject, PropertySetManager>(Matrix34.Identity, geoA ?? new Sphere(), sys.PropertiesRoot));
+                outList.Add(Tuple.Create<Matrix34, IGeometricObject, PropertySetManager>(Matrix34.Identity, geo ?? new Sphere(), sys.PropertiesRoot));
                 return;
             }
 
