@@ -32,7 +32,6 @@ namespace Velletra.HoloScript.Host
         public PropertySetManager PropertiesRoot { get; }
         public LiveJournal Journal { get; }
         public LiveOpsSystem Ops { get; }
-        public RoomUsers Users { get; }
         public ConsoleEnvironment Environment { get; }
         public ScriptingSystem System { get; }
 
@@ -46,7 +45,7 @@ namespace Velletra.HoloScript.Host
             PropertiesRoot = new PropertySetManager(factorySet);
             Journal = new LiveJournal(PropertiesRoot);
             Ops = new LiveOpsSystem(Journal);
-            Users = new RoomUsers(PropertiesRoot, Session);
+            var users = new RoomUsers(PropertiesRoot, Session);
             var authority = new JournalledAuthorizationManager(Journal, Session, Journal);
             Environment = new ConsoleEnvironment(output, Scheduler,
                 new JsonFileNotifyCommunicationData(Path.Combine(dataFolder, "notify-data.json"), Session.LocalCommUser.Value.Id));

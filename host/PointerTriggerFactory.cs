@@ -1,4 +1,4 @@
-// Stand-in for the 3D room client's pointer input: interaction triggers fired by a console command.
+// Stand-in for the 3D room client's pointer input: interaction triggers, fired by the console command "!interact <path> [type]".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,6 @@ using Velletra.HoloScript.Runtime.Selectors;
 
 namespace Velletra.HoloScript.Host
 {
-    // Stand-in for the 3D client's pointer input: interaction triggers, fired by the console command "!interact <path> [type]".
     // Every other trigger kind is left to the library's CoreOnlyTriggerFactory.
     public class PointerTriggerFactory : ITriggerFactory
     {

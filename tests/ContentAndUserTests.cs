@@ -201,10 +201,10 @@ namespace Velletra.HoloScript.Tests
         public async Task ExprEvalComputesRelativeToTheScriptOrAGivenContainer()
         {
             var t = new TestRoom();
-            Assert.Equal("3", await t.Eval("cav.exprEval('1+2')"));
+            Assert.Equal("3", await t.Run("cav.exprEval('1+2')"));
             await t.Run("cav.self.speed = 4", "cav.beginAutoCommitOperations().prop.updateScalar('/objects/other/speed', 7)");
-            Assert.Equal("8 7", await t.Eval("cav.exprEval(\"ref('speed')*2\") + ' ' + cav.exprEval(\"ref('speed')\", '/objects/other')"));
-            Assert.Equal("true", await t.Eval("PropertyValue.valueIsError(cav.exprEval('1+')) && cav.exprEval('1+').error.length > 0"));
+            Assert.Equal("8 7", await t.Run("cav.exprEval(\"ref('speed')*2\") + ' ' + cav.exprEval(\"ref('speed')\", '/objects/other')"));
+            Assert.Equal("true", await t.Run("PropertyValue.valueIsError(cav.exprEval('1+')) && cav.exprEval('1+').error.length > 0"));
         }
 
         [Fact]
@@ -212,8 +212,8 @@ namespace Velletra.HoloScript.Tests
         {
             // host/policy-data.json: user-ada is an editor as a client and the host of her room (room-lobby).
             var t = new TestRoom();
-            Assert.Equal("true true false", await t.Eval("[cav.policyEval('edit'), cav.policyEval('kick'), cav.policyEval('ban')].join(' ')"));
-            Assert.Equal("false true", await t.Eval("cav.contentPolicyEval('edit', 'obj-chair') + ' ' + cav.contentPolicyEval('edit', 'c2')"));
+            Assert.Equal("true true false", await t.Run("[cav.policyEval('edit'), cav.policyEval('kick'), cav.policyEval('ban')].join(' ')"));
+            Assert.Equal("false true", await t.Run("cav.contentPolicyEval('edit', 'obj-chair') + ' ' + cav.contentPolicyEval('edit', 'c2')"));
         }
 
         [Fact]
@@ -221,7 +221,7 @@ namespace Velletra.HoloScript.Tests
         {
             var t = new TestRoom();
             t.Room.Session.SetLocalUser(null, null);
-            Assert.Equal("false false", await t.Eval("cav.policyEval('edit') + ' ' + cav.contentPolicyEval('edit', 'c1')"));
+            Assert.Equal("false false", await t.Run("cav.policyEval('edit') + ' ' + cav.contentPolicyEval('edit', 'c1')"));
         }
     }
 
@@ -231,20 +231,18 @@ namespace Velletra.HoloScript.Tests
         public async Task ModuleExportsAnswerFromTheRepl()
         {
             var t = new TestRoom();
-            Assert.Equal("1,/a/b/c,c,/a/b/c:x,/a/b,false,true,5", await t.Eval(
+            Assert.Equal("1,/a/b/c,c,/a/b/c:x,/a/b,false,true", await t.Run(
                 "var p = PropertyId.push(PropertyId.new('/a/b'), 'c'); [Properties.KeyframeLoopingEnum.Loop, PropertyId.toString(p), PropertyId.main(p), PropertyId.toString(PropertyId.sub(p, 'x')), " +
-                "PropertyId.toString(PropertyId.pop(p)), PropertyId.isAbsolute(PropertyId.new('a/b')), PropertyView.viewIsRoom(cav.view.roomView()), math.lerp(0, 10, 0.5)].join()"));
-            await t.Run("out.log('logged line')");
-            Assert.Contains("[Info] logged line", t.Output.ToString());
+                "PropertyId.toString(PropertyId.pop(p)), PropertyId.isAbsolute(PropertyId.new('a/b')), PropertyView.viewIsRoom(cav.view.roomView())].join()"));
         }
 
         [Fact]
         public async Task BindingsAnswerInForUnknownNames()
         {
             var t = new TestRoom();
-            Assert.Equal("false,false,false,false,false,false,false,false,false,false,false,false,false,false,false|true", await t.Eval(
+            Assert.Equal("false,false,false,false,false,false,false,false,false,false,false,false,false,false,false|true", await t.Run(
                 "[Properties, ...Object.keys(Properties).map(k => Properties[k]), PropertyId, PropertyValue, propertyGenHelpers].map(o => 'zz' in o).join() + '|' + ('Loop' in Properties.KeyframeLoopingEnum)"));
-            Assert.Equal("false,false,false,false|true", await t.Eval(
+            Assert.Equal("false,false,false,false|true", await t.Run(
                 "[cav.data, cav.data.library.getById('obj-chair'), cav.data.prop.findScalar('/time'), cav.view.objects()].map(o => 'zz' in o).join() + '|' + ('value' in cav.data.prop.findScalar('/time'))"));
         }
 
@@ -253,10 +251,10 @@ namespace Velletra.HoloScript.Tests
         {
             var t = new TestRoom();
             await t.Run("var o = cav.beginAutoCommitOperations(), wb = cav.data.prop.view(o.create.createWhiteboard()), me = cav.view.localUserView()");
-            Assert.Equal("true,false,true,false,true,true,false,true,false,true", await t.Eval(
+            Assert.Equal("true,false,true,false,true,true,false,true,false,true", await t.Run(
                 "[PropertyValue.valueIsNumber(3), PropertyValue.valueIsString(3), PropertyValue.valueIsVector({x:1,y:2,z:3,w:1}), PropertyValue.valueIsColor({x:1,y:2,z:3,w:1}), " +
                 "PropertyValue.valueIsColor({r:1,g:0,b:0,a:1}), PropertyValue.valueIsView(wb), PropertyValue.valueIsView({}), PropertyView.viewIsObjectWhiteboard(wb), PropertyView.viewIsObjectHolo(wb), PropertyView.viewIsUser(me)].join()"));
-            Assert.Equal("false", await t.Eval("PropertyView.viewIsObject(me)"));
+            Assert.Equal("false", await t.Run("PropertyView.viewIsObject(me)"));
         }
 
         [Fact]

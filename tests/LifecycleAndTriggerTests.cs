@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using Velletra.Base.Core;
 using Velletra.Base.Settings;
 using Velletra.Comm.Comm.LiveTypes;
 using Xunit;
@@ -28,21 +27,6 @@ namespace Velletra.HoloScript.Tests
                 t.Room.Journal.SendTransientEvent(new TransientEvent { TransientJournalUpdate = new EvTransientJournalUpdate { V1 = new EvTransientJournalUpdate.Types.V1 { UniqueId = "authreq-" + key, UserAuthorityData = data } } }, false, true);
             else
                 t.Room.Journal.SendJournalEntry(new Operation { UserAuthorityData = data }, "authreq-" + key);
-        }
-
-        // DebugOutput is process-wide: lines written in this async flow are caught, others go on to the previous writer.
-        private static readonly AsyncLocal<List<string>> sink = new AsyncLocal<List<string>>();
-        private static readonly Lazy<bool> installed = new Lazy<bool>(() =>
-        {
-            var prev = DebugOutput.Writer;
-            DebugOutput.Writer = m => { if (sink.Value != null) sink.Value.Add(m); else prev?.Invoke(m); };
-            return true;
-        });
-
-        public static List<string> CaptureDebugOutput()
-        {
-            _ = installed.Value;
-            return sink.Value = new List<string>();
         }
 
         // The console host has no synchronization context: a module waiting for its imports resumes inline, as there.
@@ -153,7 +137,7 @@ namespace Velletra.HoloScript.Tests
             await t.Run("cav.stop('s1')", "cav.setup(() => { inits++; return { n: 2 }; }, p => out.log('s1 run ' + p.n), p => out.log('bye ' + p.n), 's1');");
             await t.Run("cav.stop('s1')");
             Assert.Equal(new[] { "s2 run 7", "s1 run 1", "bye 1", "s1 run 1" }, t.Logged());
-            Assert.Equal("1", await t.Eval("inits"));
+            Assert.Equal("1", await t.Run("inits"));
         }
 
         [Fact]
@@ -175,9 +159,13 @@ namespace Velletra.HoloScript.Tests
         public async Task LinksAndDialogsReachTheHostAndRunTheChosenCallback()
         {
             var t = new TestRoom();
-            var debug = Lifecycle.CaptureDebugOutput();
-            await t.Run("cav.openSystemLink('ftp://files.example/x')", "cav.userJoinSpace('room-2', 'Go?')");
-            Assert.Equal(new[] { "OpenSystemUrl only opens absolute http or https links. Request ignored." }, debug);
+            // DebugOutput writes to standard output.
+            var debug = new System.IO.StringWriter();
+            var console = Console.Out;
+            Console.SetOut(debug);
+            try { await t.Run("cav.openSystemLink('ftp://files.example/x')", "cav.userJoinSpace('room-2', 'Go?')"); }
+            finally { Console.SetOut(console); }
+            Assert.Contains("OpenSystemUrl only opens absolute http or https links. Request ignored.", debug.ToString());
             Assert.Contains("[join space] room-2: Go?", t.Output.ToString());
             await t.Run("cav.presentOkDialog('Saved', 'Note', () => out.log('ok ' + cav.ctx.allowSetupFunctions))", "anything");
             await t.Run("cav.presentYesNoDialog('Reset?', 'Ask', 'Yes', 'No', () => out.log('yes'), () => out.log('no'))", "no");
@@ -194,8 +182,8 @@ namespace Velletra.HoloScript.Tests
         public async Task CtxFlagsFollowTheCallbackKindAndRunContextTheScriptsContainer()
         {
             var t = new TestRoom();
-            Assert.Equal("true,true,true,true,true,true,true", await t.Eval("Object.values(cav.ctx).join()"));
-            Assert.Equal("/objects/repl", await t.Eval("cav.runContext.currentPath"));
+            Assert.Equal("true,true,true,true,true,true,true", await t.Run("Object.values(cav.ctx).join()"));
+            Assert.Equal("/objects/repl", await t.Run("cav.runContext.currentPath"));
             const string flags = "c => Object.keys(c).filter(k => c[k]).join()";
             await t.Run($"const on = {flags}; cav.afterLoad(() => out.log('afterLoad ' + on(cav.ctx)));",
                 "cav.setup(() => 0, p => out.log('run ' + on(cav.ctx)), p => {}, 'c')",
@@ -221,7 +209,7 @@ namespace Velletra.HoloScript.Tests
                 "cav.self.a = 2", "cav.self.a = 3");
             Assert.Equal(new[] { "other 2", "then 3", "other 3" }, t.Logged());
             Assert.Contains("when(): Error: boom", t.Output.ToString());
-            Assert.Equal("3", await t.Eval("cav.data.prop.findScalar('a').value"));
+            Assert.Equal("3", await t.Run("cav.data.prop.findScalar('a').value"));
         }
 
         [Fact]

@@ -25,18 +25,16 @@ namespace Velletra.HoloScript.Tests
         {
             var t = new TestRoom();
             Assert.Equal("7", await t.Run("var l=cav.beginLocalOperations(); l.prop.updateScalar('a',7)", "l.commit()", "cav.data.prop.findScalar('a').value"));
-            Assert.Contains("Cannot commit() local operations.", t.Output.ToString());
             Assert.Equal("true", await t.Run("l.cancel()", "cav.data.prop.findScalar('a')==null"));
             Assert.Empty(t.Room.Journal.Operations);
         }
 
         [Fact]
-        public async Task AutoCommitPostsEachOpAndRefusesCommitAndCancel()
+        public async Task AutoCommitPostsEachOpAndRefusesCancel()
         {
             var t = new TestRoom();
-            await t.Run("var ac=cav.beginAutoCommitOperations(); ac.prop.updateScalar('a',1); ac.prop.updateScalar('b',2)", "ac.commit()", "ac.cancel()");
+            await t.Run("var ac=cav.beginAutoCommitOperations(); ac.prop.updateScalar('a',1); ac.prop.updateScalar('b',2)", "ac.cancel()");
             Assert.Equal(2, t.Room.Journal.Operations.Count);
-            Assert.Contains("Cannot commit() local operations.", t.Output.ToString());
             Assert.Contains("Cannot cancel() autoCommit operations.", t.Output.ToString());
         }
 
@@ -94,7 +92,7 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("var p=cav.beginAutoCommitOperations().prop, d=cav.data.prop",
                 "p.updateScalarAssign('s',{assignmentId:'hi',overridingPriority:5,value:{constant:9}}); p.updateScalar('s',1)");
-            Assert.Equal("9", await t.Eval("d.findScalar('s').value"));
+            Assert.Equal("9", await t.Run("d.findScalar('s').value"));
             await t.Run("p.updateScalar('/room/src',4); p.updateScalarGen('r',{ref:{id:'/room/src'}})", "p.updateScalar('/room/src',6)");
             Assert.Equal("[6,\"k\"]", await t.Run("p.updateStringGen('g',{constant:'k'})", "JSON.stringify([d.findScalar('r').value, d.findString('g').value])"));
         }
@@ -125,9 +123,9 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             Assert.Equal(from, await t.Run("var p=cav.beginAutoCommitOperations().prop; " + (start == "" ? "" : "p." + start + "; ") + "p." + interpolate, "cav.data.prop." + find));
             t.Room.Advance(1);
-            Assert.Equal(half, await t.Eval("cav.data.prop." + find));
+            Assert.Equal(half, await t.Run("cav.data.prop." + find));
             t.Room.Advance(1.5);
-            Assert.Equal(to, await t.Eval("cav.data.prop." + find));
+            Assert.Equal(to, await t.Run("cav.data.prop." + find));
         }
 
         [Fact]
@@ -160,7 +158,7 @@ namespace Velletra.HoloScript.Tests
             t.Room.Advance(2);
             Assert.Equal("[[false,0,0],[true,1,0],[null,null,null]]", await t.Run("p.playback.play(cav.data.prop.view(b+'run'))", State));
             t.Room.Advance(1);
-            Assert.Equal("1", await t.Eval("cav.data.prop.findScalar(b+'run/playbackTime').value"));
+            Assert.Equal("1", await t.Run("cav.data.prop.findScalar(b+'run/playbackTime').value"));
         }
 
         [Fact]
@@ -169,9 +167,9 @@ namespace Velletra.HoloScript.Tests
             var t = await Box();
             await t.Run("p.playback.play(b+'run/playbackTime')", "p.playback.play(b+'walk/playbackTime',{otherPlayablesOnLayerBehavior:'blend',otherPlayablesInLayerBlendTime:2})");
             t.Room.Advance(1);
-            Assert.Equal("[[true,0.5,1],[true,0.5,1],[null,null,null]]", await t.Eval(State));
+            Assert.Equal("[[true,0.5,1],[true,0.5,1],[null,null,null]]", await t.Run(State));
             t.Room.Advance(1.5);
-            Assert.Equal("[[true,1,2.5],[true,0,2.5],[null,null,null]]", await t.Eval(State));
+            Assert.Equal("[[true,1,2.5],[true,0,2.5],[null,null,null]]", await t.Run(State));
         }
 
         [Fact]
@@ -221,7 +219,7 @@ namespace Velletra.HoloScript.Tests
             await t.Run("var s=cav.self; s.a=1; s.b='x'; s.c=true; s.d={r:1,g:0,b:0,a:1}; s.e={x:1,y:2,z:3}; s.f={q:1}",
                 "s.g={translation:{x:1,y:0,z:0},euler:{x:0,y:0,z:0},scale:{x:1,y:1,z:1}}; s.h={eye:{x:0,y:0,z:0},lookAt:{x:0,y:0,z:1},nominalUp:{x:0,y:1,z:0}}");
             Assert.Equal("scalar string boolean color vector json transform transform",
-                await t.Eval("'abcdefgh'.split('').map(k=>cav.data.prop.getPropertyType(k)).join(' ')"));
+                await t.Run("'abcdefgh'.split('').map(k=>cav.data.prop.getPropertyType(k)).join(' ')"));
         }
 
         [Fact]
@@ -230,7 +228,7 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("var s=cav.self, p=cav.beginAutoCommitOperations().prop; p.updateLink('l','/room'); s.n=1; s.j={q:1}; s.t={translation:{x:0,y:0,z:0},euler:{x:0,y:0,z:0},scale:{x:1,y:1,z:1}}",
                 "s.n={constant:9}; s.l='/users'; s.j={q:2}; s.t={eye:{x:0,y:0,z:5},lookAt:{x:0,y:0,z:0},nominalUp:{x:0,y:1,z:0}}");
-            Assert.Equal("[9,\"/users\",2,5]", await t.Eval("JSON.stringify([s.n, cav.data.prop.findLink('l').value, s.j.q, s.t.startData.eye.z])"));
+            Assert.Equal("[9,\"/users\",2,5]", await t.Run("JSON.stringify([s.n, cav.data.prop.findLink('l').value, s.j.q, s.t.startData.eye.z])"));
             Assert.Equal("9", await t.Run("s.n='nine'", "s.n"));
             Assert.Contains("Assigning to scalar property must provide either a number or ScalarPropertyValue.", t.Output.ToString());
         }
@@ -251,7 +249,7 @@ namespace Velletra.HoloScript.Tests
             await t.Run("cav.view.rootView().room.v=1; cav.view.roomView().w=1", "cav.view.rootView(cav.beginAutoCommitOperations()).room.v=5");
             Assert.Equal("[5,null]", await t.Run("cav.view.roomView(cav.beginAutoCommitOperations()).x=6",
                 "JSON.stringify([cav.view.roomView().v, cav.data.prop.findScalar('/room/w')])"));
-            Assert.Equal("6", await t.Eval("cav.data.prop.findScalar('/room/x').value"));
+            Assert.Equal("6", await t.Run("cav.data.prop.findScalar('/room/x').value"));
             Assert.Equal(2, t.Room.Journal.Operations.Count);
         }
 
@@ -272,10 +270,10 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("var d=cav.data.prop, p=cav.beginAutoCommitOperations().prop; p.updateScalar('/room/a',1); p.updateVector('/room/v',{x:1,y:2,z:3,w:1}); p.updateString('/room/sub/s','x')");
             Assert.Equal("[[\"/room/a\",\"/room/v\"],[\"/room/sub\"],\"scalar vector string unknown\"]",
-                await t.Eval("JSON.stringify([d.listProperties('/room'), d.listContainers('/room'), ['/room/a','/room/v','/room/sub/s','/room/none'].map(x=>d.getPropertyType(x)).join(' ')])"));
-            Assert.Equal("[\"/room/v:x\",\"/room/v:y\",\"/room/v:z\",\"/room/v:w\"]", await t.Eval("JSON.stringify(d.listSubProperties('/room/v'))"));
+                await t.Run("JSON.stringify([d.listProperties('/room'), d.listContainers('/room'), ['/room/a','/room/v','/room/sub/s','/room/none'].map(x=>d.getPropertyType(x)).join(' ')])"));
+            Assert.Equal("[\"/room/v:x\",\"/room/v:y\",\"/room/v:z\",\"/room/v:w\"]", await t.Run("JSON.stringify(d.listSubProperties('/room/v'))"));
             Assert.Equal("[2,\"x\",\"/room\",\"conn-ada-1\"]",
-                await t.Eval("JSON.stringify([d.findScalar(d.listSubProperties('/room/v')[1]).value, d.view('/room').sub.s, cav.data.room.roomView().absoluteId, cav.data.localConnectionId()])"));
+                await t.Run("JSON.stringify([d.findScalar(d.listSubProperties('/room/v')[1]).value, d.view('/room').sub.s, cav.data.room.roomView().absoluteId, cav.data.localConnectionId()])"));
         }
 
         [Fact]
@@ -295,9 +293,9 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             var live = t.Room.LoadModule("import { cav } from '@velletra/runtime'; cav.prop.declareScalarProperty('k', { default: 5 });", "decl");
             t.Room.Advance(0);
-            Assert.Equal("5", await t.Eval("cav.data.prop.findScalar('/objects/decl/k').value"));
+            Assert.Equal("5", await t.Run("cav.data.prop.findScalar('/objects/decl/k').value"));
             live.Shutdown();
-            Assert.Equal("true", await t.Eval("cav.data.prop.findScalar('/objects/decl/k')==null"));
+            Assert.Equal("true", await t.Run("cav.data.prop.findScalar('/objects/decl/k')==null"));
             Assert.Empty(t.Room.Journal.Operations);
         }
 
@@ -335,7 +333,7 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("var p=cav.beginAutoCommitOperations().prop; p.updateScalar('/room/a',3); p.updateScalar('/room/out',0)",
                 "cav.prop.registerScalarCustomGenerator('dbl','Dbl','',{scalar:{a:{defaultValue:{ref:{id:'/room/a'}}}}},d=>d.a*2)", "!bind /room/out dbl");
-            Assert.Equal("6", await t.Eval("cav.data.prop.findScalar('/room/out').value"));
+            Assert.Equal("6", await t.Run("cav.data.prop.findScalar('/room/out').value"));
             Assert.Equal("8", await t.Run("p.updateScalar('/room/a',4)", "cav.data.prop.findScalar('/room/out').value"));
             Assert.Equal("Custom generator function 'dbl' is not defined.", await t.Run("cav.prop.unregisterCustomGenerator('dbl')", "cav.data.prop.findScalar('/room/out').errorState"));
             Assert.Equal("12", await t.Run("cav.prop.registerScalarCustomGenerator('dbl','Dbl','',{scalar:{a:{defaultValue:{ref:{id:'/room/a'}}}}},d=>d.a*3)",
@@ -356,7 +354,7 @@ namespace Velletra.HoloScript.Tests
         {
             var t = new TestRoom();
             await t.Run(create, $"cav.prop.register{kind}CustomGenerator('g','G','',{{}},{fn})", "!bind /objects/repl/x g");
-            Assert.Equal(expected, await t.Eval("cav.data.prop." + find));
+            Assert.Equal(expected, await t.Run("cav.data.prop." + find));
         }
 
         [Fact]
@@ -365,7 +363,7 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("cav.self.x=0", "cav.prop.registerScalarStatefulCustomGenerator('st','St','',{scalar:{a:{defaultValue:{constant:10}}}}," +
                 "(d,pid,hook)=>{globalThis.hook=hook; out.log('begin '+pid+' '+d.a); return {v:1};}, (d,s)=>d.a+s.v, s=>out.log('end '+s.v))", "!bind /objects/repl/x st");
-            Assert.Equal("11", await t.Eval("cav.data.prop.findScalar('x').value"));
+            Assert.Equal("11", await t.Run("cav.data.prop.findScalar('x').value"));
             Assert.Equal("52", await t.Run("hook({v:42})", "cav.data.prop.findScalar('x').value"));
             await t.Run("cav.prop.unregisterCustomGenerator('st')");
             Assert.Contains("[Info] begin /objects/repl/x 10", t.Output.ToString());

@@ -32,7 +32,5 @@ namespace Velletra.HoloScript.Tests
             Room.Advance(0);
             return result;
         }
-
-        public async Task<string> Eval(string expression) => await Run(expression);
     }
 }

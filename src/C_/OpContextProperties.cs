@@ -22,7 +22,7 @@ public partial class OpContextProperties : ObjectInstance {
 
     private JsValue updateColorFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateColor(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Color4F,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -40,7 +40,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateColorInterpolateFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 4);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateColorInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Color4F,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -65,7 +65,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateColorGenFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateColorGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -83,7 +83,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateColorGenInterpolateFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 4);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateColorGenInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyValue,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -108,7 +108,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateColorAssignFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateColorAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -126,7 +126,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateColorAssignInterpolateFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 4);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateColorAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -151,7 +151,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue defineBooleanFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 2);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'defineBoolean(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.BooleanPropertyDeclaration)' ({arguments.Length} provided).");
                 case 2: {
@@ -163,7 +163,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateBooleanFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateBoolean(Velletra.Comm.Prop.PropertyId,bool,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -181,7 +181,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateBooleanGenFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateBooleanGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.BooleanPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -199,7 +199,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateBooleanAssignFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateBooleanAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.BooleanPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -217,7 +217,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue defineJsonFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 2);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'defineJson(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.JsonPropertyDeclaration)' ({arguments.Length} provided).");
                 case 2: {
@@ -229,7 +229,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateJsonFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateJson(Velletra.Comm.Prop.PropertyId,Jint.Native.JsValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -247,7 +247,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateJsonGenFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateJsonGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.JsonPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -265,7 +265,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateJsonAssignFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateJsonAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.JsonPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -283,7 +283,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue defineTransformFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 2);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'defineTransform(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.TransformPropertyDeclaration)' ({arguments.Length} provided).");
                 case 2: {
@@ -295,7 +295,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateTransformSrtFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateTransformSrt(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.TransformProp.TransformDataSRT,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -313,7 +313,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateTransformLookatFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 3);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateTransformLookat(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.TransformProp.TransformDataLookAt,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {
@@ -331,7 +331,7 @@ public partial class OpContextProperties : ObjectInstance {
     }
     private JsValue updateTransformSrtInterpolateFunctionImpl(JsValue thisObject, JsValue[] arguments) {
             var overloadSelector = Math.Min(arguments.Length, 4);
-            var n0 = arguments.Length > 0 ? PropertyIdConverters.FromJs(arguments[0]) : null;
+            var n0 = arguments.Length > 0 ? FromJs(arguments[0]) : null;
             switch (overloadSelector) {
                 default: throw new ArgumentException($"Insufficient Argument Count for function 'updateTransformSrtInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.TransformProp.TransformDataSRT,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({arguments.Length} provided).");
                 case 2: {

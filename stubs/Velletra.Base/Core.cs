@@ -5,11 +5,10 @@ using System.Linq;
 
 namespace Velletra.Base.Core
 {
-    // Static logger; the host may replace Writer (default: one line to standard output).
+    // Static logger: one line to standard output.
     public static class DebugOutput
     {
-        public static Action<string> Writer { get; set; } = Console.WriteLine;
-        public static void Info(string message) => Writer?.Invoke(message);
+        public static void Info(string message) => Console.WriteLine(message);
     }
 
     // Runs the given action on the first Dispose.

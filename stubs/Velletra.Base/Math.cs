@@ -13,7 +13,6 @@ namespace Velletra.Base.Math
     public record struct Float3(float X, float Y, float Z)
     {
         public static Float3 Origin => default;
-        public static Float3 Ones => new Float3(1, 1, 1);
         public override string ToString() => $"({X}, {Y}, {Z})";
         public Float4 XYZ0 => new Float4(X, Y, Z, 0);
         public Float4 XYZ1 => new Float4(X, Y, Z, 1);
@@ -22,9 +21,7 @@ namespace Velletra.Base.Math
 
         public static Float3 operator +(Float3 a, Float3 b) => new Float3(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Float3 operator -(Float3 a, Float3 b) => new Float3(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
-        public static Float3 operator -(Float3 a) => new Float3(-a.X, -a.Y, -a.Z);
         public static Float3 operator *(Float3 a, float b) => new Float3(a.X * b, a.Y * b, a.Z * b);
-        public static Float3 operator *(float b, Float3 a) => a * b;
         public static float Dot(Float3 a, Float3 b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         public static Float3 Cross(Float3 a, Float3 b) => new Float3(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         public static Float3 Min(Float3 a, Float3 b) => new Float3(M.Min(a.X, b.X), M.Min(a.Y, b.Y), M.Min(a.Z, b.Z));
@@ -93,16 +90,6 @@ namespace Velletra.Base.Math
             var z = (target - eye).Normalized;
             var x = Float3.Cross(up, z).Normalized;
             return FromColumns(x, Float3.Cross(z, x), z, eye);
-        }
-
-        public Matrix34 Inverse()
-        {
-            Float3 a = Column(0), b = Column(1), c = Column(2);
-            var det = Float3.Dot(a, Float3.Cross(b, c));
-            if (det == 0) return Identity;
-            Float3 r0 = Float3.Cross(b, c) * (1 / det), r1 = Float3.Cross(c, a) * (1 / det), r2 = Float3.Cross(a, b) * (1 / det);
-            var t = Translation;
-            return new Matrix34(new Float4(r0.X, r0.Y, r0.Z, -Float3.Dot(r0, t)), new Float4(r1.X, r1.Y, r1.Z, -Float3.Dot(r1, t)), new Float4(r2.X, r2.Y, r2.Z, -Float3.Dot(r2, t)));
         }
     }
 
@@ -205,13 +192,13 @@ namespace Velletra.Base.Math
         }
     }
 
-    // JS form {x,y,z}.
     // JS form {x,y}.
     public static class Float2_AutoJsConversions
     {
         public static Float2 FromJs(JsValue v, Engine e) => new Float2(JsShape.Num(v, "x", 0), JsShape.Num(v, "y", 0));
     }
 
+    // JS form {x,y,z}.
     public static class Float3_AutoJsConversions
     {
         public static bool JsIs(JsValue v) => JsShape.Has(v, "x", "y", "z");

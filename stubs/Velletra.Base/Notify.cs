@@ -121,11 +121,6 @@ namespace Velletra.Base.Settings
             ItemRemovedEvent?.Invoke(this, item, index);
         }
 
-        public void Clear()
-        {
-            while (l.Count > 0) RemoveAt(l.Count - 1);
-        }
-
         public IEnumerator<T> GetEnumerator() => l.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -1,7 +1,6 @@
 // Stand-in for the platform library Velletra.Base (ProcessSys): written from src's callers.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using Velletra.Base.Core;
 using Velletra.Base.Math;
@@ -15,7 +14,6 @@ namespace Velletra.Base.ProcessSys
         public MessageSeverity Severity { get; }
         public string Text { get; }
         public Exception Exception { get; }
-        public DateTime Time { get; } = DateTime.UtcNow;
 
         public ReportMessage(MessageSeverity severity, string text, Exception exception = null)
         {
@@ -27,18 +25,13 @@ namespace Velletra.Base.ProcessSys
         public override string ToString() => $"[{Severity}] {Text}";
     }
 
-    // Thread-safe message sink. Hosts read Messages (snapshot) or listen to MessageAdded.
+    // Thread-safe message sink. Hosts listen to MessageAdded.
     public class MessagesReport
     {
         private readonly List<ReportMessage> messages = new List<ReportMessage>();
         private readonly List<MessagesReport> writeTo = new List<MessagesReport>();
 
         public event Action<ReportMessage> MessageAdded;
-
-        public IReadOnlyList<ReportMessage> Messages
-        {
-            get { lock (messages) return messages.ToArray(); }
-        }
 
         public void Info(string message) => Add(new ReportMessage(MessageSeverity.Info, message));
         public void Warning(string message) => Add(new ReportMessage(MessageSeverity.Warning, message));
@@ -54,11 +47,6 @@ namespace Velletra.Base.ProcessSys
             }
             MessageAdded?.Invoke(m);
             foreach (var t in targets) t.Add(m);
-        }
-
-        public void Clear()
-        {
-            lock (messages) messages.Clear();
         }
 
         // From now on every message of this report is also written into target (earlier ones are copied over).
@@ -100,11 +88,6 @@ namespace Velletra.Base.ProcessSys
     {
         private readonly List<ProgressStep> steps = new List<ProgressStep>();
 
-        public ProgressStep Current
-        {
-            get { lock (steps) return steps.LastOrDefault(); }
-        }
-
         public IDisposable Push(ProgressStep step)
         {
             lock (steps) steps.Add(step);
@@ -114,8 +97,6 @@ namespace Velletra.Base.ProcessSys
 
     public interface IProcessFeedback
     {
-        MessagesReport Messages { get; }
-        IProgressStack Progress { get; }
     }
 
     public interface IProcessTaskHandle<T>

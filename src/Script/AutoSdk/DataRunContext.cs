@@ -22,7 +22,6 @@ namespace Velletra.HoloScript.Runtime
 			if (v.IsUndefined()) { return false; }
 			if (!v.IsObject()) { return false; }
 			var vObj = v.AsObject();
-			if (vObj.HasOwnProperty("currentPath") && !Velletra.Comm.Prop.PropertyIdConverters.JsIs(vObj.Get("currentPath"))) { return false; }
 			return true;
 		}
 

@@ -8,7 +8,6 @@ using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
-using Jint.Runtime.Modules;
 using System;
 using System.Collections.Generic;
 
@@ -17,10 +16,6 @@ namespace Velletra.HoloScript.Runtime.Op
     public partial class OpContextCreations : ObjectInstance
     {
         public OpContextCreations(Engine eng) : base(eng) { }
-
-        public static void InitStatic(Engine e) { e.SetValue("OpContextCreations", new OpContextCreations(e)); }
-
-        public static void InitModule(ModuleBuilder mb, Engine e) { mb.ExportValue("OpContextCreations", new OpContextCreations(e)); }
 
         public override JsValue Get(JsValue property, JsValue receiver)
         {

@@ -102,11 +102,8 @@ namespace Velletra.Comm.LiveJournal
 
         public LiveJournal(PropertySetManager root)
         {
-            Root = root;
             applier = new OpApplier(this, root);
         }
-
-        public PropertySetManager Root { get; }
 
         // The live (not removed) journal entries, in order.
         public IReadonlyNotifyList<OpInfo<Operation>> Operations => operations;
@@ -117,7 +114,7 @@ namespace Velletra.Comm.LiveJournal
         public LiveJournalKey GetJournalKeyObject(string key)
         {
             key ??= "";
-            if (!keys.TryGetValue(key, out var k)) keys[key] = k = new LiveJournalKey(key);
+            if (!keys.TryGetValue(key, out var k)) keys[key] = k = new LiveJournalKey();
             return k;
         }
 
@@ -221,9 +218,6 @@ namespace Velletra.Comm.LiveJournal
         private readonly List<OpInfo<Operation>> stack = new List<OpInfo<Operation>>();
         private readonly Setting<OpInfo<Operation>> visible = new Setting<OpInfo<Operation>>();
 
-        internal LiveJournalKey(string key) { Key = key; }
-
-        public string Key { get; }
         public IReadonlySetting<OpInfo<Operation>> VisibleOperation => visible;
 
         internal void Push(string id, Operation op)
@@ -382,10 +376,10 @@ namespace Velletra.Comm.LiveJournal
         private void AddUser(ISessionCommunicationUser u)
         {
             if (u?.ConnectionId == null || users.ContainsKey(u.ConnectionId)) return;
-            var user = new ISessionCommunicationUserInfoUser(u);
+            var user = new UserContainerUser();
             user.LatestCoPresence.Value = u;
             var c = root.SearchForContainer(PropertyDefs.UserPropertyGroup(u.ConnectionId));
-            var ctx = c.AddContainerContext(new UserPropertyContainerContext(user, u.ConnectionId));
+            var ctx = c.AddContainerContext(new UserPropertyContainerContext(user));
             var props = new[] { ("type", "user"), ("userId", u.Id ?? ""), ("name", u.Id ?? ""), ("connectionId", u.ConnectionId) }
                 .Select(p => c.DefineStringProperty(p.Item1, p.Item2, null)).ToList();
             foreach (var ctrl in new[] { "rightCtrl", "leftCtrl" }) props.Add(c.GetContainer(ctrl).DefineTransformProperty("transform", null, null));

@@ -243,7 +243,7 @@ namespace Velletra.Comm.LiveJournal
                 ObjectType.KindOneofCase.ChatMessage => ("chatmessage", ""),
                 _ => ("object", ""),
             };
-            var built = Build(PropertyDefs.ObjectContainer(v.NewObjectId), new RootObjectPropertyContainerContext(v.NewObjectId), opId != null, c =>
+            var built = Build(PropertyDefs.ObjectContainer(v.NewObjectId), new RootObjectPropertyContainerContext(), opId != null, c =>
             {
                 var l = new List<IDisposable>
                 {
@@ -297,7 +297,7 @@ namespace Velletra.Comm.LiveJournal
         private IDisposable Drawn(ObjectId on, string newId, string type, bool lasting, Func<PropertySetManager, IEnumerable<IDisposable>> declare)
         {
             var at = Place(on, newId, out var isRoot);
-            return Build(at, isRoot ? new RootObjectPropertyContainerContext(newId) : null, lasting, c => declare(c).Append(Str(c, "type", type)).Append(Str(c, "objecttype", type)).ToList());
+            return Build(at, isRoot ? new RootObjectPropertyContainerContext() : null, lasting, c => declare(c).Append(Str(c, "type", type)).Append(Str(c, "objecttype", type)).ToList());
         }
 
         private IDisposable Line2D(OpLine2d.Types.V1 v, bool lasting) => Drawn(v.ObjectId, v.NewObjectId, "line2d", lasting, c => new[]

@@ -29,14 +29,28 @@ namespace Velletra.Comm.Comm.LiveTypes
 		public static implicit operator PbFloat2(Float2 v) => v.ToPb();
 	}
 
-	public partial class OpLine2d { public static partial class Types { public partial class V1 {
-		public RepeatedField<PbFloat2> Points { get => PointsList; set => PbMathConversions.Fill(PointsList, value); }
-	} } }
+	public partial class OpLine2d
+	{
+		public static partial class Types
+		{
+			public partial class V1
+			{
+				public RepeatedField<PbFloat2> Points { get => PointsList; set => PbMathConversions.Fill(PointsList, value); }
+			}
+		}
+	}
 
-	public partial class OpLine3d { public static partial class Types { public partial class V1 {
-		public RepeatedField<PbFloat3> Points { get => PointsList; set => PbMathConversions.Fill(PointsList, value); }
-		public RepeatedField<PbFloat3> Normals { get => NormalsList; set => PbMathConversions.Fill(NormalsList, value); }
-	} } }
+	public partial class OpLine3d
+	{
+		public static partial class Types
+		{
+			public partial class V1
+			{
+				public RepeatedField<PbFloat3> Points { get => PointsList; set => PbMathConversions.Fill(PointsList, value); }
+				public RepeatedField<PbFloat3> Normals { get => NormalsList; set => PbMathConversions.Fill(NormalsList, value); }
+			}
+		}
+	}
 
 	public class OpUserAuthorityDataLive
 	{

@@ -13,21 +13,17 @@ namespace Velletra.Comm.Prop.ContainerContext
     // Marks /objects/<id> as an object root.
     public class RootObjectPropertyContainerContext
     {
-        public RootObjectPropertyContainerContext(string objectId) { ObjectId = objectId; }
-        public string ObjectId { get; }
     }
 
     // Marks /users/<connectionId> as a user.
     public class UserPropertyContainerContext
     {
-        public UserPropertyContainerContext(ISessionCommunicationUserInfoUser user, string connectionId)
+        public UserPropertyContainerContext(UserContainerUser user)
         {
             User = user;
-            ConnectionId = connectionId;
         }
 
-        public ISessionCommunicationUserInfoUser User { get; }
-        public string ConnectionId { get; }
+        public UserContainerUser User { get; }
     }
 
     // Marks an asset container (under /assets); hosts implement it.

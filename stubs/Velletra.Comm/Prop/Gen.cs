@@ -27,17 +27,10 @@ namespace Velletra.Comm.Prop.Gen
     // What a generator may look up. "t" is the time (seconds) since the generator was assigned.
     public interface IGeneratorContext
     {
-        GeneratorContextOptionals Optionals { get; }
         GeneratorFactorySet FactorySet { get; }
         PropertyId PropertyContext { get; }
         IPropertyValue<double> FindScalar(PropertyId propName);
-        IPropertyValue<string> FindString(PropertyId propName);
-        IPropertyValue<Float4> FindVector(PropertyId propName);
-        IPropertyValue<Color4F> FindColor(PropertyId propName);
-        IPropertyValue<bool> FindBoolean(PropertyId propName);
-        IPropertyValue<PropertyId> FindLink(PropertyId propName);
         IPropertyValue<TransformComplete> FindTransform(PropertyId propName);
-        IReadonlySetting<IProperty> FindDependency(PropertyId propName);
         IPropertyValue FindGeneric(PropertyId propName);
         bool FindSelfDefaultValue<T>(out T val);
     }
@@ -75,7 +68,6 @@ namespace Velletra.Comm.Prop.Gen
         }
 
         internal object LastValue { get; set; }
-        public GeneratorContextOptionals Optionals => null;
         public GeneratorFactorySet FactorySet => container?.FactorySet;
         public PropertyId PropertyContext => self ?? container?.AbsoluteId;
 
@@ -144,13 +136,7 @@ namespace Velletra.Comm.Prop.Gen
         }
 
         public IPropertyValue<double> FindScalar(PropertyId p) => WellKnownGeneratorVariables.IsLocalTime(p) ? LocalTime() : Track(container?.SearchForScalarValueSimple(p));
-        public IPropertyValue<string> FindString(PropertyId p) => Track(container?.SearchForStringValueSimple(p));
-        public IPropertyValue<Float4> FindVector(PropertyId p) => Track(container?.SearchForVectorValueSimple(p));
-        public IPropertyValue<Color4F> FindColor(PropertyId p) => Track(container?.SearchForColorValueSimple(p));
-        public IPropertyValue<bool> FindBoolean(PropertyId p) => Track(container?.SearchForBooleanValueSimple(p));
-        public IPropertyValue<PropertyId> FindLink(PropertyId p) => Track(container?.SearchForLinkValueSimple(p));
         public IPropertyValue<TransformComplete> FindTransform(PropertyId p) => Track(container?.SearchForTransformValueSimple(p));
-        public IReadonlySetting<IProperty> FindDependency(PropertyId p) => container?.SearchForGenericProperty(p.WithoutSubId());
         public IPropertyValue FindGeneric(PropertyId p) => WellKnownGeneratorVariables.IsLocalTime(p) ? LocalTime() : Track(container?.SearchForGenericValueSimple(p));
 
         public bool FindSelfDefaultValue<T>(out T val)
@@ -232,9 +218,6 @@ namespace Velletra.Comm.Prop.Gen
     public interface ICustomGeneratorFunction<T>
     {
         void AcquireFunction(ref ICustomFunction<T> fn);
-        IEnumerable<IGenerator> DefaultDependencies { get; }
-        List<CustomGeneratorSubGenEntry> DefaultGenerators { get; }
-        GeneratorTypeMetadata TypeMeta { get; }
     }
 
     public interface ICustomGeneratorFunctionFactory<T, TMeta> : ICustomGeneratorFunction<T>

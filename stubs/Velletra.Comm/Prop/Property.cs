@@ -10,7 +10,6 @@ namespace Velletra.Comm.Prop
 {
     internal interface IAnyPropertyValue : IPropertyValue
     {
-        object CurrentObject { get; }
         IDisposable HookAny(Action a);
     }
 
@@ -71,7 +70,6 @@ namespace Velletra.Comm.Prop
         public IReadonlySetting<TMeta> Meta => meta;
         internal bool IsUnused => decls.Count == 0 && layers.Count == 0;
         protected abstract T KindDefault { get; }
-        object IAnyPropertyValue.CurrentObject => current.Value.ValueOrThrow();
         IDisposable IAnyPropertyValue.HookAny(Action a) => current.Hook(a);
 
         public IDisposable UpdateValue(string assignmentId, int priority, IGenerator<T> generator) => Assign(assignmentId, priority, generator, null);
@@ -213,7 +211,6 @@ namespace Velletra.Comm.Prop
 
         public PropertyId AbsoluteId { get; }
         public IReadonlySetting<Maybe<TS>> Current => current;
-        object IAnyPropertyValue.CurrentObject => current.Value.ValueOrThrow();
         IDisposable IAnyPropertyValue.HookAny(Action a) => current.Hook(a);
     }
 }

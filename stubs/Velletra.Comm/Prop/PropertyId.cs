@@ -98,8 +98,15 @@ namespace Velletra.Comm.Prop
     // JS form of a PropertyId: its string.
     public static class PropertyIdConverters
     {
-        public static bool JsIs(this JsValue v) => v != null && v.IsString();
-        public static PropertyId FromJs(this JsValue v) => v == null || v.IsNull() || v.IsUndefined() ? null : new PropertyId(v.ToString());
+        public static bool JsIs(JsValue v) => v != null && v.IsString();
+        public static PropertyId FromJs(JsValue v) => v == null || v.IsNull() || v.IsUndefined() ? null : new PropertyId(v.ToString());
         public static JsValue ToJs(this PropertyId v, Engine e) => v is null ? JsValue.Null : new JsString(v.ToString());
+    }
+
+    // The same conversions in extension form (value.JsIs(), value.FromJs()).
+    public static class PropertyIdConverterExtensions
+    {
+        public static bool JsIs(this JsValue v) => PropertyIdConverters.JsIs(v);
+        public static PropertyId FromJs(this JsValue v) => PropertyIdConverters.FromJs(v);
     }
 }

@@ -85,14 +85,8 @@ namespace Velletra.Comm.LiveJournal
     }
 
     // A user as seen by the room's user containers; LatestCoPresence is non-null while the user is present.
-    public class ISessionCommunicationUserInfoUser
+    public class UserContainerUser
     {
-        public ISessionCommunicationUserInfoUser(Velletra.Comm.Comm.LiveApi.ISessionCommunicationUser user = null)
-        {
-            User = user;
-        }
-
-        public Velletra.Comm.Comm.LiveApi.ISessionCommunicationUser User { get; }
         public Setting<object> LatestCoPresence { get; } = new Setting<object>();
     }
 }

@@ -8,7 +8,6 @@ using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
-using Jint.Runtime.Modules;
 
 namespace Velletra.HoloScript.Runtime.Op
 {
@@ -16,16 +15,6 @@ namespace Velletra.HoloScript.Runtime.Op
 	{
 		#region Binding
 		public OpContext(Engine eng) : base(eng) { }
-
-		public static void InitStatic(Engine e)
-		{
-			e.SetValue("OpContext", new OpContext(e));
-		}
-
-		public static void InitModule(ModuleBuilder mb, Engine e)
-		{
-			mb.ExportValue("OpContext", new OpContext(e));
-		}
 
 		PropertyDescriptor _prop_property = new PropertyDescriptor("prop", false, true, false);
 		PropertyDescriptor _create_property = new PropertyDescriptor("create", false, true, false);

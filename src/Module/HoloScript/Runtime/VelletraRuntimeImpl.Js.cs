@@ -10,7 +10,6 @@ using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
-using Jint.Runtime.Modules;
 
 namespace Velletra.HoloScript.Runtime
 {
@@ -18,16 +17,6 @@ namespace Velletra.HoloScript.Runtime
 	{
 		#region Binding
 		public VelletraRuntimeImpl(Engine eng) : base(eng) { }
-
-		public static void InitStatic(Engine e)
-		{
-			e.SetValue("VelletraRuntimeImpl", new VelletraRuntimeImpl(e));
-		}
-
-		public static void InitModule(ModuleBuilder mb, Engine e)
-		{
-			mb.ExportValue("VelletraRuntimeImpl", new VelletraRuntimeImpl(e));
-		}
 
 		PropertyDescriptor _data_property = new PropertyDescriptor("data", false, true, false);
 		PropertyDescriptor _view_property = new PropertyDescriptor("view", false, true, false);

@@ -10,17 +10,12 @@ using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
-using Jint.Runtime.Modules;
 
 namespace Velletra.HoloScript.Runtime.Selectors
 {
     public partial class ViewSelectorJsAdapterUsers : ObjectInstance, IViewSelectorJs
     {
         public ViewSelectorJsAdapterUsers(Engine eng) : base(eng) { }
-
-        public static void InitStatic(Engine e) { e.SetValue("ViewSelectorJsAdapterUsers", new ViewSelectorJsAdapterUsers(e)); }
-
-        public static void InitModule(ModuleBuilder mb, Engine e) { mb.ExportValue("ViewSelectorJsAdapterUsers", new ViewSelectorJsAdapterUsers(e)); }
 
         public override JsValue Get(JsValue property, JsValue receiver)
         {

@@ -5,7 +5,6 @@ using Jint.Native.Object;
 using Jint.Runtime;
 using Jint.Runtime.Descriptors;
 using Jint.Runtime.Interop;
-using Jint.Runtime.Modules;
 using System;
 using System.Collections.Generic;
 
@@ -14,10 +13,6 @@ namespace Velletra.HoloScript.Runtime.Web
     public partial class RuntimeWeb : ObjectInstance
     {
         public RuntimeWeb(Engine eng) : base(eng) { }
-
-        public static void InitStatic(Engine e) { e.SetValue("RuntimeWeb", new RuntimeWeb(e)); }
-
-        public static void InitModule(ModuleBuilder mb, Engine e) { mb.ExportValue("RuntimeWeb", new RuntimeWeb(e)); }
 
         public override JsValue Get(JsValue property, JsValue receiver)
         {

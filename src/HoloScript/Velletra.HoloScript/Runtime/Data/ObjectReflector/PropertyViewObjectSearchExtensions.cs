@@ -22,7 +22,7 @@ namespace Velletra.HoloScript.Runtime.Data
                     yield return child;
         }
 
-        public static IEnumerable<PropertySetManager> AllUsers(this PropertySetManager from)
+        public static IEnumerable<PropertySetManager> AllUsers(PropertySetManager from)
         {
             PropertySetManager usersGlob = from.SearchForContainer(JournalInterop.PropertyDefs.UsersGlobals);
 
