@@ -20,17 +20,18 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents
             this.sys = sys;
 
             time = sys.PropertiesRoot.SearchForScalarProperty(WellKnownGeneratorVariables.TimeId);
-            time.Current.Hook(TimeChanged);
+            timeHook = time.Current.Hook(TimeChanged);
         }
 
         private void TimeChanged()
         {
-            foreach(var v in onTime)
+            var current = onTime.ToArray();
+            onTime.Clear();
+
+            foreach(var v in current)
             {
                 v?.Invoke();
             }
-
-            onTime.Clear();
         }
 
         public IDisposable OnNext(Action act)
