@@ -85,7 +85,10 @@ namespace Velletra.HoloScript.Runtime.Selectors
                     (pid, psm, hook) => new IDisposable[]
                     {
                         psm.FindObjectRoot()?.AllChildren?.WatchAdditions(hook),    // if objects are added
-                    });
+                    }.Concat(
+                        from b in psm.FindTransformDescendents(null)
+                        select b.HookProp("parent", hook)                           // if a descendent is reparented
+                    ).ToArray());
 
                 var finalResult = new NotifyDictionaryFiltererDynamic<PropertyId, PropertySetManager>(result.Result,
                     (pid, psm) => 
