@@ -103,7 +103,7 @@ namespace Velletra.HoloScript.Runtime.Data
             if (property == "getByFilename") return __getByFilename_property;
             if (property == "getByType") return __getByType_property;
             if (property == "getById") return __getById_property;
-            return null;
+            return Jint.Runtime.Descriptors.PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(Jint.Native.JsValue property, Jint.Runtime.Descriptors.PropertyDescriptor desc) { throw new InvalidOperationException("Instance does not support setting new properties."); }
