@@ -82,7 +82,7 @@ namespace Velletra.HoloScript.Runtime.Data
             if (property == "meta") return _meta_property;
             if (property == "value") return _value_property;
             if (property == "errorState") return _errorState_property;
-            return null;
+            return Jint.Runtime.Descriptors.PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(Jint.Native.JsValue property, Jint.Runtime.Descriptors.PropertyDescriptor desc) { throw new System.InvalidOperationException("Instance does not support setting new properties."); }
