@@ -34,7 +34,10 @@ namespace Velletra.HoloScript.Runtime.Selectors
             {
                 var container = all.SearchForContainer(new PropertyId(byId));
 
-                if (container.GetPropPathType() == "asset" && (byFilter == null || byFilter(container)))
+                if (container.GetPropPathType() == "asset"
+                    && (byName == null || byName(container.GetName()))
+                    && (byType == null || byType == container.GetStringOf(new PropertyId("assettype")))
+                    && (byFilter == null || byFilter(container)))
                 {
                     yield return container;
                 }
@@ -97,17 +100,17 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         public ViewSelectorSourceAssets WithByName(Func<string,bool> name)
         {
-            return new ViewSelectorSourceAssets(byId, name, byType, byFilter, null);
+            return new ViewSelectorSourceAssets(byId, name, byType, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceAssets WithById(string id)
         {
-            return new ViewSelectorSourceAssets(id, byName, byType, byFilter, null);
+            return new ViewSelectorSourceAssets(id, byName, byType, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceAssets WithByType(string type)
         {
-            return new ViewSelectorSourceAssets(byId, byName, type, byFilter, null);
+            return new ViewSelectorSourceAssets(byId, byName, type, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceAssets WithFilter(Func<PropertySetManager,bool> filt, Func<PropertySetManager,Action,IEnumerable<IDisposable>> bindingMapper)
