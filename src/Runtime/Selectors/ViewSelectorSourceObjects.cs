@@ -34,7 +34,10 @@ namespace Velletra.HoloScript.Runtime.Selectors
             {
                 var container = all.SearchForContainer(new PropertyId(byId));
 
-                if (container.HasContextOfType<Velletra.Comm.Prop.ContainerContext.RootObjectPropertyContainerContext>() && (byFilter == null || byFilter(container)))
+                if (container.HasContextOfType<Velletra.Comm.Prop.ContainerContext.RootObjectPropertyContainerContext>()
+                    && (byName == null || byName(container.GetName()))
+                    && (byType == null || byType == container.GetStringOf(new PropertyId("objecttype")))
+                    && (byFilter == null || byFilter(container)))
                 {
                     yield return container;
                 }
@@ -97,17 +100,17 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         public ViewSelectorSourceObjects WithByName(Func<string,bool> name)
         {
-            return new ViewSelectorSourceObjects(byId, name, byType, byFilter, null);
+            return new ViewSelectorSourceObjects(byId, name, byType, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceObjects WithById(string id)
         {
-            return new ViewSelectorSourceObjects(id, byName, byType, byFilter, null);
+            return new ViewSelectorSourceObjects(id, byName, byType, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceObjects WithByType(string type)
         {
-            return new ViewSelectorSourceObjects(byId, byName, type, byFilter, null);
+            return new ViewSelectorSourceObjects(byId, byName, type, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceObjects WithFilter(Func<PropertySetManager,bool> filt, Func<PropertySetManager,Action,IEnumerable<IDisposable>> bindingMapper)
