@@ -35,7 +35,10 @@ namespace Velletra.HoloScript.Runtime.Selectors
             {
                 var container = all.SearchForContainer(new PropertyId(byConnectionId));
 
-                if (container.GetPropPathType() == "user" && (byFilter == null || byFilter(container)))
+                if (container.GetPropPathType() == "user"
+                    && (byName == null || byName(container.GetName()))
+                    && (byUserId == null || byUserId == container.GetStringOf(new PropertyId("userId")))
+                    && (byFilter == null || byFilter(container)))
                 {
                     yield return container;
                 }
@@ -98,17 +101,17 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         public ViewSelectorSourceUsers WithByConnectionId(string cid)
         {
-            return new ViewSelectorSourceUsers(cid, byUserId, byName, byFilter, null);
+            return new ViewSelectorSourceUsers(cid, byUserId, byName, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceUsers WithByUserId(string uid)
         {
-            return new ViewSelectorSourceUsers(byConnectionId, uid, byName, byFilter, null);
+            return new ViewSelectorSourceUsers(byConnectionId, uid, byName, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceUsers WithByName(Func<string,bool> name)
         {
-            return new ViewSelectorSourceUsers(byConnectionId, byUserId, name, byFilter, null);
+            return new ViewSelectorSourceUsers(byConnectionId, byUserId, name, byFilter, bindingMapper);
         }
 
         public ViewSelectorSourceUsers WithFilter(Func<PropertySetManager,bool> filt, Func<PropertySetManager,Action,IEnumerable<IDisposable>> bindingMapper)
