@@ -42,7 +42,7 @@ namespace Velletra.HoloScript.Runtime.Op
                                 {
                                     Playing = false,
                                     SpeedWhilePlaying = 1.0f,
-                                    StartTime = (float)(atTime ?? sys.ContextualPropertyContext?.SearchForScalarValue(propId)?.Value?.Current.Value.Value ?? 0)
+                                    StartTime = (float)(atTime ?? sys.ContextualPropertyContext?.SearchForScalarValue(sys.ResolvePropertyId(propId))?.Value?.Current.Value.Value ?? 0)
                                 },
                             },
 

@@ -140,7 +140,7 @@ public partial class OpContextProperties : ObjectInstance {
 						By = by ?? new Interpolation(),
 						From = new ScalarPropertyValue
 						{
-							Constant = (float)(this.sys.ContextualPropertyContext?.SearchForScalarValue(propId)?.Value?.Current?.Value.ValueOrThrow()).GetValueOrDefault()
+							Constant = (float)(this.sys.ContextualPropertyContext?.SearchForScalarValue(this.sys.ResolvePropertyId(propId))?.Value?.Current?.Value.ValueOrThrow()).GetValueOrDefault()
 						},
 						To = v.Value,
 						T = new ScalarPropertyValue
@@ -351,7 +351,7 @@ public partial class OpContextProperties : ObjectInstance {
 						By = by ?? new Interpolation(),
 						From = new VectorPropertyValue
 						{
-							Constant = (this.sys.ContextualPropertyContext?.SearchForVectorValue(propId)?.Value?.Current?.Value.ValueOrThrow() ?? Float4.Origin).ToPb()
+							Constant = (this.sys.ContextualPropertyContext?.SearchForVectorValue(this.sys.ResolvePropertyId(propId))?.Value?.Current?.Value.ValueOrThrow() ?? Float4.Origin).ToPb()
 						},
 						To = v.Value,
 						T = new ScalarPropertyValue
