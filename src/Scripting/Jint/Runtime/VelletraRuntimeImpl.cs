@@ -34,7 +34,7 @@ namespace Velletra.HoloScript.Runtime
 
 
         [JsBindProperty]
-        public PropertyId currentPath => ContextContainer.AbsoluteId;
+        public PropertyId currentPath => ContextContainer == null ? default(PropertyId) : ContextContainer.AbsoluteId;
 
         public DataRunContext()
         {
