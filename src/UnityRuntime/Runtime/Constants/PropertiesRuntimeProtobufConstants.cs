@@ -57,14 +57,14 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
         
         public static void InitStatic(Engine e)
         {
-            var PropertiesConstants = new PropertiesRuntimeProtobufConstants(e);
+            var PropertiesConstants = new PropertiesRuntimeProtobufConstants(e, true);
             e.SetValue<PropertiesRuntimeProtobufConstants>("Properties", PropertiesConstants);
         }
 
 
         public static void InitModule(ModuleBuilder mb, Engine e)
         {
-            var PropertiesConstants = new PropertiesRuntimeProtobufConstants(e);
+            var PropertiesConstants = new PropertiesRuntimeProtobufConstants(e, true);
             mb.ExportValue("Properties", PropertiesConstants);
         }
         public override JsValue Get(JsValue property, JsValue receiver)
