@@ -170,16 +170,20 @@ internal static class ProtobufConversions
 
 			case Google.Protobuf.Reflection.FieldType.Int32:
 			case Google.Protobuf.Reflection.FieldType.SInt32:
+			case Google.Protobuf.Reflection.FieldType.SFixed32:
 				return (int)v.AsNumber();
 
 			case Google.Protobuf.Reflection.FieldType.Int64:
 			case Google.Protobuf.Reflection.FieldType.SInt64:
+			case Google.Protobuf.Reflection.FieldType.SFixed64:
 				return (long)v.AsNumber();
 
 			case Google.Protobuf.Reflection.FieldType.UInt32:
+			case Google.Protobuf.Reflection.FieldType.Fixed32:
 				return (uint)v.AsNumber();
 
 			case Google.Protobuf.Reflection.FieldType.UInt64:
+			case Google.Protobuf.Reflection.FieldType.Fixed64:
 				return (ulong)v.AsNumber();
 
 			case Google.Protobuf.Reflection.FieldType.Message:
