@@ -41,7 +41,7 @@ namespace Velletra.HoloScript.Runtime.Op
 				Value = new ColorPropertyValue() {
 					Interp = new ColorPropertyInterpolator() {
 						From = new ColorPropertyValue() {
-							Constant = ( sys.ContextualPropertyContext?.SearchForColorValue( propId )?.Value?.Current?.Value.ValueOrThrow() ?? Base.Math.Color4F.Black )
+							Constant = ( sys.ContextualPropertyContext?.SearchForColorValue( sys.ResolvePropertyId( propId ) )?.Value?.Current?.Value.ValueOrThrow() ?? Base.Math.Color4F.Black )
 								.ToPb()
 						},
 						To = v.Value,
@@ -354,7 +354,7 @@ namespace Velletra.HoloScript.Runtime.Op
 						SetPriority = spa.SetPriority,
 						SetValue = new TransformSet() {
 							InterpSrt = new TransformSetInterpolatorSRT() {
-								From = ( sys.ContextualPropertyContext?.SearchForTransformValue( propId )?.Value?.ValueOrThrow() ).CompleteToSrt().DataToSet(),
+								From = ( sys.ContextualPropertyContext?.SearchForTransformValue( sys.ResolvePropertyId( propId ) )?.Value?.ValueOrThrow() ).CompleteToSrt().DataToSet(),
 								To = spa.SetValue.Srt,
 								By = by ?? new Interpolation(),
 								T = new ScalarPropertyValue() {
@@ -371,7 +371,7 @@ namespace Velletra.HoloScript.Runtime.Op
 						SetPriority = spa.SetPriority,
 						SetValue = new TransformSet() {
 							InterpSqt = new TransformSetInterpolatorSQT() {
-								From = ( sys.ContextualPropertyContext?.SearchForTransformValue( propId )?.Value?.ValueOrThrow() ).CompleteToSqt().DataToSet(),
+								From = ( sys.ContextualPropertyContext?.SearchForTransformValue( sys.ResolvePropertyId( propId ) )?.Value?.ValueOrThrow() ).CompleteToSqt().DataToSet(),
 								To = spa.SetValue.Sqt,
 								By = by ?? new Interpolation(),
 								T = new ScalarPropertyValue() {
@@ -388,7 +388,7 @@ namespace Velletra.HoloScript.Runtime.Op
 						SetPriority = spa.SetPriority,
 						SetValue = new TransformSet() {
 							InterpLook = new TransformSetInterpolatorLookAt() {
-								From = ( sys.ContextualPropertyContext?.SearchForTransformValue( propId )?.Value?.ValueOrThrow() ).CompleteToLookAt().DataToSet(),
+								From = ( sys.ContextualPropertyContext?.SearchForTransformValue( sys.ResolvePropertyId( propId ) )?.Value?.ValueOrThrow() ).CompleteToLookAt().DataToSet(),
 								To = spa.SetValue.Look,
 								By = by ?? new Interpolation(),
 								T = new ScalarPropertyValue() {
