@@ -148,6 +148,9 @@ namespace Velletra.HoloScript.Runtime.Data
             if (cont != null)
                 worldPt = TransformProp.BaseTransformResolver.ResolveWorldMatrixFor(cont).Transform(point);
             
+            if (foundTextureContext == null)
+                return;
+            
             sys.ScriptEnvironment.DebugVisualizer.DebugDrawTexture(foundTextureContext.AbsoluteId, worldPt, id, overrideId, size);
         }
 
