@@ -34,8 +34,8 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
         private Func<TMetadata, bool> assignableFn;
 
         public List<CustomGeneratorSubGenEntry> DefaultGenerators { get { return defaultGenerators; } }
-        protected List<CustomGeneratorSubGenEntry> defaultGenerators;
-        protected List<string> subGeneratorFieldNames;
+        protected List<CustomGeneratorSubGenEntry> defaultGenerators = new List<CustomGeneratorSubGenEntry>();
+        protected List<string> subGeneratorFieldNames = new List<string>();
 
         public GeneratorTypeMetadata TypeMeta { get; }
 
