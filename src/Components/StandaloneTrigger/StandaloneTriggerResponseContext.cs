@@ -95,7 +95,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
             if (property == "then")
                 return __then_property;
 
-            return null;
+            return Jint.Runtime.Descriptors.PropertyDescriptor.Undefined;
         }
 
         protected override void SetOwnProperty(Jint.Native.JsValue property, Jint.Runtime.Descriptors.PropertyDescriptor desc)
