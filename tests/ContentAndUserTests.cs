@@ -242,8 +242,8 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             Assert.Equal("false,false,false,false,false,false,false,false,false,false,false,false,false,false,false|true", await t.Run(
                 "[Properties, ...Object.keys(Properties).map(k => Properties[k]), PropertyId, PropertyValue, propertyGenHelpers].map(o => 'zz' in o).join() + '|' + ('Loop' in Properties.KeyframeLoopingEnum)"));
-            Assert.Equal("false,false,false,false|true", await t.Run(
-                "[cav.data, cav.data.library.getById('obj-chair'), cav.data.prop.findScalar('/time'), cav.view.objects()].map(o => 'zz' in o).join() + '|' + ('value' in cav.data.prop.findScalar('/time'))"));
+            Assert.Equal("false,false,false,false,false,false|true", await t.Run("cav.beginAutoCommitOperations().prop.updateLink('/room/l', '/room')",
+                "[cav.data, cav.data.library, cav.data.library.getById('obj-chair'), cav.data.prop.findScalar('/time'), cav.data.prop.findLink('/room/l'), cav.view.objects()].map(o => 'zz' in o).join() + '|' + ('value' in cav.data.prop.findScalar('/time'))"));
         }
 
         [Fact]

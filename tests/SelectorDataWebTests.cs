@@ -50,6 +50,12 @@ namespace Velletra.HoloScript.Tests
             Assert.Equal("A", await t.Run("ids(cav.view.ofObject(cav.view.object(ia).first()).when(v => v.name == 'Blue Box'))"));
             Assert.Null(await t.Run("cav.view.ofObject(cav.view.object(ia).first()).byName('Blue Box')"));
             Assert.Contains("Cannot call byName() on a non-source", t.Output.ToString());
+            // An id narrowed by name or type still honours them; a filter narrowed by name still follows its tracked properties.
+            Assert.Equal("|", await t.Run("[cav.view.object(ia).byName('Chair'), cav.view.object(ia).byType('whiteboard')].map(ids).join('|')"));
+            await t.Run("o.prop.updateScalar(b + '/speed', 0)", "cav.on({ synced: false }).selectorSet({ bufferedSeconds: 0 }, cav.view.objects().when(v => v.speed > 1, ['speed']).byName('Chair')).then(e => out.log('fast ' + e.allViews.length))");
+            await t.Run("o.prop.updateScalar(b + '/speed', 3)");
+            t.Room.Advance(0.1);
+            Assert.Equal("fast 1", t.Logged().Last());
         }
 
         [Fact]
@@ -63,6 +69,10 @@ namespace Velletra.HoloScript.Tests
                 " w.descendentByType('bolt'), w.children().children(), w.parent(), w.root(), cav.view.ofPart(cav.data.prop.view(a + '/nut')).parent()].map(ids).join('|')"));
             Assert.Equal("Rim Rim A|A/wheel", await t.Run("w.firstEditable(o).name = 'Rim'; w.first().name + ' ' + w.computeViews()[0].name + ' ' + ids(w.map(p => [p.up])) + '|' + ids(cav.view.object(ia).componentByName('rim', {ignoreCase:true}))"));
             Assert.Equal("A/hub|", await t.Run("[cav.view.ofParts([cav.data.prop.view(a + '/wheel'), cav.data.prop.view(a)]).children(), cav.view.ofPart(cav.data.prop.view(a)).children()].map(ids).join('|')"));
+            // A live descendent selector drops a part once it is reparented elsewhere.
+            await t.Run("cav.on({ synced: false }).selectorSet({ bufferedSeconds: 0 }, w.descendents()).then(e => out.log('parts ' + ids({resolve: () => e.allViews})))", "o.prop.updateLink(a + '/hub/parent', a)");
+            t.Room.Advance(0.1);
+            Assert.Equal("parts A/wheel", t.Logged().Last());
         }
 
         [Fact]
@@ -74,6 +84,7 @@ namespace Velletra.HoloScript.Tests
                 await t.Run("[cav.view.users(), cav.view.usersByName('user-bo'), cav.view.userByConnectionId('conn-bo-7'), cav.view.userByUserId('user-ada'), cav.view.localUser()," +
                 " cav.view.usersByName('bo'), cav.view.usersByName('USER', {allowNonExact:true, ignoreCase:true}), cav.view.users().byUserId('user-bo')," +
                 " cav.view.users().byConnectionId('conn-ada-1'), cav.view.users().when(u => u.userId == 'user-bo'), cav.view.ofUser(cav.view.localUserView())].map(ids).join('|')"));
+            Assert.Equal("|", await t.Run("[cav.view.userByConnectionId('conn-bo-7').byName('user-ada'), cav.view.userByConnectionId('conn-bo-7').byUserId('user-ada')].map(ids).join('|')"));
             Assert.Equal("/users/conn-ada-1/rightCtrl,/users/conn-bo-7/rightCtrl", await t.Run("ids(cav.view.users().map(u => [u.rightCtrl]))"));
             Assert.Null(await t.Run("cav.view.localUser().asUser().byName('user-ada')"));
             Assert.Contains("byName() not available on non source users", t.Output.ToString());
@@ -91,7 +102,7 @@ namespace Velletra.HoloScript.Tests
                 await t.Run("[cav.view.assets(), cav.view.assetsByName('Brick'), cav.view.assetsByName('brick', {allowNonExact:true, ignoreCase:true}), cav.view.assetsByType('texture')," +
                 " cav.view.asset('tex1'), cav.view.asset('nope'), cav.view.assets().byType('material'), cav.view.ofAsset(cav.data.prop.view('/assets/tex1'))].map(ids).join('|')"));
             Assert.Equal("Tiles Tiles /assets/tex1", await t.Run("cav.view.asset('tex1').firstEditable(o).name = 'Tiles'; cav.view.asset('tex1').first().name + ' ' + cav.view.assets().computeViews()[0].name + ' ' + ids(cav.view.assets().map(v => v.assettype == 'texture' ? [v] : []))"));
-            Assert.Equal("/assets/mat1|/assets/mat1", await t.Run("[cav.view.assets().byName('Brick'), cav.view.assets().when(v => v.assettype == 'material')].map(ids).join('|')"));
+            Assert.Equal("/assets/mat1|/assets/mat1||", await t.Run("[cav.view.assets().byName('Brick'), cav.view.assets().when(v => v.assettype == 'material'), cav.view.asset('tex1').byType('material'), cav.view.asset('tex1').byName('Brick')].map(ids).join('|')"));
         }
 
         [Fact]
@@ -176,7 +187,7 @@ namespace Velletra.HoloScript.Tests
             var t = new TestRoom();
             await t.Run("var o = cav.beginAutoCommitOperations(), a = o.create.createObject('box'); o.prop.updateTransformSrt(a + '/transform', {translation:{x:1,y:2,z:3}, scale:{x:2,y:2,z:2}})",
                 "var d = cav.debugVisualizers, red = {r:1,g:0,b:0,a:1}; d.debugSphere(cav.data.prop.view(a), {x:1,y:0,z:0}, 's1', red); d.debugSphere(null, {x:1,y:0,z:0}, 's2', red, 0.5, false)",
-                "d.debugPlane(a, {x:0,y:0,z:0}, {x:0,y:1,z:0}, 'p', red); d.debugRay(a, {x:0,y:0,z:0}, {x:0,y:0,z:1}, 'r', red); d.debugDrawTexture(a, {x:0,y:1,z:0}, a, 't', red, 1)");
+                "d.debugPlane(a, {x:0,y:0,z:0}, {x:0,y:1,z:0}, 'p', red); d.debugRay(a, {x:0,y:0,z:0}, {x:0,y:0,z:1}, 'r', red); d.debugDrawTexture(a, {x:0,y:1,z:0}, a, 't', red, 1); d.debugDrawTexture(a, {x:0,y:1,z:0}, undefined, 'none', red, 1)");
             var id = await t.Run("a");
             var output = t.Output.ToString();
             Assert.Contains("[debug] sphere s1 at (3, 2, 3)", output);
@@ -184,6 +195,8 @@ namespace Velletra.HoloScript.Tests
             Assert.Contains("[debug] plane p at (1, 2, 3) normal (0, 2, 0)", output);
             Assert.Contains("[debug] ray r from (1, 2, 3) to (1, 2, 5)", output);
             Assert.Contains($"[debug] texture t of {id} at (1, 4, 3) size 1", output);
+            Assert.DoesNotContain("texture none", output);
+            Assert.DoesNotContain("Error", output);
         }
     }
 
