@@ -20,8 +20,7 @@ namespace Velletra.HoloScript.Host
 
         public ITrigger Interaction(ScriptingSystem sys, InteractionTrigger trigger, ViewSelector focus)
         {
-            var t = new PointerInteractionTrigger(sys, trigger, focus, triggers);
-            return t;
+            return new PointerInteractionTrigger(sys, trigger, focus, triggers);
         }
 
         public ITrigger Timer(ScriptingSystem sys, TimerTrigger trigger) => null;

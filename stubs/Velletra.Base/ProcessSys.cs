@@ -143,8 +143,7 @@ namespace Velletra.Base.ProcessSys
             {
                 using (RootStep != null ? progress.Push(RootStep) : null)
                 {
-                    var r = await work(this);
-                    tcs.TrySetResult(r);
+                    tcs.TrySetResult(await work(this));
                 }
             }
             catch (Exception e)

@@ -347,7 +347,7 @@ namespace Velletra.Comm.LiveJournal
         private readonly PropertySetManager root;
         private readonly Dictionary<string, IDisposable> users = new Dictionary<string, IDisposable>();
         private readonly List<IDisposable> hooks = new List<IDisposable>();
-        private IDisposable localId;
+        private IDisposable localConnectionIdProperty;
 
         public RoomUsers(PropertySetManager root, ISessionCommunicationUserInfo info)
         {
@@ -355,11 +355,11 @@ namespace Velletra.Comm.LiveJournal
             hooks.Add(info.LocalCommUser.Bind((n, o) =>
             {
                 if (o != null) RemoveUser(o.ConnectionId);
-                localId?.Dispose();
-                localId = null;
+                localConnectionIdProperty?.Dispose();
+                localConnectionIdProperty = null;
                 if (n == null) return;
                 AddUser(n);
-                localId = root.SearchForContainer(PropertyDefs.UsersGlobals).DefineStringProperty("localConnectionId", n.ConnectionId ?? "", null);
+                localConnectionIdProperty = root.SearchForContainer(PropertyDefs.UsersGlobals).DefineStringProperty("localConnectionId", n.ConnectionId ?? "", null);
             }));
             foreach (var u in info.ConnectedUsers) AddUser(u);
             NotifyListItemHandler<ISessionCommunicationRemoteUser> added = (l, u, i) => AddUser(u);
@@ -397,7 +397,7 @@ namespace Velletra.Comm.LiveJournal
         {
             foreach (var h in hooks) h.Dispose();
             foreach (var id in users.Keys.ToList()) RemoveUser(id);
-            localId?.Dispose();
+            localConnectionIdProperty?.Dispose();
         }
     }
 }

@@ -155,10 +155,10 @@ namespace Velletra.Comm.LiveJournal
         };
 
         // A new property gets its assignment before it is announced in the tree.
-        private IDisposable Update(OpUpdatePropertyValue.Types.V1 v, object tag, bool up)
+        private IDisposable Update(OpUpdatePropertyValue.Types.V1 v, object tag, bool upPrioritize)
         {
             var p = Target(v, true);
-            var d = Assign(p, v, tag, tag != null && up);
+            var d = Assign(p, v, tag, tag != null && upPrioritize);
             p.Container.Attach(p);
             return d;
         }

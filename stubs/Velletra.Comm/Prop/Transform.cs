@@ -463,18 +463,17 @@ namespace Velletra.Comm.Prop.TransformProp
             var tc = new TransformComplete(start);
             var u = o?.Get("updates");
             if (u is ObjectInstance arr && arr.IsArray())
-                for (uint i = 0; i < TypeConverterLength(arr); i++) tc.updates.Add(arr.Get(i.ToString()));
+                for (uint i = 0; i < ArrayLength(arr); i++) tc.updates.Add(arr.Get(i.ToString()));
             return tc;
         }
 
-        private static uint TypeConverterLength(ObjectInstance arr) => (uint)Jint.Runtime.TypeConverter.ToNumber(arr.Get("length"));
+        private static uint ArrayLength(ObjectInstance arr) => (uint)Jint.Runtime.TypeConverter.ToNumber(arr.Get("length"));
 
         public static JsValue ToJs(this TransformComplete v, Engine e)
         {
             if (v == null) return JsValue.Null;
             var o = new JsObject(e);
-            var sd = v.startData is TransformDataLookAt l ? l.ToJs(e) : v.CompleteToSrt().ToJs(e);
-            o.Set("startData", sd);
+            o.Set("startData", v.startData is TransformDataLookAt l ? l.ToJs(e) : v.CompleteToSrt().ToJs(e));
             o.Set("updates", new Jint.Native.JsArray(e));
             return o;
         }
