@@ -143,7 +143,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 var argument0 = arguments[0];
                 if (argument0 is Jint.Native.Function.Function argument0Function)
                 {
-                    argumentCasted0 = darg0 => Jint.JsValueExtensions.Call((Jint.Native.JsValue)argument0Function, new Jint.Native.JsValue[] { darg0 ?? Jint.Native.JsValue.Undefined }).AsBoolean();
+                    argumentCasted0 = darg0 => Jint.JsValueExtensions.Call(argument0Function, new Jint.Native.JsValue[] { darg0 ?? Jint.Native.JsValue.Undefined }).AsBoolean();
                 }
                 else
                 {
@@ -164,7 +164,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 var argument0 = arguments[0];
                 if (argument0 is Jint.Native.Function.Function argument0Function)
                 {
-                    argumentCasted0 = darg0 => Jint.JsValueExtensions.Call((Jint.Native.JsValue)argument0Function, new Jint.Native.JsValue[] { darg0 ?? Jint.Native.JsValue.Undefined }).AsBoolean();
+                    argumentCasted0 = darg0 => Jint.JsValueExtensions.Call(argument0Function, new Jint.Native.JsValue[] { darg0 ?? Jint.Native.JsValue.Undefined }).AsBoolean();
                 }
                 else
                 {
@@ -185,7 +185,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 var argument0 = arguments[0];
                 if (argument0 is Jint.Native.Function.Function argument0Function)
                 {
-                    argumentCasted0 = darg0 => Jint.JsValueExtensions.Call((Jint.Native.JsValue)argument0Function, new Jint.Native.JsValue[] { darg0 ?? Jint.Native.JsValue.Undefined });
+                    argumentCasted0 = darg0 => Jint.JsValueExtensions.Call(argument0Function, new Jint.Native.JsValue[] { darg0 ?? Jint.Native.JsValue.Undefined });
                 }
                 else
                 {

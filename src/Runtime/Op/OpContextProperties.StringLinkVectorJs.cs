@@ -13,27 +13,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateScalarAssignFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
+      int overloadSelector = 0;
       PropertyId propertyId = null;
-      num = 1;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      ScalarPropertyAssignment propertyAssignment = (ScalarPropertyAssignment) null;
-      num = 2;
+      ScalarPropertyAssignment propertyAssignment = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyAssignment = ProtobufConversions.FromJs<ScalarPropertyAssignment>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateScalarAssign(propertyId, propertyAssignment, (OpOptions) null);
+          thisOpContextProperties.updateScalarAssign(propertyId, propertyAssignment, null);
           break;
         default:
           thisOpContextProperties.updateScalarAssign(propertyId, propertyAssignment, opOptions);
@@ -47,36 +47,36 @@ namespace Velletra.HoloScript.Runtime.Op
       JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
+      int overloadSelector = 0;
       PropertyId propertyId = null;
-      num = 1;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      ScalarPropertyAssignment assignment = (ScalarPropertyAssignment) null;
-      num = 2;
+      ScalarPropertyAssignment assignment = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateScalarAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       assignment = ProtobufConversions.FromJs<ScalarPropertyAssignment>(arguments[1]);
-      Interpolation interpolation = (Interpolation) null;
+      Interpolation interpolation = null;
       if (arguments.Length > 2)
       {
         interpolation = ProtobufConversions.FromJs<Interpolation>(arguments[2]);
-        num = 3;
+        overloadSelector = 3;
       }
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 3)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[3], this.Engine);
-        num = 4;
+        overloadSelector = 4;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateScalarAssignInterpolate(propertyId, assignment, (Interpolation) null, (OpOptions) null);
+          thisOpContextProperties.updateScalarAssignInterpolate(propertyId, assignment, null, null);
           break;
         case 3:
-          thisOpContextProperties.updateScalarAssignInterpolate(propertyId, assignment, interpolation, (OpOptions) null);
+          thisOpContextProperties.updateScalarAssignInterpolate(propertyId, assignment, interpolation, null);
           break;
         default:
           thisOpContextProperties.updateScalarAssignInterpolate(propertyId, assignment, interpolation, opOptions);
@@ -88,13 +88,13 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue defineStringFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      PropertyId propertyId = (PropertyId) null;
+      PropertyId propertyId = null;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineString(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineString(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyDeclaration)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      StringPropertyDeclaration declaration = (StringPropertyDeclaration) null;
+      StringPropertyDeclaration declaration = null;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineString(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineString(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyDeclaration)' ({0} provided).", arguments.Length));
       declaration = ProtobufConversions.FromJs<StringPropertyDeclaration>(arguments[1]);
       thisOpContextProperties.defineString(propertyId, declaration);
       return JsValue.Undefined;
@@ -103,27 +103,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateStringFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateString(Velletra.Comm.Prop.PropertyId,string,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateString(Velletra.Comm.Prop.PropertyId,string,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      string propertyValue = (string) null;
-      num = 2;
+      string propertyValue = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateString(Velletra.Comm.Prop.PropertyId,string,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateString(Velletra.Comm.Prop.PropertyId,string,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyValue = arguments[1].IsString() ? arguments[1].AsString() : (string) null;
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateString(propertyId, propertyValue, (OpOptions) null);
+          thisOpContextProperties.updateString(propertyId, propertyValue, null);
           break;
         default:
           thisOpContextProperties.updateString(propertyId, propertyValue, opOptions);
@@ -135,27 +135,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateStringGenFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      StringPropertyValue propertyValue = (StringPropertyValue) null;
-      num = 2;
+      StringPropertyValue propertyValue = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyValue = ProtobufConversions.FromJs<StringPropertyValue>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateStringGen(propertyId, propertyValue, (OpOptions) null);
+          thisOpContextProperties.updateStringGen(propertyId, propertyValue, null);
           break;
         default:
           thisOpContextProperties.updateStringGen(propertyId, propertyValue, opOptions);
@@ -167,27 +167,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateStringAssignFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      StringPropertyAssignment propertyAssignment = (StringPropertyAssignment) null;
-      num = 2;
+      StringPropertyAssignment propertyAssignment = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateStringAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.StringPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyAssignment = ProtobufConversions.FromJs<StringPropertyAssignment>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateStringAssign(propertyId, propertyAssignment, (OpOptions) null);
+          thisOpContextProperties.updateStringAssign(propertyId, propertyAssignment, null);
           break;
         default:
           thisOpContextProperties.updateStringAssign(propertyId, propertyAssignment, opOptions);
@@ -199,13 +199,13 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue defineLinkFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      PropertyId propertyId = (PropertyId) null;
+      PropertyId propertyId = null;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyDeclaration)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      LinkPropertyDeclaration declaration = (LinkPropertyDeclaration) null;
+      LinkPropertyDeclaration declaration = null;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyDeclaration)' ({0} provided).", arguments.Length));
       declaration = ProtobufConversions.FromJs<LinkPropertyDeclaration>(arguments[1]);
       thisOpContextProperties.defineLink(propertyId, declaration);
       return JsValue.Undefined;
@@ -214,30 +214,30 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateLinkFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId1 = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.PropertyId,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
-      propertyId1 = PropertyIdConverters.FromJs(arguments[0]);
-      PropertyId propertyId2 = (PropertyId) null;
-      num = 2;
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.PropertyId,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
+      propertyId = PropertyIdConverters.FromJs(arguments[0]);
+      PropertyId linkTarget = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.PropertyId,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
-      propertyId2 = PropertyIdConverters.FromJs(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLink(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Prop.PropertyId,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
+      linkTarget = PropertyIdConverters.FromJs(arguments[1]);
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateLink(propertyId1, propertyId2, (OpOptions) null);
+          thisOpContextProperties.updateLink(propertyId, linkTarget, null);
           break;
         default:
-          thisOpContextProperties.updateLink(propertyId1, propertyId2, opOptions);
+          thisOpContextProperties.updateLink(propertyId, linkTarget, opOptions);
           break;
       }
       return JsValue.Undefined;
@@ -246,27 +246,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateLinkGenFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      LinkPropertyValue propertyValue = (LinkPropertyValue) null;
-      num = 2;
+      LinkPropertyValue propertyValue = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyValue = ProtobufConversions.FromJs<LinkPropertyValue>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateLinkGen(propertyId, propertyValue, (OpOptions) null);
+          thisOpContextProperties.updateLinkGen(propertyId, propertyValue, null);
           break;
         default:
           thisOpContextProperties.updateLinkGen(propertyId, propertyValue, opOptions);
@@ -278,27 +278,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateLinkAssignFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      LinkPropertyAssignment propertyAssignment = (LinkPropertyAssignment) null;
-      num = 2;
+      LinkPropertyAssignment propertyAssignment = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateLinkAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.LinkPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyAssignment = ProtobufConversions.FromJs<LinkPropertyAssignment>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateLinkAssign(propertyId, propertyAssignment, (OpOptions) null);
+          thisOpContextProperties.updateLinkAssign(propertyId, propertyAssignment, null);
           break;
         default:
           thisOpContextProperties.updateLinkAssign(propertyId, propertyAssignment, opOptions);
@@ -310,13 +310,13 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue defineVectorFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      PropertyId propertyId = (PropertyId) null;
+      PropertyId propertyId = null;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineVector(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineVector(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyDeclaration)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      VectorPropertyDeclaration declaration = (VectorPropertyDeclaration) null;
+      VectorPropertyDeclaration declaration = null;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineVector(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineVector(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyDeclaration)' ({0} provided).", arguments.Length));
       declaration = ProtobufConversions.FromJs<VectorPropertyDeclaration>(arguments[1]);
       thisOpContextProperties.defineVector(propertyId, declaration);
       return JsValue.Undefined;
@@ -325,28 +325,28 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateVectorFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVector(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVector(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
       Float4 float4;
       float4 = new Float4();
-      num = 2;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVector(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVector(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       float4 = Float4_AutoJsConversions.FromJs(arguments[1], this.Engine);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateVector(propertyId, float4, (OpOptions) null);
+          thisOpContextProperties.updateVector(propertyId, float4, null);
           break;
         default:
           thisOpContextProperties.updateVector(propertyId, float4, opOptions);
@@ -360,37 +360,37 @@ namespace Velletra.HoloScript.Runtime.Op
       JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
       Float4 float4;
       float4 = new Float4();
-      num = 2;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Base.Math.Float4,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       float4 = Float4_AutoJsConversions.FromJs(arguments[1], this.Engine);
-      Interpolation interpolation = (Interpolation) null;
+      Interpolation interpolation = null;
       if (arguments.Length > 2)
       {
         interpolation = ProtobufConversions.FromJs<Interpolation>(arguments[2]);
-        num = 3;
+        overloadSelector = 3;
       }
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 3)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[3], this.Engine);
-        num = 4;
+        overloadSelector = 4;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateVectorInterpolate(propertyId, float4, (Interpolation) null, (OpOptions) null);
+          thisOpContextProperties.updateVectorInterpolate(propertyId, float4, null, null);
           break;
         case 3:
-          thisOpContextProperties.updateVectorInterpolate(propertyId, float4, interpolation, (OpOptions) null);
+          thisOpContextProperties.updateVectorInterpolate(propertyId, float4, interpolation, null);
           break;
         default:
           thisOpContextProperties.updateVectorInterpolate(propertyId, float4, interpolation, opOptions);
@@ -402,27 +402,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateVectorGenFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      VectorPropertyValue propertyValue = (VectorPropertyValue) null;
-      num = 2;
+      VectorPropertyValue propertyValue = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGen(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyValue = ProtobufConversions.FromJs<VectorPropertyValue>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateVectorGen(propertyId, propertyValue, (OpOptions) null);
+          thisOpContextProperties.updateVectorGen(propertyId, propertyValue, null);
           break;
         default:
           thisOpContextProperties.updateVectorGen(propertyId, propertyValue, opOptions);
@@ -436,36 +436,36 @@ namespace Velletra.HoloScript.Runtime.Op
       JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGenInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGenInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      VectorPropertyValue vector = (VectorPropertyValue) null;
-      num = 2;
+      VectorPropertyValue vector = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGenInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorGenInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyValue,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       vector = ProtobufConversions.FromJs<VectorPropertyValue>(arguments[1]);
-      Interpolation interpolation = (Interpolation) null;
+      Interpolation interpolation = null;
       if (arguments.Length > 2)
       {
         interpolation = ProtobufConversions.FromJs<Interpolation>(arguments[2]);
-        num = 3;
+        overloadSelector = 3;
       }
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 3)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[3], this.Engine);
-        num = 4;
+        overloadSelector = 4;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateVectorGenInterpolate(propertyId, vector, (Interpolation) null, (OpOptions) null);
+          thisOpContextProperties.updateVectorGenInterpolate(propertyId, vector, null, null);
           break;
         case 3:
-          thisOpContextProperties.updateVectorGenInterpolate(propertyId, vector, interpolation, (OpOptions) null);
+          thisOpContextProperties.updateVectorGenInterpolate(propertyId, vector, interpolation, null);
           break;
         default:
           thisOpContextProperties.updateVectorGenInterpolate(propertyId, vector, interpolation, opOptions);
@@ -477,27 +477,27 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue updateVectorAssignFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      VectorPropertyAssignment propertyAssignment = (VectorPropertyAssignment) null;
-      num = 2;
+      VectorPropertyAssignment propertyAssignment = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssign(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyAssignment = ProtobufConversions.FromJs<VectorPropertyAssignment>(arguments[1]);
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 2)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[2], this.Engine);
-        num = 3;
+        overloadSelector = 3;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateVectorAssign(propertyId, propertyAssignment, (OpOptions) null);
+          thisOpContextProperties.updateVectorAssign(propertyId, propertyAssignment, null);
           break;
         default:
           thisOpContextProperties.updateVectorAssign(propertyId, propertyAssignment, opOptions);
@@ -511,36 +511,36 @@ namespace Velletra.HoloScript.Runtime.Op
       JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      int num = 0;
-      PropertyId propertyId = (PropertyId) null;
-      num = 1;
+      int overloadSelector = 0;
+      PropertyId propertyId = null;
+      overloadSelector = 1;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      VectorPropertyAssignment propertyAssignment = (VectorPropertyAssignment) null;
-      num = 2;
+      VectorPropertyAssignment propertyAssignment = null;
+      overloadSelector = 2;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'updateVectorAssignInterpolate(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.VectorPropertyAssignment,Velletra.Comm.Comm.LiveTypes.Interpolation,Velletra.HoloScript.Runtime.Op.OpOptions)' ({0} provided).", arguments.Length));
       propertyAssignment = ProtobufConversions.FromJs<VectorPropertyAssignment>(arguments[1]);
-      Interpolation interpolation = (Interpolation) null;
+      Interpolation interpolation = null;
       if (arguments.Length > 2)
       {
         interpolation = ProtobufConversions.FromJs<Interpolation>(arguments[2]);
-        num = 3;
+        overloadSelector = 3;
       }
-      OpOptions opOptions = (OpOptions) null;
+      OpOptions opOptions = null;
       if (arguments.Length > 3)
       {
         opOptions = OpOptions_AutoJsConversions.FromJs(arguments[3], this.Engine);
-        num = 4;
+        overloadSelector = 4;
       }
-      switch (num)
+      switch (overloadSelector)
       {
         case 2:
-          thisOpContextProperties.updateVectorAssignInterpolate(propertyId, propertyAssignment, (Interpolation) null, (OpOptions) null);
+          thisOpContextProperties.updateVectorAssignInterpolate(propertyId, propertyAssignment, null, null);
           break;
         case 3:
-          thisOpContextProperties.updateVectorAssignInterpolate(propertyId, propertyAssignment, interpolation, (OpOptions) null);
+          thisOpContextProperties.updateVectorAssignInterpolate(propertyId, propertyAssignment, interpolation, null);
           break;
         default:
           thisOpContextProperties.updateVectorAssignInterpolate(propertyId, propertyAssignment, interpolation, opOptions);
@@ -552,13 +552,13 @@ namespace Velletra.HoloScript.Runtime.Op
     private JsValue defineColorFunctionImpl(JsValue thisObject, JsValue[] arguments)
     {
       OpContextProperties thisOpContextProperties = this;
-      PropertyId propertyId = (PropertyId) null;
+      PropertyId propertyId = null;
       if (arguments.Length == 0)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineColor(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineColor(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyDeclaration)' ({0} provided).", arguments.Length));
       propertyId = PropertyIdConverters.FromJs(arguments[0]);
-      ColorPropertyDeclaration declaration = (ColorPropertyDeclaration) null;
+      ColorPropertyDeclaration declaration = null;
       if (arguments.Length <= 1)
-        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineColor(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyDeclaration)' ({0} provided).", (object) arguments.Length));
+        throw new ArgumentException(string.Format("Insufficient Argument Count for function 'defineColor(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ColorPropertyDeclaration)' ({0} provided).", arguments.Length));
       declaration = ProtobufConversions.FromJs<ColorPropertyDeclaration>(arguments[1]);
       thisOpContextProperties.defineColor(propertyId, declaration);
       return JsValue.Undefined;
