@@ -277,10 +277,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         private JsValue firstFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            JsValue clrReturnVal = default(PropertyView);
-             clrReturnVal = first();
-
-            return clrReturnVal ?? Undefined;
+            return first() ?? Undefined;
         }
 
         private JsValue firstEditableFunctionImpl(JsValue thisObject, JsValue[] arguments)
@@ -288,17 +285,14 @@ namespace Velletra.HoloScript.Runtime.Selectors
             OpContext clrops0 = default;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'firstEditable(Velletra.HoloScript.Runtime.Op.OpContext)' ({arguments.Length} provided)."); }
             clrops0 = arguments[0] as OpContext;
-            JsValue clrReturnVal = default(PropertyView);
-             clrReturnVal = firstEditable(clrops0);
-
-            return clrReturnVal ?? Undefined;
+            return firstEditable(clrops0) ?? Undefined;
         }
 
         private JsValue mapFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, Velletra.HoloScript.Runtime.Data.PropertyView[]> mapper = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'map(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, Velletra.HoloScript.Runtime.Data.PropertyView[]>,Velletra.Comm.Prop.PropertyId[])' ({arguments.Length} provided)."); }
             {
                 var jsArg0 = arguments[0];
@@ -320,7 +314,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
             var arrayClrDelegReturnVal = clrDelegReturnVal.AsArray();
             var clrDelegReturnValArr = new Velletra.HoloScript.Runtime.Data.PropertyView[(int)arrayClrDelegReturnVal.Length];
-            for (int arrayClrDelegReturnValIter = 0; arrayClrDelegReturnValIter < (uint)arrayClrDelegReturnVal.Length; arrayClrDelegReturnValIter++)
+            for (int arrayClrDelegReturnValIter = 0; arrayClrDelegReturnValIter < arrayClrDelegReturnVal.Length; arrayClrDelegReturnValIter++)
             {
                 var itemarrayClrDelegReturnVal = arrayClrDelegReturnVal.Get(arrayClrDelegReturnValIter) as Velletra.HoloScript.Runtime.Data.PropertyView;
                 clrDelegReturnValArr[arrayClrDelegReturnValIter] = itemarrayClrDelegReturnVal;
@@ -338,16 +332,15 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
                 var arrayarg1 = arguments[1].AsArray();
                 var arg1Arr = new Velletra.Comm.Prop.PropertyId[(int)arrayarg1.Length];
-                for (int arrayarg1Iter = 0; arrayarg1Iter < (uint)arrayarg1.Length; arrayarg1Iter++)
+                for (int arrayarg1Iter = 0; arrayarg1Iter < arrayarg1.Length; arrayarg1Iter++)
                 {
                     var itemarrayarg1 = arrayarg1.Get(arrayarg1Iter);
-                    var enumnaw69 = Velletra.Comm.Prop.PropertyIdConverters.FromJs(itemarrayarg1);
-                    arg1Arr[arrayarg1Iter] = enumnaw69;
+                    arg1Arr[arrayarg1Iter] = Velletra.Comm.Prop.PropertyIdConverters.FromJs(itemarrayarg1);
                 }
                 trackedProperties = arg1Arr;
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            if (VoVariant == 1)
+            if (overloadIndex == 1)
             {
                 var clrReturnVal = map(mapper);
                 return clrReturnVal != null ? clrReturnVal : Undefined;
@@ -358,18 +351,18 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         private JsValue byNameFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             string name = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'byName(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' ({arguments.Length} provided)."); }
-            name = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            name = arguments[0].IsString() ? arguments[0].AsString() : null;
             Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions ops = default;
             if (arguments.Length > 1)
             {
                 ops = Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            if (VoVariant == 1)
+            if (overloadIndex == 1)
             {
                 var clrReturnVal = byName(name);
                 return clrReturnVal != null ? clrReturnVal : Undefined;
@@ -382,7 +375,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
         {
             string id = default;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'byId(string)' ({arguments.Length} provided)."); }
-            id = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            id = arguments[0].IsString() ? arguments[0].AsString() : null;
             var clrReturnVal = byId(id);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
@@ -391,16 +384,16 @@ namespace Velletra.HoloScript.Runtime.Selectors
         {
             string type = default;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'byType(string)' ({arguments.Length} provided)."); }
-            type = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            type = arguments[0].IsString() ? arguments[0].AsString() : null;
             var clrReturnVal = byType(type);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
 
         private JsValue whenFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, bool> predicate = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'when(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, bool>,Velletra.Comm.Prop.PropertyId[])' ({arguments.Length} provided)."); }
             {
                 var jsArg0 = arguments[0];
@@ -428,16 +421,15 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
                 var arrayarg1 = arguments[1].AsArray();
                 var arg1Arr = new Velletra.Comm.Prop.PropertyId[(int)arrayarg1.Length];
-                for (int arrayarg1Iter = 0; arrayarg1Iter < (uint)arrayarg1.Length; arrayarg1Iter++)
+                for (int arrayarg1Iter = 0; arrayarg1Iter < arrayarg1.Length; arrayarg1Iter++)
                 {
                     var itemarrayarg1 = arrayarg1.Get(arrayarg1Iter);
-                    var enumnaw69 = Velletra.Comm.Prop.PropertyIdConverters.FromJs(itemarrayarg1);
-                    arg1Arr[arrayarg1Iter] = enumnaw69;
+                    arg1Arr[arrayarg1Iter] = Velletra.Comm.Prop.PropertyIdConverters.FromJs(itemarrayarg1);
                 }
                 trackedProperties = arg1Arr;
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            if (VoVariant == 1)
+            if (overloadIndex == 1)
             {
                 var clrReturnVal = when(predicate);
                 return clrReturnVal != null ? clrReturnVal : Undefined;
@@ -456,25 +448,25 @@ namespace Velletra.HoloScript.Runtime.Selectors
         {
             string componentId = default;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'componentById(string)' ({arguments.Length} provided)."); }
-            componentId = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            componentId = arguments[0].IsString() ? arguments[0].AsString() : null;
             var clrReturnVal = componentById(componentId);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
 
         private JsValue componentByNameFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             string name = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'componentByName(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' ({arguments.Length} provided)."); }
-            name = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            name = arguments[0].IsString() ? arguments[0].AsString() : null;
             Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions ops = default;
             if (arguments.Length > 1)
             {
                 ops = Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            if (VoVariant == 1)
+            if (overloadIndex == 1)
             {
                 var clrReturnVal = componentByName(name);
                 return clrReturnVal != null ? clrReturnVal : Undefined;
@@ -485,18 +477,18 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         private JsValue componentByTypeFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             string type = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'componentByType(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' ({arguments.Length} provided)."); }
-            type = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            type = arguments[0].IsString() ? arguments[0].AsString() : null;
             Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions ops = default;
             if (arguments.Length > 1)
             {
                 ops = Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            if (VoVariant == 1)
+            if (overloadIndex == 1)
             {
                 var clrReturnVal = componentByType(type);
                 return clrReturnVal != null ? clrReturnVal : Undefined;

@@ -151,15 +151,13 @@ namespace Velletra.HoloScript.Runtime
 			string setupUniqueId = scriptId + uniqueId;
 			var projectUniqueSetupId = TestForUniqueUniqueId(setupUniqueId);
 			
-			var sce = new SetupLiveShutdownScriptExec(ss, projectUniqueSetupId, init, run, shutdown);
-			ContextualStateStack.Peek().ContextScript.BeginScriptComponent(sce);
+			ContextualStateStack.Peek().ContextScript.BeginScriptComponent(new SetupLiveShutdownScriptExec(ss, projectUniqueSetupId, init, run, shutdown));
 		}
 
 		[JsBindMethod]
 		public void afterLoad(Action run)
 		{
-			var sce = new AfterLoadScriptExec(ss, run);
-			ContextualStateStack.Peek().ContextScript.BeginScriptComponent(sce);
+			ContextualStateStack.Peek().ContextScript.BeginScriptComponent(new AfterLoadScriptExec(ss, run));
 		}
 
 		[JsBindMethod]
@@ -256,16 +254,16 @@ namespace Velletra.HoloScript.Runtime
 		[JsBindMethod]
 		public void presentYesNoDialog(string msg, string title, string confirm, string deny, Action onConfirm, Action onDeny)
 		{
-			var ss = ContextualScript;
+			var liveScript = ContextualScript;
 			this.ss.ScriptEnvironment.UiConnector?.PresentYesNoDialog(msg, title, confirm, deny, () => ExecuteSafelyAndSquashExceptions(new VelletraRuntimeImplContextualState
 			{
 				allowSetupFunctions = false,
 				allowStartStateMachine = false,
-			}, ss, () => onConfirm?.Invoke(), () => "presentYesNoDialog:onConfirm"), () => ExecuteSafelyAndSquashExceptions(new VelletraRuntimeImplContextualState
+			}, liveScript, () => onConfirm?.Invoke(), () => "presentYesNoDialog:onConfirm"), () => ExecuteSafelyAndSquashExceptions(new VelletraRuntimeImplContextualState
 			{
 				allowSetupFunctions = false,
 				allowStartStateMachine = false,
-			}, ss, () => onDeny?.Invoke(), () => "presentYesNoDialog:onDeny"));
+			}, liveScript, () => onDeny?.Invoke(), () => "presentYesNoDialog:onDeny"));
 		}
 
 		#endregion
@@ -299,8 +297,8 @@ namespace Velletra.HoloScript.Runtime
 				if (ss.UsersInfo.LocalCommUser.Value == null)
 					return false;
 
-				var roles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(((ISessionCommunicationUser)ss.UsersInfo.LocalCommUser.Value).Id, "client");
-				var sessionRoles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(((ISessionCommunicationUser)ss.UsersInfo.LocalCommUser.Value).Id, ss.Comm.SessionId);
+				var roles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(ss.UsersInfo.LocalCommUser.Value.Id, "client");
+				var sessionRoles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(ss.UsersInfo.LocalCommUser.Value.Id, ss.Comm.SessionId);
 
 				var ctx = new PolicyContext(roles, sessionRoles);
 				return ss.ScriptEnvironment.PolicyEvaluator.ResolveAction(action, ctx);
@@ -321,8 +319,8 @@ namespace Velletra.HoloScript.Runtime
 				if (ss.UsersInfo.LocalCommUser.Value == null)
 					return false;
 				
-				var roles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(((ISessionCommunicationUser)ss.UsersInfo.LocalCommUser.Value).Id, "client");
-				var sessionRoles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(((ISessionCommunicationUser)ss.UsersInfo.LocalCommUser.Value).Id, ss.Comm.SessionId);
+				var roles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(ss.UsersInfo.LocalCommUser.Value.Id, "client");
+				var sessionRoles = ss.ScriptEnvironment.RolesMaintainer.GetRolesForContext(ss.UsersInfo.LocalCommUser.Value.Id, ss.Comm.SessionId);
 				
 				var ctx = new PolicyContext(roles, sessionRoles)
                 {

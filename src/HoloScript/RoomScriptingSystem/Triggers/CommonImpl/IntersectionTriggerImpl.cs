@@ -227,17 +227,17 @@ namespace Velletra.HoloScript.RoomScriptingSystem.Triggers.CommonImpl
 
                         if (dist <= 0)
                         {
-                            if (intersectorsADict.TryGetValue(manA.AbsoluteId, out var indA))
+                            if (intersectorsADict.TryGetValue(manA.AbsoluteId, out var existingDistA))
                             {
-                                intersectorsADict[manA.AbsoluteId] = Math.Min(indA, dist);
+                                intersectorsADict[manA.AbsoluteId] = Math.Min(existingDistA, dist);
                             }
                             else
                             {
                                 intersectorsADict.Add(manA.AbsoluteId, dist);
                             }
-                            if (intersectorsBDict.TryGetValue(manB.AbsoluteId, out var indB))
+                            if (intersectorsBDict.TryGetValue(manB.AbsoluteId, out var existingDistB))
                             {
-                                intersectorsBDict[manB.AbsoluteId] = Math.Min(indB, dist);
+                                intersectorsBDict[manB.AbsoluteId] = Math.Min(existingDistB, dist);
                             }
                             else
                             {

@@ -95,14 +95,14 @@ namespace Velletra.HoloScript.Runtime.Data
 
 		public override JsValue Get(JsValue property, JsValue receiver)
 		{
-			if (property == (JsValue)("getAllSpaces"))
+			if (property == "getAllSpaces")
 				return this.__getAllSpaces;
-			else if (property == (JsValue)("getByName"))
+			else if (property == "getByName")
 				return this.__getByName;
-			else if (property == (JsValue)("getById"))
+			else if (property == "getById")
 				return this.__getById;
 
-			else if (property == (JsValue)("toJSON"))
+			else if (property == "toJSON")
 				return this;
 			else return JsValue.Undefined;
 		}
@@ -113,11 +113,11 @@ namespace Velletra.HoloScript.Runtime.Data
 
 		public override PropertyDescriptor GetOwnProperty(JsValue property)
 		{
-			if (property == (JsValue)("getAllSpaces"))
+			if (property == "getAllSpaces")
 				return this.__getAllSpaces_property;
-			else if (property == (JsValue)("getByName"))
+			else if (property == "getByName")
 				return this.__getByName_property;
-			else if (property == (JsValue)("getById"))
+			else if (property == "getById")
 				return this.__getById_property;
 
 			else return PropertyDescriptor.Undefined;
@@ -133,9 +133,9 @@ namespace Velletra.HoloScript.Runtime.Data
 		{
 			var ret = 	this.keys ?? new List<JsValue>()
 			{
-				(JsValue)("getAllSpaces"),
-				(JsValue)("getByName"),
-				(JsValue)("getById"),
+				"getAllSpaces",
+				"getByName",
+				"getById",
 
 			};
 			this.keys = ret;

@@ -54,8 +54,8 @@ namespace Velletra.HoloScript.Runtime.Prop
             {
                 JsValue func7 = arguments[7] as Function;
                 if (func7 == null) throw new FormatException("Assigning Property 'arg7' must be a Function.");
-                arg7 = (Func<LinkGeneratorMetadata, bool>)((LinkGeneratorMetadata darg0) =>
-                { var rarg0 = ProtobufConversions.ToJs(darg0, Engine); return JsValueExtensions.Call(func7, new JsValue[] { rarg0 }).AsBoolean(); });
+                arg7 = (LinkGeneratorMetadata darg0) =>
+                { var rarg0 = ProtobufConversions.ToJs(darg0, Engine); return JsValueExtensions.Call(func7, new JsValue[] { rarg0 }).AsBoolean(); };
                 index = 8;
             }
             #endregion
@@ -109,8 +109,8 @@ namespace Velletra.HoloScript.Runtime.Prop
             {
                 JsValue func7 = arguments[7] as Function;
                 if (func7 == null) throw new FormatException("Assigning Property 'arg7' must be a Function.");
-                arg7 = (Func<VectorGeneratorMetadata, bool>)((VectorGeneratorMetadata darg0) =>
-                { var rarg0 = ProtobufConversions.ToJs(darg0, Engine); return JsValueExtensions.Call(func7, new JsValue[] { rarg0 }).AsBoolean(); });
+                arg7 = (VectorGeneratorMetadata darg0) =>
+                { var rarg0 = ProtobufConversions.ToJs(darg0, Engine); return JsValueExtensions.Call(func7, new JsValue[] { rarg0 }).AsBoolean(); };
                 index = 8;
             }
             #endregion
@@ -164,8 +164,8 @@ namespace Velletra.HoloScript.Runtime.Prop
             {
                 JsValue func7 = arguments[7] as Function;
                 if (func7 == null) throw new FormatException("Assigning Property 'arg7' must be a Function.");
-                arg7 = (Func<ColorGeneratorMetadata, bool>)((ColorGeneratorMetadata darg0) =>
-                { var rarg0 = ProtobufConversions.ToJs(darg0, Engine); return JsValueExtensions.Call(func7, new JsValue[] { rarg0 }).AsBoolean(); });
+                arg7 = (ColorGeneratorMetadata darg0) =>
+                { var rarg0 = ProtobufConversions.ToJs(darg0, Engine); return JsValueExtensions.Call(func7, new JsValue[] { rarg0 }).AsBoolean(); };
                 index = 8;
             }
             #endregion

@@ -53,8 +53,8 @@ namespace Velletra.HoloScript.Runtime.Constants
             return false;
         }
 
-        PropertyDescriptor _AllMaterials_property = new PropertyDescriptor((JsValue)"AllMaterials", false, true, false);
-        PropertyDescriptor _UNRECOGNIZED_property = new PropertyDescriptor((JsValue)"UNRECOGNIZED", false, true, false);
+        PropertyDescriptor _AllMaterials_property = new PropertyDescriptor("AllMaterials", false, true, false);
+        PropertyDescriptor _UNRECOGNIZED_property = new PropertyDescriptor("UNRECOGNIZED", false, true, false);
 
         public override PropertyDescriptor GetOwnProperty(JsValue property)
         {

@@ -65,12 +65,12 @@ namespace Velletra.HoloScript.Runtime.Constants
             return false;
         }
 
-        PropertyDescriptor _AllTextures_property = new PropertyDescriptor((JsValue)"AllTextures", false, true, false);
-        PropertyDescriptor _ColorMaps_property = new PropertyDescriptor((JsValue)"ColorMaps", false, true, false);
-        PropertyDescriptor _NormalMaps_property = new PropertyDescriptor((JsValue)"NormalMaps", false, true, false);
-        PropertyDescriptor _Skyboxes_property = new PropertyDescriptor((JsValue)"Skyboxes", false, true, false);
-        PropertyDescriptor _Profiles_property = new PropertyDescriptor((JsValue)"Profiles", false, true, false);
-        PropertyDescriptor _UNRECOGNIZED_property = new PropertyDescriptor((JsValue)"UNRECOGNIZED", false, true, false);
+        PropertyDescriptor _AllTextures_property = new PropertyDescriptor("AllTextures", false, true, false);
+        PropertyDescriptor _ColorMaps_property = new PropertyDescriptor("ColorMaps", false, true, false);
+        PropertyDescriptor _NormalMaps_property = new PropertyDescriptor("NormalMaps", false, true, false);
+        PropertyDescriptor _Skyboxes_property = new PropertyDescriptor("Skyboxes", false, true, false);
+        PropertyDescriptor _Profiles_property = new PropertyDescriptor("Profiles", false, true, false);
+        PropertyDescriptor _UNRECOGNIZED_property = new PropertyDescriptor("UNRECOGNIZED", false, true, false);
 
         public override PropertyDescriptor GetOwnProperty(JsValue property)
         {

@@ -68,13 +68,13 @@ namespace Velletra.HoloScript.Runtime.Constants
             return false;
         }
 
-        PropertyDescriptor _AllObjects_property = new PropertyDescriptor((JsValue)"AllObjects", false, true, false);
-        PropertyDescriptor _ImageTags_property = new PropertyDescriptor((JsValue)"ImageTags", false, true, false);
-        PropertyDescriptor _ArTrackers_property = new PropertyDescriptor((JsValue)"ArTrackers", false, true, false);
-        PropertyDescriptor _AvatarBodies_property = new PropertyDescriptor((JsValue)"AvatarBodies", false, true, false);
-        PropertyDescriptor _AvatarHands_property = new PropertyDescriptor((JsValue)"AvatarHands", false, true, false);
-        PropertyDescriptor _SKyboxes_property = new PropertyDescriptor((JsValue)"SKyboxes", false, true, false);
-        PropertyDescriptor _UNRECOGNIZED_property = new PropertyDescriptor((JsValue)"UNRECOGNIZED", false, true, false);
+        PropertyDescriptor _AllObjects_property = new PropertyDescriptor("AllObjects", false, true, false);
+        PropertyDescriptor _ImageTags_property = new PropertyDescriptor("ImageTags", false, true, false);
+        PropertyDescriptor _ArTrackers_property = new PropertyDescriptor("ArTrackers", false, true, false);
+        PropertyDescriptor _AvatarBodies_property = new PropertyDescriptor("AvatarBodies", false, true, false);
+        PropertyDescriptor _AvatarHands_property = new PropertyDescriptor("AvatarHands", false, true, false);
+        PropertyDescriptor _SKyboxes_property = new PropertyDescriptor("SKyboxes", false, true, false);
+        PropertyDescriptor _UNRECOGNIZED_property = new PropertyDescriptor("UNRECOGNIZED", false, true, false);
 
         public override PropertyDescriptor GetOwnProperty(JsValue property)
         {

@@ -63,8 +63,7 @@ namespace Velletra.HoloScript.Runtime.Data
 				if (gen == null)
 					return null;
 
-				var pb = ScalarPropertyConverter.ToPb(gen);
-				return pb;
+				return ScalarPropertyConverter.ToPb(gen);
 			}
 		}
 
@@ -106,12 +105,12 @@ namespace Velletra.HoloScript.Runtime.Data
 		[JsBindProperty]
 		public string errorState => p.Current.Value.Error?.Message ?? "";
 
-		PropertyDescriptor _generation_property = new PropertyDescriptor((JsValue)("generation"), false, true, false);
-		PropertyDescriptor _liveGenerator_property = new PropertyDescriptor((JsValue)("liveGenerator"), false, true, false);
-		PropertyDescriptor _propertyId_property = new PropertyDescriptor((JsValue)("propertyId"), false, true, false);
-		PropertyDescriptor _meta_property = new PropertyDescriptor((JsValue)("meta"), false, true, false);
-		PropertyDescriptor _value_property = new PropertyDescriptor((JsValue)("value"), false, true, false);
-		PropertyDescriptor _errorState_property = new PropertyDescriptor((JsValue)("errorState"), false, true, false);
+		PropertyDescriptor _generation_property = new PropertyDescriptor("generation", false, true, false);
+		PropertyDescriptor _liveGenerator_property = new PropertyDescriptor("liveGenerator", false, true, false);
+		PropertyDescriptor _propertyId_property = new PropertyDescriptor("propertyId", false, true, false);
+		PropertyDescriptor _meta_property = new PropertyDescriptor("meta", false, true, false);
+		PropertyDescriptor _value_property = new PropertyDescriptor("value", false, true, false);
+		PropertyDescriptor _errorState_property = new PropertyDescriptor("errorState", false, true, false);
 
 		public ScalarPropertyInfoJs(Engine eng) : base(eng)
 		{
@@ -127,19 +126,19 @@ namespace Velletra.HoloScript.Runtime.Data
 		#region Get
 		public override JsValue Get(JsValue property, JsValue receiver)
 		{
-			if (property == (JsValue)("generation"))
+			if (property == "generation")
 				return new JsString(this.generation ?? "");
-			else if (property == (JsValue)("liveGenerator"))
+			else if (property == "liveGenerator")
 				return this.liveGenerator.ToJs(base.Engine);
-			else if (property == (JsValue)("propertyId"))
+			else if (property == "propertyId")
 				return this.propertyId.ToJs(base.Engine);
-			else if (property == (JsValue)("meta"))
+			else if (property == "meta")
 				return this.meta.ToJs(base.Engine);
-			else if (property == (JsValue)("value"))
+			else if (property == "value")
 				return new JsNumber(this.value);
-			else if (property == (JsValue)("errorState"))
+			else if (property == "errorState")
 				return new JsString(this.errorState ?? "");
-			else if (property == (JsValue)("toJSON"))
+			else if (property == "toJSON")
 				return this;
 			else return JsValue.Undefined;
 		}
@@ -155,17 +154,17 @@ namespace Velletra.HoloScript.Runtime.Data
 		#region GetOwnProperty
 		public override PropertyDescriptor GetOwnProperty(JsValue property)
 		{
-			if (property == (JsValue)("generation"))
+			if (property == "generation")
 				return this._generation_property;
-			else if (property == (JsValue)("liveGenerator"))
+			else if (property == "liveGenerator")
 				return this._liveGenerator_property;
-			else if (property == (JsValue)("propertyId"))
+			else if (property == "propertyId")
 				return this._propertyId_property;
-			else if (property == (JsValue)("meta"))
+			else if (property == "meta")
 				return this._meta_property;
-			else if (property == (JsValue)("value"))
+			else if (property == "value")
 				return this._value_property;
-			else if (property == (JsValue)("errorState"))
+			else if (property == "errorState")
 				return this._errorState_property;
 			else return PropertyDescriptor.Undefined;
 		}
@@ -186,12 +185,12 @@ namespace Velletra.HoloScript.Runtime.Data
 		{
 			var ret = this.keys ?? new List<JsValue>()
 			{
-				(JsValue)("generation"),
-				(JsValue)("liveGenerator"),
-				(JsValue)("propertyId"),
-				(JsValue)("meta"),
-				(JsValue)("value"),
-				(JsValue)("errorState"),
+				"generation",
+				"liveGenerator",
+				"propertyId",
+				"meta",
+				"value",
+				"errorState",
 
 			};
 			this.keys = ret;

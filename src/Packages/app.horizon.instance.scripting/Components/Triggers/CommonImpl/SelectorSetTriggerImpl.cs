@@ -96,7 +96,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.Triggers.CommonImpl
         {
             if (!nextTriggerTime.HasValue)
             {
-                var coalesceSeconds = (double)(ops?.bufferedSeconds ?? 0.2);
+                var coalesceSeconds = ops?.bufferedSeconds ?? 0.2;
 
                 if (coalesceSeconds > 0.001)
                 {
