@@ -416,8 +416,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
             retArgumentCount = 1;	
             if (arguments.Length == 0)
                 throw new ArgumentException($"Insufficient Argument Count for function 'map(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, Velletra.HoloScript.Runtime.Data.PropertyView[]>,Velletra.Comm.Prop.PropertyId[])' ({arguments.Length} provided).");
-            {var translatedVal0 = arguments[0];
-                var dgVal0 = translatedVal0 as Function;
+            {var dgVal0 = arguments[0] as Function;
 
                 if(dgVal0 is null)
                     throw new FormatException("Assigning Property 'arg0' must be a Function.");
@@ -434,13 +433,11 @@ namespace Velletra.HoloScript.Runtime.Selectors
                     if(!clrDelegReturnVal.IsArray())
                         throw new FormatException("Assigning Property 'clrDelegReturnVal' must be an Array.");                   
                     
-                    var arrgdata = clrDelegReturnVal.AsArray();
-                    var arr = new Velletra.HoloScript.Runtime.Data.PropertyView[(int)arrgdata.Length];
-                    for (uint k = 0; k < arrgdata.Length; ++k)
+                    var jsArray = clrDelegReturnVal.AsArray();
+                    var arr = new Velletra.HoloScript.Runtime.Data.PropertyView[(int)jsArray.Length];
+                    for (uint k = 0; k < jsArray.Length; ++k)
                     {
-                        var td0 = arrgdata.Get(k);
-                        var convertedv0 = td0 as Velletra.HoloScript.Runtime.Data.PropertyView;
-                        arr[k] = convertedv0;
+                        arr[k] = jsArray.Get(k) as Velletra.HoloScript.Runtime.Data.PropertyView;
                     }
                     return arr;
                 };}
@@ -451,13 +448,11 @@ namespace Velletra.HoloScript.Runtime.Selectors
                     if(!arguments[1].IsArray())
                         throw new FormatException("Assigning Property 'arg1' must be an Array.");
                     
-                    var arrgdata = arguments[1].AsArray();
-                    var arr = new Velletra.Comm.Prop.PropertyId[(int)arrgdata.Length];
-                    for (uint k = 0; k < arrgdata.Length; ++k)
+                    var jsArray = arguments[1].AsArray();
+                    var arr = new Velletra.Comm.Prop.PropertyId[(int)jsArray.Length];
+                    for (uint k = 0; k < jsArray.Length; ++k)
                     {
-                        var td0 = arrgdata.Get(k);
-                        var convertedv0 = td0.FromJs();
-                        arr[k] = convertedv0;
+                        arr[k] = jsArray.Get(k).FromJs();
                     }
                     trackedProperties = arr;
                 }
@@ -522,8 +517,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
             retArgumentCount = 1;	
             if (arguments.Length == 0)
                 throw new ArgumentException($"Insufficient Argument Count for function 'when(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, bool>,Velletra.Comm.Prop.PropertyId[])' ({arguments.Length} provided).");
-            {var translatedVal0 = arguments[0];
-                var dgVal0 = translatedVal0 as Function;
+            {var dgVal0 = arguments[0] as Function;
 
                 if(dgVal0 is null)
                     throw new FormatException("Assigning Property 'arg0' must be a Function.");
@@ -543,13 +537,11 @@ namespace Velletra.HoloScript.Runtime.Selectors
                     if(!arguments[1].IsArray())
                         throw new FormatException("Assigning Property 'arg1' must be an Array.");
                     
-                    var arrgdata = arguments[1].AsArray();
-                    var arr = new Velletra.Comm.Prop.PropertyId[(int)arrgdata.Length];
-                    for (uint k = 0; k < arrgdata.Length; ++k)
+                    var jsArray = arguments[1].AsArray();
+                    var arr = new Velletra.Comm.Prop.PropertyId[(int)jsArray.Length];
+                    for (uint k = 0; k < jsArray.Length; ++k)
                     {
-                        var td0 = arrgdata.Get(k);
-                        var convertedv0 = td0.FromJs();
-                        arr[k] = convertedv0;
+                        arr[k] = jsArray.Get(k).FromJs();
                     }
                     trackedProperties = arr;
                 }

@@ -74,27 +74,27 @@ public class BooleanPropertyInfoJs : ObjectInstance {
 
 	// Instance properties to be exposed to the JavaScript
 	private PropertyDescriptor _generation_property = new(
-		(JsValue)"generation", false, true, false
+		"generation", false, true, false
 	);
 
 	private PropertyDescriptor _liveGenerator_property = new(
-		(JsValue)"liveGenerator", false, true, false
+		"liveGenerator", false, true, false
 	);
 
 	private PropertyDescriptor _propertyId_property = new(
-		(JsValue)"propertyId", false, true, false
+		"propertyId", false, true, false
 	);
 
 	private PropertyDescriptor _meta_property = new(
-		(JsValue)"meta", false, true, false
+		"meta", false, true, false
 	);
 
 	private PropertyDescriptor _value_property = new(
-		(JsValue)"value", false, true, false
+		"value", false, true, false
 	);
 
 	private PropertyDescriptor _errorState_property = new(
-		(JsValue)"errorState", false, true, false
+		"errorState", false, true, false
 	);
 
 	public BooleanPropertyInfoJs(Engine eng) : base(eng) { }

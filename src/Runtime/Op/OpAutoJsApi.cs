@@ -41,10 +41,10 @@ namespace Velletra.HoloScript.Runtime.Op
 			if (!v.IsObject()) throw new System.FormatException("Conversion from javascript to OpContextOptions: Value must be an object.");
 			var obj = (Jint.Native.Object.ObjectInstance)v;
 			var csharp = new Velletra.HoloScript.Runtime.Op.OpContextOptions();
-			if (obj.HasOwnProperty("autoCommit")) csharp.autoCommit = Jint.Runtime.TypeConverter.ToBoolean(((Jint.Native.JsValue)obj.Get("autoCommit")));
-			if (obj.HasOwnProperty("sendTransients")) csharp.sendTransients = Jint.Runtime.TypeConverter.ToBoolean(((Jint.Native.JsValue)obj.Get("sendTransients")));
-			if (obj.HasOwnProperty("undoable")) csharp.undoable = Jint.Runtime.TypeConverter.ToBoolean(((Jint.Native.JsValue)obj.Get("undoable")));
-			if (obj.HasOwnProperty("individualUndo")) csharp.individualUndo = Jint.Runtime.TypeConverter.ToBoolean(((Jint.Native.JsValue)obj.Get("individualUndo")));
+			if (obj.HasOwnProperty("autoCommit")) csharp.autoCommit = Jint.Runtime.TypeConverter.ToBoolean(obj.Get("autoCommit"));
+			if (obj.HasOwnProperty("sendTransients")) csharp.sendTransients = Jint.Runtime.TypeConverter.ToBoolean(obj.Get("sendTransients"));
+			if (obj.HasOwnProperty("undoable")) csharp.undoable = Jint.Runtime.TypeConverter.ToBoolean(obj.Get("undoable"));
+			if (obj.HasOwnProperty("individualUndo")) csharp.individualUndo = Jint.Runtime.TypeConverter.ToBoolean(obj.Get("individualUndo"));
 			return csharp;
 		}
 	}
@@ -71,7 +71,7 @@ namespace Velletra.HoloScript.Runtime.Op
 			if (v.IsUndefined() || !v.IsObject()) return false;
 			var obj = (Jint.Native.Object.ObjectInstance)v;
 			if (!obj.HasOwnProperty("otherPlayablesOnLayerBehavior")) return false;
-			if (obj.HasOwnProperty("otherPlayablesInLayerBlendTime") && !((Jint.Native.JsValue)obj.Get("otherPlayablesInLayerBlendTime")).IsNumber()) return false;
+			if (obj.HasOwnProperty("otherPlayablesInLayerBlendTime") && !obj.Get("otherPlayablesInLayerBlendTime").IsNumber()) return false;
 			return true;
 		}
 
@@ -83,11 +83,11 @@ namespace Velletra.HoloScript.Runtime.Op
 			var obj = (Jint.Native.Object.ObjectInstance)v;
 			var csharp = new Velletra.HoloScript.Runtime.Op.OpContextPropertiesPlaybackOptions();
 			if (!obj.HasOwnProperty("otherPlayablesOnLayerBehavior")) throw new System.FormatException("Conversion from javascript to OpContextPropertiesPlaybackOptions: Required property 'otherPlayablesOnLayerBehavior' is not present.");
-			csharp.otherPlayablesOnLayerBehavior = ((Jint.Native.JsValue)obj.Get("otherPlayablesOnLayerBehavior")).ToString();
+			csharp.otherPlayablesOnLayerBehavior = obj.Get("otherPlayablesOnLayerBehavior").ToString();
 			if (obj.HasOwnProperty("otherPlayablesInLayerBlendTime"))
 			{
-				if (!((Jint.Native.JsValue)obj.Get("otherPlayablesInLayerBlendTime")).IsNumber()) throw new System.FormatException("Property 'otherPlayablesInLayerBlendTime' for type 'OpContextPropertiesPlaybackOptions' must be a Number.");
-				csharp.otherPlayablesInLayerBlendTime = (float)((Jint.Native.JsValue)obj.Get("otherPlayablesInLayerBlendTime")).AsNumber();
+				if (!obj.Get("otherPlayablesInLayerBlendTime").IsNumber()) throw new System.FormatException("Property 'otherPlayablesInLayerBlendTime' for type 'OpContextPropertiesPlaybackOptions' must be a Number.");
+				csharp.otherPlayablesInLayerBlendTime = (float)obj.Get("otherPlayablesInLayerBlendTime").AsNumber();
 			}
 			return csharp;
 		}
@@ -115,7 +115,7 @@ namespace Velletra.HoloScript.Runtime.Op
 			if (v.IsUndefined() || !v.IsObject()) return false;
 			var obj = (Jint.Native.Object.ObjectInstance)v;
 			if (!obj.HasOwnProperty("otherLayersBehavior")) return false;
-			if (obj.HasOwnProperty("otherLayersBlendTime") && !((Jint.Native.JsValue)obj.Get("otherLayersBlendTime")).IsNumber()) return false;
+			if (obj.HasOwnProperty("otherLayersBlendTime") && !obj.Get("otherLayersBlendTime").IsNumber()) return false;
 			return true;
 		}
 
@@ -127,11 +127,11 @@ namespace Velletra.HoloScript.Runtime.Op
 			var obj = (Jint.Native.Object.ObjectInstance)v;
 			var csharp = new Velletra.HoloScript.Runtime.Op.OpContextPropertiesPlayLayerOptions();
 			if (!obj.HasOwnProperty("otherLayersBehavior")) throw new System.FormatException("Conversion from javascript to OpContextPropertiesPlayLayerOptions: Required property 'otherLayersBehavior' is not present.");
-			csharp.otherLayersBehavior = ((Jint.Native.JsValue)obj.Get("otherLayersBehavior")).ToString();
+			csharp.otherLayersBehavior = obj.Get("otherLayersBehavior").ToString();
 			if (obj.HasOwnProperty("otherLayersBlendTime"))
 			{
-				if (!((Jint.Native.JsValue)obj.Get("otherLayersBlendTime")).IsNumber()) throw new System.FormatException("Property 'otherLayersBlendTime' for type 'OpContextPropertiesPlayLayerOptions' must be a Number.");
-				csharp.otherLayersBlendTime = (float)((Jint.Native.JsValue)obj.Get("otherLayersBlendTime")).AsNumber();
+				if (!obj.Get("otherLayersBlendTime").IsNumber()) throw new System.FormatException("Property 'otherLayersBlendTime' for type 'OpContextPropertiesPlayLayerOptions' must be a Number.");
+				csharp.otherLayersBlendTime = (float)obj.Get("otherLayersBlendTime").AsNumber();
 			}
 			return csharp;
 		}
@@ -168,8 +168,8 @@ namespace Velletra.HoloScript.Runtime.Op
 			if (!v.IsObject()) throw new System.FormatException("Conversion from javascript to OpOptions: Value must be an object.");
 			var obj = (Jint.Native.Object.ObjectInstance)v;
 			var csharp = new Velletra.HoloScript.Runtime.Op.OpOptions();
-			if (obj.HasOwnProperty("transientUniqueId")) csharp.transientUniqueId = ((Jint.Native.JsValue)obj.Get("transientUniqueId")).ToString();
-			if (obj.HasOwnProperty("bypassLocalApplication")) csharp.bypassLocalApplication =  Jint.Runtime.TypeConverter.ToBoolean(((Jint.Native.JsValue)obj.Get("bypassLocalApplication")));
+			if (obj.HasOwnProperty("transientUniqueId")) csharp.transientUniqueId = obj.Get("transientUniqueId").ToString();
+			if (obj.HasOwnProperty("bypassLocalApplication")) csharp.bypassLocalApplication =  Jint.Runtime.TypeConverter.ToBoolean(obj.Get("bypassLocalApplication"));
 			return csharp;
 		}
 	}

@@ -293,13 +293,13 @@ namespace Velletra.HoloScript.Runtime.Op
                 throw new System.ArgumentException(string.Format("Insufficient Argument Count for function 'defineScalar(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyDeclaration)' ({0} provided).", arguments.Length));
             }
             __p_propertyId = Velletra.Comm.Prop.PropertyIdConverters.FromJs(arguments[0]);
-            Velletra.Comm.Comm.LiveTypes.ScalarPropertyDeclaration __p_initialValue = default;
+            Velletra.Comm.Comm.LiveTypes.ScalarPropertyDeclaration __p_decl = default;
             if (arguments.Length <= 1)
             {
                 throw new System.ArgumentException(string.Format("Insufficient Argument Count for function 'defineScalar(Velletra.Comm.Prop.PropertyId,Velletra.Comm.Comm.LiveTypes.ScalarPropertyDeclaration)' ({0} provided).", arguments.Length));
             }
-            __p_initialValue = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.ScalarPropertyDeclaration>(arguments[1]);
-            @this.defineScalar(__p_propertyId, __p_initialValue);
+            __p_decl = ProtobufConversions.FromJs<Velletra.Comm.Comm.LiveTypes.ScalarPropertyDeclaration>(arguments[1]);
+            @this.defineScalar(__p_propertyId, __p_decl);
             return Jint.Native.JsValue.Undefined;
         }
         

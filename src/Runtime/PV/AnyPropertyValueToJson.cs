@@ -136,7 +136,7 @@ public class ScriptInlineExpressionEvaluationContext : IGeneratorContext {
 	}
 
 	public IPropertyValue FindGeneric(PropertyId propName) {
-		if(propName.IdStack.Length == 1 && propName.IdStack[0] == "t") return (IPropertyValue<double>)Zero;
+		if(propName.IdStack.Length == 1 && propName.IdStack[0] == "t") return Zero;
 
 		return (relativeTo ?? sys.ContextualPropertyContext).SearchForGenericValueSimple(propName);
 	}

@@ -60,8 +60,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerBooleanStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, bool>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.BooleanGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[4];
-				Function func = temp0 as Function;
+				Function func = arguments[4] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg4' must be a Function.");
@@ -85,8 +84,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerBooleanStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, bool>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.BooleanGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[5];
-				Function func = temp0 as Function;
+				Function func = arguments[5] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg5' must be a Function.");
@@ -108,8 +106,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerBooleanStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, bool>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.BooleanGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[6];
-				Function func = temp0 as Function;
+				Function func = arguments[6] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg6' must be a Function.");
@@ -125,8 +122,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 			Func<BooleanGeneratorMetadata, bool> arg7 = null;
 			if (arguments.Length > 7)
 			{
-				var temp0 = arguments[7];
-				Function func = temp0 as Function;
+				Function func = arguments[7] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg7' must be a Function.");
@@ -198,8 +194,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerJsonStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, Jint.Native.JsValue>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.JsonGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[4];
-				Function func = temp0 as Function;
+				Function func = arguments[4] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg4' must be a Function.");
@@ -223,8 +218,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerJsonStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, Jint.Native.JsValue>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.JsonGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[5];
-				Function func = temp0 as Function;
+				Function func = arguments[5] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg5' must be a Function.");
@@ -246,8 +240,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerJsonStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, Jint.Native.JsValue>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.JsonGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[6];
-				Function func = temp0 as Function;
+				Function func = arguments[6] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg6' must be a Function.");
@@ -263,8 +256,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 			Func<JsonGeneratorMetadata, bool> arg7 = null;
 			if (arguments.Length > 7)
 			{
-				var temp0 = arguments[7];
-				Function func = temp0 as Function;
+				Function func = arguments[7] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg7' must be a Function.");
@@ -336,8 +328,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerTransformStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, Velletra.Comm.Prop.TransformProp.TransformComplete>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.TransformGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[4];
-				Function func = temp0 as Function;
+				Function func = arguments[4] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg4' must be a Function.");
@@ -361,8 +352,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerTransformStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, Velletra.Comm.Prop.TransformProp.TransformComplete>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.TransformGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[5];
-				Function func = temp0 as Function;
+				Function func = arguments[5] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg5' must be a Function.");
@@ -384,8 +374,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 				throw new ArgumentException(string.Format("Insufficient Argument Count for function 'registerTransformStatefulCustomGenerator(string,string,string,Jint.Native.JsValue,System.Func<Jint.Native.JsValue, Velletra.Comm.Prop.PropertyId, Jint.Native.JsValue, Jint.Native.JsValue>,System.Func<Jint.Native.JsValue, Jint.Native.JsValue, Velletra.Comm.Prop.TransformProp.TransformComplete>,System.Action<Jint.Native.JsValue>,System.Func<Velletra.Comm.Comm.LiveTypes.TransformGeneratorMetadata, bool>)' ({0} provided).", arguments.Length));
 			}
 			{
-				var temp0 = arguments[6];
-				Function func = temp0 as Function;
+				Function func = arguments[6] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg6' must be a Function.");
@@ -401,8 +390,7 @@ namespace Velletra.HoloScript.Runtime.Prop
 			Func<TransformGeneratorMetadata, bool> arg7 = null;
 			if (arguments.Length > 7)
 			{
-				var temp0 = arguments[7];
-				Function func = temp0 as Function;
+				Function func = arguments[7] as Function;
 				if (func == null)
 				{
 					throw new FormatException("Assigning Property 'arg7' must be a Function.");

@@ -66,7 +66,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
             {
                 baseCont = baseCont.GetContainer(byId);
             }
-            var liver = baseCont.ContextTracking.RequestTracking<Velletra.Comm.Prop.ContainerContext.IBaseAssetPropertyContext>(out var realDictNoFilter);
+            var tracking = baseCont.ContextTracking.RequestTracking<Velletra.Comm.Prop.ContainerContext.IBaseAssetPropertyContext>(out var realDictNoFilter);
 
             var realDictFilt = new NotifyDictionaryTranslatorAndFiltererDynamic<PropertyId, TrackerEntry<Comm.Prop.ContainerContext.IBaseAssetPropertyContext>, PropertySetManager>(realDictNoFilter.Contexts,
             (pid, cont) =>
@@ -95,7 +95,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
             outCollection = realDictFilt.Result;
 
-            return realDictFilt.AlsoDispose(liver);
+            return realDictFilt.AlsoDispose(tracking);
         }
 
         public ViewSelectorSourceAssets WithByName(Func<string,bool> name)

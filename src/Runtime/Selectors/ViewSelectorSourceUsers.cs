@@ -67,7 +67,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
             {
                 baseCont = baseCont.GetContainer(byConnectionId);
             }
-            var liver = baseCont.ContextTracking.RequestTracking<Velletra.Comm.Prop.ContainerContext.UserPropertyContainerContext>(out var realDictNoFilter);
+            var tracking = baseCont.ContextTracking.RequestTracking<Velletra.Comm.Prop.ContainerContext.UserPropertyContainerContext>(out var realDictNoFilter);
 
             var realDictFilt = new NotifyDictionaryTranslatorAndFiltererDynamic<PropertyId, TrackerEntry<Comm.Prop.ContainerContext.UserPropertyContainerContext>, PropertySetManager>(realDictNoFilter.Contexts,
             (pid, cont) =>
@@ -96,7 +96,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
             outCollection = realDictFilt.Result;
 
-            return realDictFilt.AlsoDispose(liver);
+            return realDictFilt.AlsoDispose(tracking);
         }
 
         public ViewSelectorSourceUsers WithByConnectionId(string cid)

@@ -137,7 +137,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
             }
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = v.order != null ? (Jint.Native.JsValue)new Jint.Native.JsNumber(v.order.Value) : Jint.Native.JsValue.Undefined;
+                jsVal = v.order != null ? new Jint.Native.JsNumber(v.order.Value) : Jint.Native.JsValue.Undefined;
                 if (!jsVal.IsUndefined())
                     obj.Set("order", jsVal, true);
             }
@@ -191,7 +191,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 if (obj.HasOwnProperty("order")) {
                     if (!obj.Get("order").IsNumber())
                         throw new FormatException("Property 'order' for type 'ScriptedGeneratorScalarSubDependency' must be a Number.");
-                    newObj.order = (double)obj.Get("order").AsNumber();
+                    newObj.order = obj.Get("order").AsNumber();
                 }
             }
             return newObj;
@@ -224,7 +224,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
             }
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = v.order != null ? (Jint.Native.JsValue)new Jint.Native.JsNumber(v.order.Value) : Jint.Native.JsValue.Undefined;
+                jsVal = v.order != null ? new Jint.Native.JsNumber(v.order.Value) : Jint.Native.JsValue.Undefined;
                 if (!jsVal.IsUndefined())
                     obj.Set("order", jsVal, true);
             }
@@ -278,7 +278,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 if (obj.HasOwnProperty("order")) {
                     if (!obj.Get("order").IsNumber())
                         throw new FormatException("Property 'order' for type 'ScriptedGeneratorStringSubDependency' must be a Number.");
-                    newObj.order = (double)obj.Get("order").AsNumber();
+                    newObj.order = obj.Get("order").AsNumber();
                 }
             }
             return newObj;
@@ -311,7 +311,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
             }
             {
                 Jint.Native.JsValue jsVal = Jint.Native.JsValue.Undefined;
-                jsVal = v.order != null ? (Jint.Native.JsValue)new Jint.Native.JsNumber(v.order.Value) : Jint.Native.JsValue.Undefined;
+                jsVal = v.order != null ? new Jint.Native.JsNumber(v.order.Value) : Jint.Native.JsValue.Undefined;
                 if (!jsVal.IsUndefined())
                     obj.Set("order", jsVal, true);
             }
@@ -365,7 +365,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.CustomGenerat
                 if (obj.HasOwnProperty("order")) {
                     if (!obj.Get("order").IsNumber())
                         throw new FormatException("Property 'order' for type 'ScriptedGeneratorLinkSubDependency' must be a Number.");
-                    newObj.order = (double)obj.Get("order").AsNumber();
+                    newObj.order = obj.Get("order").AsNumber();
                 }
             }
             return newObj;

@@ -176,9 +176,9 @@ namespace Velletra.HoloScript.Runtime.Selectors
 
         private JsValue mapFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             Func<PropertyView, PropertyView[]> mapper = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'map(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, Velletra.HoloScript.Runtime.Data.PropertyView[]>,Velletra.Comm.Prop.PropertyId[])' ({arguments.Length} provided)."); }
             {
                 var jsDelg0 = arguments[0] as Function;
@@ -200,26 +200,26 @@ namespace Velletra.HoloScript.Runtime.Selectors
             if (arguments.Length > 1)
             {
                 trackedProperties = PropertyIdArrayFromJs(arguments[1]);
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            var clrReturnVal = VoVariant == 1 ? map(mapper) : map(mapper, trackedProperties);
+            var clrReturnVal = overloadIndex == 1 ? map(mapper) : map(mapper, trackedProperties);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
 
         private JsValue byNameFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             string name = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'byName(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' ({arguments.Length} provided)."); }
-            name = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            name = arguments[0].IsString() ? arguments[0].AsString() : null;
             ViewSelectorStringMatchOptions ops = default;
             if (arguments.Length > 1)
             {
                 ops = ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            var clrReturnVal = VoVariant == 1 ? byName(name) : byName(name, ops);
+            var clrReturnVal = overloadIndex == 1 ? byName(name) : byName(name, ops);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
 
@@ -227,7 +227,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
         {
             string id = default;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'byUserId(string)' ({arguments.Length} provided)."); }
-            id = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            id = arguments[0].IsString() ? arguments[0].AsString() : null;
             var clrReturnVal = byUserId(id);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
@@ -236,16 +236,16 @@ namespace Velletra.HoloScript.Runtime.Selectors
         {
             string id = default;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'byConnectionId(string)' ({arguments.Length} provided)."); }
-            id = arguments[0].IsString() ? arguments[0].AsString() : (string)null;
+            id = arguments[0].IsString() ? arguments[0].AsString() : null;
             var clrReturnVal = byConnectionId(id);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
 
         private JsValue whenFunctionImpl(JsValue thisObject, JsValue[] arguments)
         {
-            int VoVariant = 0;
+            int overloadIndex = 0;
             Func<PropertyView, bool> predicate = default;
-            VoVariant = 1;
+            overloadIndex = 1;
             if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'when(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, bool>,Velletra.Comm.Prop.PropertyId[])' ({arguments.Length} provided)."); }
             {
                 var jsDelg0 = arguments[0] as Function;
@@ -256,9 +256,9 @@ namespace Velletra.HoloScript.Runtime.Selectors
             if (arguments.Length > 1)
             {
                 trackedProperties = PropertyIdArrayFromJs(arguments[1]);
-                VoVariant = 2;
+                overloadIndex = 2;
             }
-            var clrReturnVal = VoVariant == 1 ? when(predicate) : when(predicate, trackedProperties);
+            var clrReturnVal = overloadIndex == 1 ? when(predicate) : when(predicate, trackedProperties);
             return clrReturnVal != null ? clrReturnVal : Undefined;
         }
 

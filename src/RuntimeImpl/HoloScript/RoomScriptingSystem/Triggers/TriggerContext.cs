@@ -38,8 +38,8 @@ namespace Velletra.HoloScript.RoomScriptingSystem.Triggers
         public JsValue interaction(InteractionTrigger trigger,
             JsValue focus) 
         {
-            var concellFocus = focus as IViewSelectorJs;
-            var intFocusSelector = concellFocus != null ? concellFocus.Impl : new ViewSelectorDirectSource(new PropertyId[] { sys.RuntimeImpl.ContextualPropertyContext.AbsoluteId });
+            var cfocus = focus as IViewSelectorJs;
+            var intFocusSelector = cfocus != null ? cfocus.Impl : new ViewSelectorDirectSource(new PropertyId[] { sys.RuntimeImpl.ContextualPropertyContext.AbsoluteId });
             
             var result = sys.TriggerFactory?.Interaction(sys, trigger, intFocusSelector);
             return receiver.ReceiveTrigger(result, Engine);
