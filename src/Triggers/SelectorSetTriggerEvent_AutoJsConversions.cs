@@ -137,8 +137,7 @@ public static class SelectorSetTriggerEvent_AutoJsConversions
                
                if (jsObj.HasOwnProperty("trigger"))
                {
-                   var prop_trigger = SelectorSetTrigger_AutoJsConversions.FromJs(jsObj.Get("trigger"),e);
-                   result.trigger = prop_trigger;
+                   result.trigger = SelectorSetTrigger_AutoJsConversions.FromJs(jsObj.Get("trigger"),e);
                }
                
                if (!jsObj.HasOwnProperty("allViews"))
@@ -159,9 +158,7 @@ public static class SelectorSetTriggerEvent_AutoJsConversions
                    {
                     
                     
-                           var v8_allViews = propArr_allViews.Get(i_allViews) as PropertyView;
-                           
-                           arr_allViews[i_allViews] = v8_allViews;
+                           arr_allViews[i_allViews] = propArr_allViews.Get(i_allViews) as PropertyView;
                    }
                    result.allViews = arr_allViews;
                }
@@ -184,9 +181,7 @@ public static class SelectorSetTriggerEvent_AutoJsConversions
                    {
                     
                     
-                           var v8_addedViews = propArr_addedViews.Get(i_addedViews) as PropertyView;
-                           
-                           arr_addedViews[i_addedViews] = v8_addedViews;
+                           arr_addedViews[i_addedViews] = propArr_addedViews.Get(i_addedViews) as PropertyView;
                    }
                    result.addedViews = arr_addedViews;
                }
@@ -209,9 +204,7 @@ public static class SelectorSetTriggerEvent_AutoJsConversions
                    {
                     
                     
-                           var v8_removedViewIds = PropertyIdConverters.FromJs(propArr_removedViewIds.Get(i_removedViewIds));
-                           
-                           arr_removedViewIds[i_removedViewIds] = v8_removedViewIds;
+                           arr_removedViewIds[i_removedViewIds] = PropertyIdConverters.FromJs(propArr_removedViewIds.Get(i_removedViewIds));
                    }
                    result.removedViewIds = arr_removedViewIds;
                }

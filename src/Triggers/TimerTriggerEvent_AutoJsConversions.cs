@@ -58,8 +58,7 @@ public static class TimerTriggerEvent_AutoJsConversions
                
                if (jsObj.HasOwnProperty("trigger"))
                {
-                   var prop_trigger = TimerTrigger_AutoJsConversions.FromJs(jsObj.Get("trigger"),e);
-                   result.trigger = prop_trigger;
+                   result.trigger = TimerTrigger_AutoJsConversions.FromJs(jsObj.Get("trigger"),e);
                }
 
                return result;

@@ -77,8 +77,7 @@ public static class TimerTrigger_AutoJsConversions
                    throw new FormatException("Property 'delay' for type 'TimerTrigger' must be a Number.");
                }
 
-               var prop_delay = (float)jsObj.Get("delay").AsNumber();
-               result.delay = prop_delay;
+               result.delay = (float)jsObj.Get("delay").AsNumber();
                
                if (jsObj.HasOwnProperty("repeatDelay"))
                {
@@ -87,8 +86,7 @@ public static class TimerTrigger_AutoJsConversions
                        throw new FormatException("Property 'repeatDelay' for type 'TimerTrigger' must be a Number.");
                    }
 
-                   var prop_repeatDelay = (float)jsObj.Get("repeatDelay").AsNumber();
-                   result.repeatDelay = prop_repeatDelay;
+                   result.repeatDelay = (float)jsObj.Get("repeatDelay").AsNumber();
                }
 
                return result;

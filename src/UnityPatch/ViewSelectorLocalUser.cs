@@ -18,11 +18,11 @@ namespace Velletra.HoloScript.Runtime.Selectors
 				PropertySetManager src
 				)
 		{
-			PropertySetManager userExtsConts = src.SearchForContainer(PropertyDefs.UsersGlobals);
-			string lid = userExtsConts.GetStringOf(new PropertyId("localConnectionId"));
-			if (lid != null)
+			PropertySetManager usersContainer = src.SearchForContainer(PropertyDefs.UsersGlobals);
+			string localConnectionId = usersContainer.GetStringOf(new PropertyId("localConnectionId"));
+			if (localConnectionId != null)
 			{
-				PropertySetManager localUserCont = userExtsConts.SearchForContainer(new PropertyId(lid));
+				PropertySetManager localUserCont = usersContainer.SearchForContainer(new PropertyId(localConnectionId));
 				if (localUserCont.GetPropPathType() == "user")
 					yield return localUserCont;
 			}
@@ -35,19 +35,19 @@ namespace Velletra.HoloScript.Runtime.Selectors
 		{
 			var ret = new NotifyDictionary<PropertyId, PropertySetManager>();
 			outCollection = ret;
-			return src.SearchForStringProperty(PropertyDefs.UsersGlobals.Push("localConnectionId")).Current.Bind(lid =>
+			return src.SearchForStringProperty(PropertyDefs.UsersGlobals.Push("localConnectionId")).Current.Bind(localConnectionId =>
 			{
-				if(lid.Error != null || string.IsNullOrWhiteSpace(lid.Value))
+				if(localConnectionId.Error != null || string.IsNullOrWhiteSpace(localConnectionId.Value))
 				{
 					ret.Clear();
 					return;
 				}
-				PropertyId id = PropertyDefs.UsersGlobals.Push(lid.Value);
+				PropertyId id = PropertyDefs.UsersGlobals.Push(localConnectionId.Value);
 				if (ret.Count == 1 && ret.ContainsKey(id))
 					return;
 				ret.Clear();
-				PropertySetManager d = src.SearchForContainer(id);
-				ret.Add(d.AbsoluteId, d);
+				PropertySetManager userContainer = src.SearchForContainer(id);
+				ret.Add(userContainer.AbsoluteId, userContainer);
 			}
 			);
 		}

@@ -36,11 +36,11 @@ namespace Velletra.HoloScript.Runtime.Selectors
 					collX,
 					(pid, psm) =>
 					{
-						PropertySetManager or = psm.FindObjectRoot();
-						if (or == null)
+						PropertySetManager objectRoot = psm.FindObjectRoot();
+						if (objectRoot == null)
 							return null;
 						else
-							return new KeyValuePair<PropertyId, PropertySetManager>(or.AbsoluteId, or);
+							return new KeyValuePair<PropertyId, PropertySetManager>(objectRoot.AbsoluteId, objectRoot);
 					},
 					(pid, psm, hook) => new IDisposable[]{
 						psm.HookPropPathType(hook)

@@ -201,16 +201,16 @@ namespace Velletra.HoloScript.RoomScriptingSystem
                 switch (c.Type)
                 {
                     case Acornima.Ast.NodeType.ImportDeclaration:
-                        Acornima.Ast.ImportDeclaration id = c as Acornima.Ast.ImportDeclaration;
-                        if (id != null)
+                        Acornima.Ast.ImportDeclaration importDeclaration = c as Acornima.Ast.ImportDeclaration;
+                        if (importDeclaration != null)
                         {
-                            var decl = id.Source;
-                            if (decl != null)
+                            var source = importDeclaration.Source;
+                            if (source != null)
                             {
-                                if (decl.Kind == Acornima.TokenKind.StringLiteral)
+                                if (source.Kind == Acornima.TokenKind.StringLiteral)
                                 {
                                     ret = ret ?? new List<string>();
-                                    ret.Add(decl.Value);
+                                    ret.Add(source.Value);
                                 }
                             }
                         }
@@ -225,8 +225,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem
 
         public static List<string> ParseHoloscriptModuleRootImports(string scriptText)
         {
-            var ret = ParseModuleImports(scriptText);
-            return ret?.Select(VelletraModuleLoader.ImportToModuleName).Where((s) => s != "@velletra/runtime").ToList();
+            return ParseModuleImports(scriptText)?.Select(VelletraModuleLoader.ImportToModuleName).Where((s) => s != "@velletra/runtime").ToList();
         }
 
         public static bool TestCompileScript(string script, out string errors)

@@ -117,11 +117,11 @@ namespace Velletra.HoloScript.RoomScriptingSystem
             scriptComponent.Initialize(this);
         }
 
-        public void ShutdownScriptComponent(IScriptLiveComponent sls)
+        public void ShutdownScriptComponent(IScriptLiveComponent scriptComponent)
         {
-            liveComponents.Remove(sls);
-            sls.Terminate();
-            sls.Shutdown();
+            liveComponents.Remove(scriptComponent);
+            scriptComponent.Terminate();
+            scriptComponent.Shutdown();
         }
 
         public void Terminate()

@@ -321,7 +321,7 @@ namespace Velletra.HoloScript.Runtime {
       var array = value.AsArray();
       var result = new T[(int)array.Length];
       for (int i = 0; i < result.Length; i++) {
-        result[i] = convert(array.Get((JsValue)i));
+        result[i] = convert(array.Get(i));
       }
       return result;
     }

@@ -302,7 +302,7 @@ namespace Velletra.HoloScript.Runtime.Op
         public string line2d(Float2[] pts, float width, Color4F color, PropertyId onObject, BoardState boardState = null, string uniqueId = null, OpOptions opOps = null)
         {
             var objId = uniqueId ?? sys.Comm.CreateNewUniqueObjectId();
-            var newObjectPropertyId = onObject.Push("content");
+            var contentPropertyId = onObject.Push("content");
 
             var lineOp = new Operation()
             {
@@ -311,7 +311,7 @@ namespace Velletra.HoloScript.Runtime.Op
                     V1 = new OpLine2d.Types.V1()
                     {
                         Color = color.ToPb(),
-                        ObjectId = newObjectPropertyId.ToObjectIdPb(),
+                        ObjectId = contentPropertyId.ToObjectIdPb(),
                         Points = pts.ToPb(),
                         Width = width,
                         NewObjectId = objId,
@@ -330,7 +330,7 @@ namespace Velletra.HoloScript.Runtime.Op
         public string text2d(string text, Float2 pos, Color4F color, float height, PropertyId onObject, BoardState boardState = null, string languageCode = null, string uniqueId = null, OpOptions opOps = null)
         {
             var objId = uniqueId ?? sys.Comm.CreateNewUniqueObjectId();
-            var newObjectPropertyId = onObject.Push("content");
+            var contentPropertyId = onObject.Push("content");
 
             var textOp = new Operation()
             {
@@ -339,7 +339,7 @@ namespace Velletra.HoloScript.Runtime.Op
                     V1 = new OpText2d.Types.V1()
                     {
                         Color = color.ToPb(),
-                        ObjectId = newObjectPropertyId.ToObjectIdPb(),
+                        ObjectId = contentPropertyId.ToObjectIdPb(),
                         NewObjectId = objId,
                         Text = text,
                         Point = pos.ToPb(),

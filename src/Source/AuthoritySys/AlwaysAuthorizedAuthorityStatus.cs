@@ -25,10 +25,10 @@ namespace Velletra.HoloScript.AuthoritySys
 
     public void RequestAuthority(Func<UserAuthorityPayload> onAuthorized)
     {
-      var athpayload = onAuthorized();
+      var payload = onAuthorized();
       authorizationStatus.Value = new UserAuthorityStatus()
       {
-        LastAuthorizingPayload = athpayload,
+        LastAuthorizingPayload = payload,
         Status = UserAuthorityStatusEnum.LocallyAuthorized
       };
     }

@@ -14,8 +14,8 @@ namespace Velletra.HoloScript.Environment
     {
       if (v == null) { return JsValue.Undefined; }
       var jso = new JsObject(e);
-      var boolasBooloptionAdd = (JsValue)(v.onlySolidSurfaces == null ? JsValue.Undefined : v.onlySolidSurfaces.Value == false ? JsBoolean.False : (JsValue)JsBoolean.True);
-      if (!boolasBooloptionAdd.IsUndefined()) jso.Set("onlySolidSurfaces", boolasBooloptionAdd, true);
+      var onlySolidSurfaces = v.onlySolidSurfaces == null ? JsValue.Undefined : v.onlySolidSurfaces.Value == false ? JsBoolean.False : JsBoolean.True;
+      if (!onlySolidSurfaces.IsUndefined()) jso.Set("onlySolidSurfaces", onlySolidSurfaces, true);
       return jso;
     }
 
@@ -35,8 +35,8 @@ namespace Velletra.HoloScript.Environment
       if (!v.IsObject()) throw new FormatException("Conversion from javascript to RayTestOptions: Value must be an object.");
       var jso = (ObjectInstance)v;
       var ret = new RayTestOptions();
-      var boolasBooloptionAdd = jso.HasOwnProperty("onlySolidSurfaces") ? (bool?)Jint.Runtime.TypeConverter.ToBoolean(jso.Get("onlySolidSurfaces")) : null;
-      if (boolasBooloptionAdd != null) ret.onlySolidSurfaces = boolasBooloptionAdd.Value;
+      var onlySolidSurfaces = jso.HasOwnProperty("onlySolidSurfaces") ? (bool?)Jint.Runtime.TypeConverter.ToBoolean(jso.Get("onlySolidSurfaces")) : null;
+      if (onlySolidSurfaces != null) ret.onlySolidSurfaces = onlySolidSurfaces.Value;
       return ret;
     }
   }

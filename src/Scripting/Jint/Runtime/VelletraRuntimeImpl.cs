@@ -139,7 +139,7 @@ namespace Velletra.HoloScript.Runtime
                 throw new ArgumentException($"Insufficient Argument Count for function 'vectorQuadraticPointToPoint(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,float,Velletra.Base.Math.Float3)' ({arguments.Length} provided).");
             __end = Velletra.Base.Math.Float3_AutoJsConversions.FromJs(arguments[1], Engine);
 
-            float __time = (float)0;
+            float __time = 0;
             if (arguments.Length < 3)
                 throw new ArgumentException($"Insufficient Argument Count for function 'vectorQuadraticPointToPoint(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,float,Velletra.Base.Math.Float3)' ({arguments.Length} provided).");
             __time = (float)arguments[2].AsNumber();

@@ -57,15 +57,13 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
         
         public static void InitStatic(Engine e)
         {
-            var PropertiesConstants = new PropertiesRuntimeProtobufConstants(e, true);
-            e.SetValue<PropertiesRuntimeProtobufConstants>("Properties", PropertiesConstants);
+            e.SetValue<PropertiesRuntimeProtobufConstants>("Properties", new PropertiesRuntimeProtobufConstants(e, true));
         }
 
 
         public static void InitModule(ModuleBuilder mb, Engine e)
         {
-            var PropertiesConstants = new PropertiesRuntimeProtobufConstants(e, true);
-            mb.ExportValue("Properties", PropertiesConstants);
+            mb.ExportValue("Properties", new PropertiesRuntimeProtobufConstants(e, true));
         }
         public override JsValue Get(JsValue property, JsValue receiver)
         {
@@ -212,15 +210,13 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
         
         public static void InitStatic(Engine e)
         {
-            var PropertiesRuntimeConstants_KeyframeLoopingEnum = new PropertiesRuntimeConstants_KeyframeLoopingEnum(e);
-            e.SetValue<PropertiesRuntimeConstants_KeyframeLoopingEnum>("PropertiesRuntimeConstants_KeyframeLoopingEnum", PropertiesRuntimeConstants_KeyframeLoopingEnum);
+            e.SetValue<PropertiesRuntimeConstants_KeyframeLoopingEnum>("PropertiesRuntimeConstants_KeyframeLoopingEnum", new PropertiesRuntimeConstants_KeyframeLoopingEnum(e));
         }
 
 
         public static void InitModule(ModuleBuilder mb, Engine e)
         {
-            var PropertiesRuntimeConstants_KeyframeLoopingEnum = new PropertiesRuntimeConstants_KeyframeLoopingEnum(e);
-            mb.ExportValue("PropertiesRuntimeConstants_KeyframeLoopingEnum", PropertiesRuntimeConstants_KeyframeLoopingEnum);
+            mb.ExportValue("PropertiesRuntimeConstants_KeyframeLoopingEnum", new PropertiesRuntimeConstants_KeyframeLoopingEnum(e));
         }
         public override JsValue Get(JsValue property, JsValue receiver)
         {
@@ -311,15 +307,13 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
         
         public static void InitStatic(Engine e)
         {
-            var PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum = new PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum(e);
-            e.SetValue<PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum>("PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum", PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum);
+            e.SetValue<PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum>("PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum", new PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum(e));
         }
 
 
         public static void InitModule(ModuleBuilder mb, Engine e)
         {
-            var PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum = new PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum(e);
-            mb.ExportValue("PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum", PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum);
+            mb.ExportValue("PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum", new PropertiesRuntimeConstants_TangentsAutocomputeMethodEnum(e));
         }
         public override JsValue Get(JsValue property, JsValue receiver)
         {
@@ -399,15 +393,13 @@ LinkContentTypeSpecifier_MaterialType = new PropertiesRuntimeConstants_LinkConte
         
         public static void InitStatic(Engine e)
         {
-            var PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod = new PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod(e);
-            e.SetValue<PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod>("PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod", PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod);
+            e.SetValue<PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod>("PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod", new PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod(e));
         }
 
 
         public static void InitModule(ModuleBuilder mb, Engine e)
         {
-            var PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod = new PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod(e);
-            mb.ExportValue("PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod", PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod);
+            mb.ExportValue("PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod", new PropertiesRuntimeConstants_ScalarPropertyAssignment_ScalarPropertyMethod(e));
         }
         public override JsValue Get(JsValue property, JsValue receiver)
         {

@@ -58,7 +58,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 /*Type: Nullable`1[System.Single] => Single*/
                 var jsDelay = JsValue.Undefined;
 
-                jsDelay = v.delay.HasValue ? v.delay.Value : (JsValue)JsValue.Undefined;
+                jsDelay = v.delay.HasValue ? v.delay.Value : JsValue.Undefined;
 
                 if (!jsDelay.IsUndefined())
                     js.Set("delay", jsDelay);
@@ -68,7 +68,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 /*Type: Nullable`1[System.Single] => Single*/
                 var jsCooldown = JsValue.Undefined;
 
-                jsCooldown = v.cooldown.HasValue ? v.cooldown.Value : (JsValue)JsValue.Undefined;
+                jsCooldown = v.cooldown.HasValue ? v.cooldown.Value : JsValue.Undefined;
 
                 if (!jsCooldown.IsUndefined())
                     js.Set("cooldown", jsCooldown);

@@ -62,11 +62,11 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
 
         private CurrentDelayStateEnum currentDelayState;
 
-        public StandaloneTriggerScriptExec(ScriptingSystem ss, string uniqueId, StandaloneTriggerOptions inops)
+        public StandaloneTriggerScriptExec(ScriptingSystem ss, string uniqueId, StandaloneTriggerOptions options)
         {
             this.ss = ss;
             this.uniqueId = uniqueId;
-            ops = inops ?? new StandaloneTriggerOptions();
+            ops = options ?? new StandaloneTriggerOptions();
 
             if (ops.activeWhile != null)
                 activeWhileProp = ss.RuntimeImpl.ContextualPropertyContext.SearchForBooleanValue(ops.activeWhile).SubSettingReadonly(aw => aw?.Current, new Maybe<bool>(false))
@@ -75,8 +75,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
                 try
                 {
                     AExpressionEvaluator.CheckExpressionValidityOrThrow(ops.activeWhileExpr);
-                    var b = new BooleanGeneratorExpression(ops.activeWhileExpr);
-                    activeWhileExpr = new GeneratorLiveValueEvaluator<bool>(b, new GeneratorContext(ss.RuntimeImpl.ContextualPropertyContext));
+                    activeWhileExpr = new GeneratorLiveValueEvaluator<bool>(new BooleanGeneratorExpression(ops.activeWhileExpr), new GeneratorContext(ss.RuntimeImpl.ContextualPropertyContext));
                     activeWhileExprOutput = activeWhileExpr.CurrentValue;
                 }
                 catch (Exception)
@@ -172,17 +171,17 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.StandaloneTri
             }
         }
 
-        private void AuthStatusUpdate(UserAuthorityStatus obj, bool init)
+        private void AuthStatusUpdate(UserAuthorityStatus status, bool init)
         {
             if (compiledTrigger == null || auth == null)
                 return;
 
-            if (obj.Status == UserAuthorityStatusEnum.LocallyPending || obj.Status == UserAuthorityStatusEnum.RemotePending)
+            if (status.Status == UserAuthorityStatusEnum.LocallyPending || status.Status == UserAuthorityStatusEnum.RemotePending)
             {
                 triggerableState = false;
                 compiledTrigger.trigger.Deactivate();
             }
-            else if (obj.Status == UserAuthorityStatusEnum.Initializing || obj.Status == UserAuthorityStatusEnum.LocallyAuthorized || obj.Status == UserAuthorityStatusEnum.RemoteInControl)
+            else if (status.Status == UserAuthorityStatusEnum.Initializing || status.Status == UserAuthorityStatusEnum.LocallyAuthorized || status.Status == UserAuthorityStatusEnum.RemoteInControl)
             {
                 if (!init && cooldownTrigger != null) cooldownTrigger.Activate(); //Don't kick cooldown off during startup process
                 else if (bufferedTriggers != null && bufferedTriggers.Count > 0)
