@@ -563,9 +563,9 @@ namespace Velletra.HoloScript.Runtime.Selectors
 		private JsValue mapFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
 			ViewSelectorJsAdapterParts _this = this;
-			var int32 = 0;
+			var argumentCount = 0;
 			System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, Velletra.HoloScript.Runtime.Data.PropertyView[]> arg0 = default;
-			int32 = 1;
+			argumentCount = 1;
 			if (arguments.Length < 1) throw new System.ArgumentException("Insufficient Argument Count for function 'map(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, Velletra.HoloScript.Runtime.Data.PropertyView[]>,Velletra.Comm.Prop.PropertyId[])' (" + arguments.Length + " provided).");
 			{
 				var obs0_0 = arguments[0];
@@ -582,8 +582,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 					var l1 = new Velletra.HoloScript.Runtime.Data.PropertyView[(int)r0_0.Length];
 					for (var i = 0; i < r0_0.Length; i++)
 					{
-						var r1 = r0_0.Get(i) as Velletra.HoloScript.Runtime.Data.PropertyView;
-						l1[i] = r1;
+						l1[i] = r0_0.Get(i) as Velletra.HoloScript.Runtime.Data.PropertyView;
 					}
 					return l1;
 				};
@@ -598,31 +597,30 @@ namespace Velletra.HoloScript.Runtime.Selectors
 				for (var i = 0; i < jsv2_0.Length; i++)
 				{
 					var obs3_0 = jsv2_0.Get(i);
-					var r0 = Velletra.Comm.Prop.PropertyIdConverters.FromJs(obs3_0);
-					l2[i] = r0;
+					l2[i] = Velletra.Comm.Prop.PropertyIdConverters.FromJs(obs3_0);
 				}
 				arg1 = l2;
-				int32 = 2;
+				argumentCount = 2;
 			}
 
-			return int32 == 1 ? _this.map(arg0) ?? JsValue.Undefined : _this.map(arg0, arg1) ?? JsValue.Undefined;
+			return argumentCount == 1 ? _this.map(arg0) ?? JsValue.Undefined : _this.map(arg0, arg1) ?? JsValue.Undefined;
 		}
 		private JsValue byNameFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
 			ViewSelectorJsAdapterParts _this = this;
-			var int32 = 0;
+			var argumentCount = 0;
 			string name = default;
-			int32 = 1;
+			argumentCount = 1;
 			if (arguments.Length < 1) throw new System.ArgumentException("Insufficient Argument Count for function 'byName(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' (" + arguments.Length + " provided).");
 			name = arguments[0].IsString() ? arguments[0].AsString() : default;
 			Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions ops = null;
 			if (arguments.Length > 1)
 			{
 				ops = Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-				int32 = 2;
+				argumentCount = 2;
 			}
 
-			return int32 == 1 ? _this.byName(name) ?? JsValue.Undefined : _this.byName(name, ops) ?? JsValue.Undefined;
+			return argumentCount == 1 ? _this.byName(name) ?? JsValue.Undefined : _this.byName(name, ops) ?? JsValue.Undefined;
 		}
 		private JsValue byIdFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
@@ -655,19 +653,19 @@ namespace Velletra.HoloScript.Runtime.Selectors
 		private JsValue descendentByNameFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
 			ViewSelectorJsAdapterParts _this = this;
-			var int32 = 0;
+			var argumentCount = 0;
 			string name = default;
-			int32 = 1;
+			argumentCount = 1;
 			if (arguments.Length < 1) throw new System.ArgumentException("Insufficient Argument Count for function 'descendentByName(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' (" + arguments.Length + " provided).");
 			name = arguments[0].IsString() ? arguments[0].AsString() : default;
 			Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions ops = null;
 			if (arguments.Length > 1)
 			{
 				ops = Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-				int32 = 2;
+				argumentCount = 2;
 			}
 
-			return int32 == 1 ? _this.descendentByName(name) ?? JsValue.Undefined : _this.descendentByName(name, ops) ?? JsValue.Undefined;
+			return argumentCount == 1 ? _this.descendentByName(name) ?? JsValue.Undefined : _this.descendentByName(name, ops) ?? JsValue.Undefined;
 		}
 		private JsValue descendentByIdFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
@@ -695,19 +693,19 @@ namespace Velletra.HoloScript.Runtime.Selectors
 		private JsValue childByNameFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
 			ViewSelectorJsAdapterParts _this = this;
-			var int32 = 0;
+			var argumentCount = 0;
 			string name = default;
-			int32 = 1;
+			argumentCount = 1;
 			if (arguments.Length < 1) throw new System.ArgumentException("Insufficient Argument Count for function 'childByName(string,Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions)' (" + arguments.Length + " provided).");
 			name = arguments[0].IsString() ? arguments[0].AsString() : default;
 			Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions ops = null;
 			if (arguments.Length > 1)
 			{
 				ops = Velletra.HoloScript.Runtime.Selectors.ViewSelectorStringMatchOptions_AutoJsConversions.FromJs(arguments[1], Engine);
-				int32 = 2;
+				argumentCount = 2;
 			}
 
-			return int32 == 1 ? _this.childByName(name) ?? JsValue.Undefined : _this.childByName(name, ops) ?? JsValue.Undefined;
+			return argumentCount == 1 ? _this.childByName(name) ?? JsValue.Undefined : _this.childByName(name, ops) ?? JsValue.Undefined;
 		}
 		private JsValue childByIdFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
@@ -730,9 +728,9 @@ namespace Velletra.HoloScript.Runtime.Selectors
 		private JsValue whenFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{
 			ViewSelectorJsAdapterParts _this = this;
-			var int32 = 0;
+			var argumentCount = 0;
 			System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, bool> predicate = default;
-			int32 = 1;
+			argumentCount = 1;
 			if (arguments.Length < 1) throw new System.ArgumentException("Insufficient Argument Count for function 'when(System.Func<Velletra.HoloScript.Runtime.Data.PropertyView, bool>,Velletra.Comm.Prop.PropertyId[])' (" + arguments.Length + " provided).");
 			{
 				var obs0_0 = arguments[0];
@@ -744,8 +742,7 @@ namespace Velletra.HoloScript.Runtime.Selectors
 				{
 					JsValue head0_0 = darg0 ?? JsValue.Undefined;
 					var rv0 = cb0_0.Call(new JsValue[] { head0_0 });
-					var r0 = rv0.AsBoolean();
-					return r0;
+					return rv0.AsBoolean();
 				};
 			}
 			Velletra.Comm.Prop.PropertyId[] trackedProperties = default;
@@ -758,14 +755,13 @@ namespace Velletra.HoloScript.Runtime.Selectors
 				for (var i = 0; i < jsv2_0.Length; i++)
 				{
 					var obs3_0 = jsv2_0.Get(i);
-					var r0 = Velletra.Comm.Prop.PropertyIdConverters.FromJs(obs3_0);
-					l2[i] = r0;
+					l2[i] = Velletra.Comm.Prop.PropertyIdConverters.FromJs(obs3_0);
 				}
 				trackedProperties = l2;
-				int32 = 2;
+				argumentCount = 2;
 			}
 
-			return int32 == 1 ? _this.when(predicate) ?? JsValue.Undefined : _this.when(predicate, trackedProperties) ?? JsValue.Undefined;
+			return argumentCount == 1 ? _this.when(predicate) ?? JsValue.Undefined : _this.when(predicate, trackedProperties) ?? JsValue.Undefined;
 		}
 		private JsValue parentFunctionImpl(JsValue thisObject, JsValue[] arguments)
 		{

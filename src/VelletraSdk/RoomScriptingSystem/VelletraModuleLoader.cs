@@ -24,12 +24,12 @@ namespace Velletra.HoloScript.RoomScriptingSystem
         {
             var moduleName = ImportToModuleName(moduleRequest.Specifier);
 
-            if (!loadedModuleMap.TryGetValue(moduleName, out var prefix) || prefix.stack.Count == 0)
+            if (!loadedModuleMap.TryGetValue(moduleName, out var entry) || entry.stack.Count == 0)
             {
                 return new ResolvedSpecifier(moduleRequest, moduleName, null, SpecifierType.Bare); // Module not found
             }
 
-            return new ResolvedSpecifier(moduleRequest, prefix.stack.Last(), null, SpecifierType.Bare);
+            return new ResolvedSpecifier(moduleRequest, entry.stack.Last(), null, SpecifierType.Bare);
         }
 
         Module IModuleLoader.LoadModule(Engine engine, ResolvedSpecifier resolved) => LoadModule(engine, resolved);

@@ -122,27 +122,27 @@ namespace Velletra.HoloScript.Runtime.Data
         {
             var _this = this;
             int __argumentsProcessedCount = 0;
-            Float3 __autogen_var_0;
-            { __autogen_var_0 = default(Float3); }
+            Float3 origin;
+            { origin = default(Float3); }
             __argumentsProcessedCount = 1;
             if (arguments.Length == 0)
             {
                 throw new ArgumentException(string.Format("Insufficient Argument Count for function 'testRay(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.HoloScript.Environment.RayTestOptions)' ({0} provided).", arguments.Length));
             }
-            __autogen_var_0= Float3_AutoJsConversions.FromJs(arguments[0], Engine);
-            Float3 __autogen_var_1;
-            { __autogen_var_1 = default(Float3); }
+            origin= Float3_AutoJsConversions.FromJs(arguments[0], Engine);
+            Float3 direction;
+            { direction = default(Float3); }
             __argumentsProcessedCount = 2;
             if (arguments.Length <= 1)
             {
                 throw new ArgumentException(string.Format("Insufficient Argument Count for function 'testRay(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.HoloScript.Environment.RayTestOptions)' ({0} provided).", arguments.Length));
             }
-            __autogen_var_1= Float3_AutoJsConversions.FromJs(arguments[1], Engine);
-            Velletra.HoloScript.Environment.RayTestOptions _options_defaultValueDetector = null;
-            if(arguments.Length > 2){ _options_defaultValueDetector = RayTestOptions_AutoJsConversions.FromJs(arguments[2], Engine); __argumentsProcessedCount = 3;}
+            direction= Float3_AutoJsConversions.FromJs(arguments[1], Engine);
+            Velletra.HoloScript.Environment.RayTestOptions options = null;
+            if(arguments.Length > 2){ options = RayTestOptions_AutoJsConversions.FromJs(arguments[2], Engine); __argumentsProcessedCount = 3;}
             RayIntersection res;
-            if(__argumentsProcessedCount == 2) res = _this.testRay(__autogen_var_0, __autogen_var_1, null);
-            else res = _this.testRay(__autogen_var_0, __autogen_var_1, _options_defaultValueDetector);
+            if(__argumentsProcessedCount == 2) res = _this.testRay(origin, direction, null);
+            else res = _this.testRay(origin, direction, options);
             return RayIntersection_AutoJsConversions.ToJs(res, Engine);
         }
 
@@ -150,35 +150,35 @@ namespace Velletra.HoloScript.Runtime.Data
         {
             var _this = this;
             int __argumentsProcessedCount = 0;
-            Float3 __autogen_var_0;
-            { __autogen_var_0 = default(Float3); }
+            Float3 origin;
+            { origin = default(Float3); }
             __argumentsProcessedCount = 1;
             if (arguments.Length == 0)
             {
                 throw new ArgumentException(string.Format("Insufficient Argument Count for function 'testParabola(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.HoloScript.Environment.RayTestOptions)' ({0} provided).", arguments.Length));
             }
-            __autogen_var_0= Float3_AutoJsConversions.FromJs(arguments[0], Engine);
-            Float3 __autogen_var_1;
-            { __autogen_var_1 = default(Float3); }
+            origin= Float3_AutoJsConversions.FromJs(arguments[0], Engine);
+            Float3 direction;
+            { direction = default(Float3); }
             __argumentsProcessedCount = 2;
             if (arguments.Length <= 1)
             {
                 throw new ArgumentException(string.Format("Insufficient Argument Count for function 'testParabola(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.HoloScript.Environment.RayTestOptions)' ({0} provided).", arguments.Length));
             }
-            __autogen_var_1= Float3_AutoJsConversions.FromJs(arguments[1], Engine);
-            Float3 __autogen_var_2;
-            { __autogen_var_2 = default(Float3); }
+            direction= Float3_AutoJsConversions.FromJs(arguments[1], Engine);
+            Float3 acceleration;
+            { acceleration = default(Float3); }
             __argumentsProcessedCount = 3;
             if (arguments.Length <= 2)
             {
                 throw new ArgumentException(string.Format("Insufficient Argument Count for function 'testParabola(Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.Base.Math.Float3,Velletra.HoloScript.Environment.RayTestOptions)' ({0} provided).", arguments.Length));
             }
-            __autogen_var_2= Float3_AutoJsConversions.FromJs(arguments[2], Engine);
-            Velletra.HoloScript.Environment.RayTestOptions _options_defaultValueDetector = null;
-            if(arguments.Length > 3){ _options_defaultValueDetector = RayTestOptions_AutoJsConversions.FromJs(arguments[3], Engine); __argumentsProcessedCount = 4;}
+            acceleration= Float3_AutoJsConversions.FromJs(arguments[2], Engine);
+            Velletra.HoloScript.Environment.RayTestOptions options = null;
+            if(arguments.Length > 3){ options = RayTestOptions_AutoJsConversions.FromJs(arguments[3], Engine); __argumentsProcessedCount = 4;}
             RayIntersection res;
-            if(__argumentsProcessedCount == 3) res = _this.testParabola(__autogen_var_0, __autogen_var_1, __autogen_var_2, null);
-            else res = _this.testParabola(__autogen_var_0, __autogen_var_1, __autogen_var_2, _options_defaultValueDetector);
+            if(__argumentsProcessedCount == 3) res = _this.testParabola(origin, direction, acceleration, null);
+            else res = _this.testParabola(origin, direction, acceleration, options);
             return RayIntersection_AutoJsConversions.ToJs(res, Engine);
         }
 

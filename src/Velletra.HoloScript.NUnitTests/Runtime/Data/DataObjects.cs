@@ -447,7 +447,7 @@ namespace Velletra.HoloScript.Runtime.Data
 		
 		private  global::Jint.Native.JsValue findAllObjectsFunctionImpl(global::Jint.Native.JsValue thisObject, global::Jint.Native.JsValue[] arguments)
 		{
-			return Engine.Intrinsics.Array.Construct((findAllObjects() is {Length: >0} outputArr) ? outputArr.Select(val => (global::Jint.Native.JsValue)val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
+			return Engine.Intrinsics.Array.Construct((findAllObjects() is {Length: >0} outputArr) ? outputArr.Select(val => val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
 		}
 		private  global::Jint.Native.JsValue findObjectByNameFunctionImpl(global::Jint.Native.JsValue thisObject, global::Jint.Native.JsValue[] arguments)
 		{
@@ -463,7 +463,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'findAllObjectsByName(string)' ({arguments.Length} provided)."); }
 			arg0 = arguments[0].IsString() ? arguments[0].AsString() : null;
 
-			return Engine.Intrinsics.Array.Construct((findAllObjectsByName(arg0) is {Length: >0} outputArr) ? outputArr.Select(val => (global::Jint.Native.JsValue)val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
+			return Engine.Intrinsics.Array.Construct((findAllObjectsByName(arg0) is {Length: >0} outputArr) ? outputArr.Select(val => val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
 		}
 		private  global::Jint.Native.JsValue findAllObjectsByTypeFunctionImpl(global::Jint.Native.JsValue thisObject, global::Jint.Native.JsValue[] arguments)
 		{
@@ -471,7 +471,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			if (arguments.Length == 0) { throw new System.ArgumentException($"Insufficient Argument Count for function 'findAllObjectsByType(string)' ({arguments.Length} provided)."); }
 			arg0 = arguments[0].IsString() ? arguments[0].AsString() : null;
 
-			return Engine.Intrinsics.Array.Construct((findAllObjectsByType(arg0) is {Length: >0} outputArr) ? outputArr.Select(val => (global::Jint.Native.JsValue)val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
+			return Engine.Intrinsics.Array.Construct((findAllObjectsByType(arg0) is {Length: >0} outputArr) ? outputArr.Select(val => val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
 		}
 		private  global::Jint.Native.JsValue findObjectByIdFunctionImpl(global::Jint.Native.JsValue thisObject, global::Jint.Native.JsValue[] arguments)
 		{
@@ -520,7 +520,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			if (arguments.Length <= 1) { throw new System.ArgumentException($"Insufficient Argument Count for function 'findAllDescendentComponentsByNameIncludes(Velletra.HoloScript.Runtime.Data.PropertyView,string)' ({arguments.Length} provided)."); }
 			arg1 = arguments[1].IsString() ? arguments[1].AsString() : null;
 
-			return Engine.Intrinsics.Array.Construct((findAllDescendentComponentsByNameIncludes(arg0, arg1) is {Length: >0} outputArr) ? outputArr.Select(val => (global::Jint.Native.JsValue)val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
+			return Engine.Intrinsics.Array.Construct((findAllDescendentComponentsByNameIncludes(arg0, arg1) is {Length: >0} outputArr) ? outputArr.Select(val => val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
 		}
 		private  global::Jint.Native.JsValue findDescendentComponentByNameEqualsFunctionImpl(global::Jint.Native.JsValue thisObject, global::Jint.Native.JsValue[] arguments)
 		{
@@ -542,7 +542,7 @@ namespace Velletra.HoloScript.Runtime.Data
 			if (arguments.Length <= 1) { throw new System.ArgumentException($"Insufficient Argument Count for function 'findAllDescendentComponentsByNameEquals(Velletra.HoloScript.Runtime.Data.PropertyView,string)' ({arguments.Length} provided)."); }
 			arg1 = arguments[1].IsString() ? arguments[1].AsString() : null;
 
-			return Engine.Intrinsics.Array.Construct((findAllDescendentComponentsByNameEquals(arg0, arg1) is {Length: >0} outputArr) ? outputArr.Select(val => (global::Jint.Native.JsValue)val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
+			return Engine.Intrinsics.Array.Construct((findAllDescendentComponentsByNameEquals(arg0, arg1) is {Length: >0} outputArr) ? outputArr.Select(val => val ?? global::Jint.Native.JsValue.Undefined).ToArray() : new global::Jint.Native.JsValue[]{});
 		}
 		private  global::Jint.Native.JsValue findParentFunctionImpl(global::Jint.Native.JsValue thisObject, global::Jint.Native.JsValue[] arguments)
 		{

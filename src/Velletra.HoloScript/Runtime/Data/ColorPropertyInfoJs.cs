@@ -92,14 +92,14 @@ namespace Velletra.HoloScript.Runtime.Data
 
         public override JsValue Get(JsValue property, JsValue receiver)
         {
-            if (property == (JsValue)"generation") return new JsString(this.generation ?? "");
-            if (property == (JsValue)"liveGenerator") return ProtobufConversions.ToJs(this.liveGenerator, Engine);
-            if (property == (JsValue)"propertyId") return PropertyIdConverters.ToJs(this.propertyId, Engine);
-            if (property == (JsValue)"meta") return ProtobufConversions.ToJs(this.meta, Engine);
-            if (property == (JsValue)"value") return Color4F_AutoJsConversions.ToJs(this.value, Engine);
-            if (property == (JsValue)"errorState") return new JsString(this.errorState ?? "");
+            if (property == "generation") return new JsString(this.generation ?? "");
+            if (property == "liveGenerator") return ProtobufConversions.ToJs(this.liveGenerator, Engine);
+            if (property == "propertyId") return PropertyIdConverters.ToJs(this.propertyId, Engine);
+            if (property == "meta") return ProtobufConversions.ToJs(this.meta, Engine);
+            if (property == "value") return Color4F_AutoJsConversions.ToJs(this.value, Engine);
+            if (property == "errorState") return new JsString(this.errorState ?? "");
 
-            if (property == (JsValue)"toJSON") return this;
+            if (property == "toJSON") return this;
 
             return Undefined;
         }
@@ -111,12 +111,12 @@ namespace Velletra.HoloScript.Runtime.Data
 
         public override PropertyDescriptor GetOwnProperty(JsValue property)
         {
-            if (property == (JsValue)"generation") return _generation_property;
-            if (property == (JsValue)"liveGenerator") return _liveGenerator_property;
-            if (property == (JsValue)"propertyId") return _propertyId_property;
-            if (property == (JsValue)"meta") return _meta_property;
-            if (property == (JsValue)"value") return _value_property;
-            if (property == (JsValue)"errorState") return _errorState_property;
+            if (property == "generation") return _generation_property;
+            if (property == "liveGenerator") return _liveGenerator_property;
+            if (property == "propertyId") return _propertyId_property;
+            if (property == "meta") return _meta_property;
+            if (property == "value") return _value_property;
+            if (property == "errorState") return _errorState_property;
             return PropertyDescriptor.Undefined;
         }
 
@@ -129,12 +129,12 @@ namespace Velletra.HoloScript.Runtime.Data
         {
             return keys ?? (keys = new List<JsValue>
             {
-                (JsValue)"generation",
-                (JsValue)"liveGenerator",
-                (JsValue)"propertyId",
-                (JsValue)"meta",
-                (JsValue)"value",
-                (JsValue)"errorState"
+                "generation",
+                "liveGenerator",
+                "propertyId",
+                "meta",
+                "value",
+                "errorState"
             });
         }
     }

@@ -160,15 +160,14 @@ namespace Velletra.HoloScript.Runtime.Op
 		private List<JsValue> keys;
 		public override List<JsValue> GetOwnPropertyKeys(Types types = Types.String | Types.Symbol )
 		{
-			var l = keys ?? (keys = new List<JsValue> {"play", "playLayer" });
-			return l;
+			return keys ?? (keys = new List<JsValue> {"play", "playLayer" });
 		}
 		#endregion
 		
 		private JsValue playFunctionImpl(JsValue thisObject, JsValue[] arguments) {
-			int __proc_last_run__ = 0;
+			int argumentCount = 0;
 			JsValue playableContext = null;
-			__proc_last_run__ = 1;
+			argumentCount = 1;
 			if( arguments.Length == 0) {
 			    throw new ArgumentException(string.Format( "Insufficient Argument Count for function 'play(Jint.Native.JsValue,Velletra.HoloScript.Runtime.Op.OpContextPropertiesPlaybackOptions)' ({0} provided).", arguments.Length ));
 			}
@@ -176,9 +175,9 @@ namespace Velletra.HoloScript.Runtime.Op
 			OpContextPropertiesPlaybackOptions ops = null;
 			if( arguments.Length > 1 ) {
 			    ops = OpContextPropertiesPlaybackOptions_AutoJsConversions.FromJs( arguments[1], Engine );
-			    __proc_last_run__ = 2;
+			    argumentCount = 2;
 			}
-			if( __proc_last_run__ == 1 ) {
+			if( argumentCount == 1 ) {
 			    play(playableContext, null);
 			} else {
 			    play(playableContext, ops);
@@ -186,15 +185,15 @@ namespace Velletra.HoloScript.Runtime.Op
 			return JsValue.Undefined;
 		}
 		private JsValue playLayerFunctionImpl(JsValue thisObject, JsValue[] arguments) {
-			int __proc_last_run__ = 0;
+			int argumentCount = 0;
 			JsValue objectContext = null;
-			__proc_last_run__ = 1;
+			argumentCount = 1;
 			if( arguments.Length == 0) {
 			    throw new ArgumentException(string.Format( "Insufficient Argument Count for function 'playLayer(Jint.Native.JsValue,int,Velletra.HoloScript.Runtime.Op.OpContextPropertiesPlayLayerOptions)' ({0} provided).", arguments.Length ));
 			}
 			objectContext = arguments[0];
 			int layer = 0;
-			__proc_last_run__ = 2;
+			argumentCount = 2;
 			if( arguments.Length <= 1) {
 			    throw new ArgumentException(string.Format( "Insufficient Argument Count for function 'playLayer(Jint.Native.JsValue,int,Velletra.HoloScript.Runtime.Op.OpContextPropertiesPlayLayerOptions)' ({0} provided).", arguments.Length ));
 			}
@@ -202,9 +201,9 @@ namespace Velletra.HoloScript.Runtime.Op
 			OpContextPropertiesPlayLayerOptions ops = null;
 			if( arguments.Length > 2 ) {
 			    ops = OpContextPropertiesPlayLayerOptions_AutoJsConversions.FromJs( arguments[2], Engine );
-			    __proc_last_run__ = 3;
+			    argumentCount = 3;
 			}
-			if( __proc_last_run__ == 2 ) {
+			if( argumentCount == 2 ) {
 			    playLayer(objectContext, layer, null);
 			} else {
 			    playLayer(objectContext, layer, ops);

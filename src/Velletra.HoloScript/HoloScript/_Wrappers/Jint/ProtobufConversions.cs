@@ -135,8 +135,7 @@ internal static class ProtobufConversions
 			IList l = fieldDescriptor.Accessor.GetValue(r) as IList;
 			for (int i = 0; i < arr.Length; i++)
 			{
-				object el = JsToMessageType(arr[i], fieldDescriptor);
-				l.Add(el);
+				l.Add(JsToMessageType(arr[i], fieldDescriptor));
 			}
 		}
 		else
@@ -187,7 +186,7 @@ internal static class ProtobufConversions
 				return (ulong)v.AsNumber();
 
 			case Google.Protobuf.Reflection.FieldType.Message:
-				IMessage m = (IMessage)fieldDescriptor.MessageType.Parser.ParseJson("{}");
+				IMessage m = fieldDescriptor.MessageType.Parser.ParseJson("{}");
 				MessageFromJs(m, v);
 				return m;
 

@@ -36,9 +36,9 @@ namespace Velletra.HoloScript.Runtime.Data.Library
         [JsBindProperty()]
         public MetadataMap metadata { get { return mm; } }
 
-        private PropertyDescriptor _moduleName_property = new((JsValue)"moduleName", false, true, false);
-        private PropertyDescriptor _moduleVersion_property = new((JsValue)"moduleVersion", false, true, false);
-        private PropertyDescriptor _metadata_property = new((JsValue)"metadata", false, true, false);
+        private PropertyDescriptor _moduleName_property = new("moduleName", false, true, false);
+        private PropertyDescriptor _moduleVersion_property = new("moduleVersion", false, true, false);
+        private PropertyDescriptor _metadata_property = new("metadata", false, true, false);
 
         public LibraryContentScriptMetadata(Engine eng) : base(eng)
         {
@@ -141,18 +141,18 @@ namespace Velletra.HoloScript.Runtime.Data.Library
         [JsBindProperty()]
         public SpaceActiveConnectionInfo[] activeConnections { get { return ndr.ActiveConnections.Select(ac => new SpaceActiveConnectionInfo(ac, e)).ToArray(); } }
 
-        private PropertyDescriptor _id_property = new((JsValue)"id", false, true, false);
-        private PropertyDescriptor _ownerid_property = new((JsValue)"ownerid", false, true, false);
-        private PropertyDescriptor _name_property = new((JsValue)"name", false, true, false);
-        private PropertyDescriptor _description_property = new((JsValue)"description", false, true, false);
-        private PropertyDescriptor _customerId_property = new((JsValue)"customerId", false, true, false);
-        private PropertyDescriptor _accessLevel_property = new((JsValue)"accessLevel", false, true, false);
-        private PropertyDescriptor _createdAt_property = new((JsValue)"createdAt", false, true, false);
-        private PropertyDescriptor _modifiedAt_property = new((JsValue)"modifiedAt", false, true, false);
-        private PropertyDescriptor _userCategory_property = new((JsValue)"userCategory", false, true, false);
-        private PropertyDescriptor _userSort_property = new((JsValue)"userSort", false, true, false);
-        private PropertyDescriptor _members_property = new((JsValue)"members", false, true, false);
-        private PropertyDescriptor _activeConnections_property = new((JsValue)"activeConnections", false, true, false);
+        private PropertyDescriptor _id_property = new("id", false, true, false);
+        private PropertyDescriptor _ownerid_property = new("ownerid", false, true, false);
+        private PropertyDescriptor _name_property = new("name", false, true, false);
+        private PropertyDescriptor _description_property = new("description", false, true, false);
+        private PropertyDescriptor _customerId_property = new("customerId", false, true, false);
+        private PropertyDescriptor _accessLevel_property = new("accessLevel", false, true, false);
+        private PropertyDescriptor _createdAt_property = new("createdAt", false, true, false);
+        private PropertyDescriptor _modifiedAt_property = new("modifiedAt", false, true, false);
+        private PropertyDescriptor _userCategory_property = new("userCategory", false, true, false);
+        private PropertyDescriptor _userSort_property = new("userSort", false, true, false);
+        private PropertyDescriptor _members_property = new("members", false, true, false);
+        private PropertyDescriptor _activeConnections_property = new("activeConnections", false, true, false);
 
         public SpaceInfo(Engine eng) : base(eng)
         {
@@ -247,10 +247,10 @@ namespace Velletra.HoloScript.Runtime.Data.Library
         [JsBindProperty()]
         public string startTime { get { return nc.StartTime.ToString("s"); } }
 
-        private PropertyDescriptor _userId_property = new((JsValue)"userId", false, true, false);
-        private PropertyDescriptor _connectionId_property = new((JsValue)"connectionId", false, true, false);
-        private PropertyDescriptor _roomId_property = new((JsValue)"roomId", false, true, false);
-        private PropertyDescriptor _startTime_property = new((JsValue)"startTime", false, true, false);
+        private PropertyDescriptor _userId_property = new("userId", false, true, false);
+        private PropertyDescriptor _connectionId_property = new("connectionId", false, true, false);
+        private PropertyDescriptor _roomId_property = new("roomId", false, true, false);
+        private PropertyDescriptor _startTime_property = new("startTime", false, true, false);
 
         public SpaceActiveConnectionInfo(Engine eng) : base(eng)
         {
@@ -331,10 +331,10 @@ namespace Velletra.HoloScript.Runtime.Data.Library
         [JsBindProperty()]
         public string lastAccess { get { return nrm.LastAccess.Value?.ToString("s") ?? ""; } }
 
-        private PropertyDescriptor _user_property = new((JsValue)"user", false, true, false);
-        private PropertyDescriptor _joinStatus_property = new((JsValue)"joinStatus", false, true, false);
-        private PropertyDescriptor _inviteDate_property = new((JsValue)"inviteDate", false, true, false);
-        private PropertyDescriptor _lastAccess_property = new((JsValue)"lastAccess", false, true, false);
+        private PropertyDescriptor _user_property = new("user", false, true, false);
+        private PropertyDescriptor _joinStatus_property = new("joinStatus", false, true, false);
+        private PropertyDescriptor _inviteDate_property = new("inviteDate", false, true, false);
+        private PropertyDescriptor _lastAccess_property = new("lastAccess", false, true, false);
 
         public SpaceMemberInfo(Engine eng) : base(eng)
         {
@@ -410,9 +410,9 @@ namespace Velletra.HoloScript.Runtime.Data.Library
         [JsBindProperty()]
         public string location { get { return nu.Location.Value ?? ""; } }
 
-        private PropertyDescriptor _id_property = new((JsValue)"id", false, true, false);
-        private PropertyDescriptor _screenName_property = new((JsValue)"screenName", false, true, false);
-        private PropertyDescriptor _location_property = new((JsValue)"location", false, true, false);
+        private PropertyDescriptor _id_property = new("id", false, true, false);
+        private PropertyDescriptor _screenName_property = new("screenName", false, true, false);
+        private PropertyDescriptor _location_property = new("location", false, true, false);
 
         public VelletraUserInfo(Engine eng) : base(eng)
         {

@@ -52,7 +52,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.Decls
             {
                 case AnyPropertyDeclaration.ValueTypeOneofCase.Scalar:
                     declarationHook = container.DefineScalarProperty(propId.MainId(),
-                        (double)decl.Scalar.Default,
+                        decl.Scalar.Default,
                         decl.Scalar.Meta.FromPb());
                     break;
                 case AnyPropertyDeclaration.ValueTypeOneofCase.String:
@@ -97,7 +97,7 @@ namespace Velletra.HoloScript.RoomScriptingSystem.ScriptComponents.Decls
                     break;
                 case AnyPropertyDeclaration.ValueTypeOneofCase.Transform:
                     declarationHook = container.DefineTransformProperty(propId.MainId(), null, decl.Transform.Meta.FromPb());
-                    var defValProp = (IProperty<TransformComplete>)container.GetTransformProperty(propId.MainId());
+                    var defValProp = container.GetTransformProperty(propId.MainId());
                     defValProp.UpdateValue(WellKnownAssignmentIds.ContentAssigned,
                         WellKnownAssignmentIds.ContentAssignedPriority, TransformSetGeneratorTranslator.ToGenerator(decl.Transform.Default));
                     break;

@@ -83,9 +83,7 @@ namespace Velletra.HoloScript.Runtime.Data {
             if (container != null)
             {
 
-                var view = new PropertyView(container, ss.Engine);
-
-                return view;
+                return new PropertyView(container, ss.Engine);
             }
 
             return JsValue.Undefined;

@@ -229,12 +229,12 @@ namespace Velletra.HoloScript.Runtime.Op
         [JsBindMethod]
         public void grabObject(string connectionId, PropertyId objectPathId, string interactionContextType,OpOptions options = null)
         {
-            var rfrence = ResolveHeldRefString(connectionId, interactionContextType);
+            var heldReference = ResolveHeldRefString(connectionId, interactionContextType);
 
             opc.prop.updateTransformGen(objectPathId.Push("transform"),
                 new TransformSet()
                 {
-                    Ref = rfrence.ToPb()
+                    Ref = heldReference.ToPb()
                 }, options
             );
         }
@@ -244,9 +244,9 @@ namespace Velletra.HoloScript.Runtime.Op
         {
             var transformProp = sys.PropertiesRoot.SearchForTransformProperty(objectPathId.Push("transform"));
             
-            var dataGl = transformProp.Current.Value.Value.CompleteToSrt();
+            var srt = transformProp.Current.Value.Value.CompleteToSrt();
 
-            opc.prop.updateTransformSrt(objectPathId.Push("transform"), dataGl, options);
+            opc.prop.updateTransformSrt(objectPathId.Push("transform"), srt, options);
         }
     }
 }
