@@ -234,6 +234,7 @@ namespace Velletra.HoloScript.Tests
             Assert.Equal("1,/a/b/c,c,/a/b/c:x,/a/b,false,true", await t.Run(
                 "var p = PropertyId.push(PropertyId.new('/a/b'), 'c'); [Properties.KeyframeLoopingEnum.Loop, PropertyId.toString(p), PropertyId.main(p), PropertyId.toString(PropertyId.sub(p, 'x')), " +
                 "PropertyId.toString(PropertyId.pop(p)), PropertyId.isAbsolute(PropertyId.new('a/b')), PropertyView.viewIsRoom(cav.view.roomView())].join()"));
+            Assert.Equal("0 1 2 3 4 5 -1", await t.Run("Object.values(Properties.StringEditingMetadata_ContentLibraryTypeEnum).join(' ')"));
         }
 
         [Fact]

@@ -21,15 +21,15 @@ namespace Velletra.HoloScript.Runtime.Constants
         [JsBindProperty]
         public int AllObjects { get; } = 0;
         [JsBindProperty]
-        public int ImageTags { get; } = 0;
+        public int ImageTags { get; } = 1;
         [JsBindProperty]
-        public int ArTrackers { get; } = 0;
+        public int ArTrackers { get; } = 2;
         [JsBindProperty]
-        public int AvatarBodies { get; } = 0;
+        public int AvatarBodies { get; } = 3;
         [JsBindProperty]
-        public int AvatarHands { get; } = 0;
+        public int AvatarHands { get; } = 4;
         [JsBindProperty]
-        public int SKyboxes { get; } = 0;
+        public int SKyboxes { get; } = 5;
         [JsBindProperty]
         public int UNRECOGNIZED { get; } = -1;
        
