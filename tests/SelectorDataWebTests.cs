@@ -118,6 +118,9 @@ namespace Velletra.HoloScript.Tests
                 " cav.view.object(ia).first().name + ' ' + cav.data.prop.findScalar(b + '/speed').value + ' ' + cav.data.prop.findString('/users/conn-ada-1/mood').value + ' ' + cav.view.objects().computeViews().length + ' ' + ids(cav.view.objectsByName('Renamed'))"));
             t.Room.LoadModule("import { cav, out } from '@velletra/runtime'; out.log('ctx ' + cav.view.contextual().first().absoluteId);", "modsel");
             Assert.Contains("ctx /objects/modsel", t.Output.ToString());
+            // The factory registered as a global by its initializer answers like cav.view.
+            Velletra.HoloScript.Runtime.ViewSelectorJsFactory.InitStatic(t.Room.System);
+            Assert.Equal("/,/room,/objects/repl|/objects/repl", await t.Run("[ViewSelector.root(), ViewSelector.room(), ViewSelector.contextual()].map(ids).join(',') + '|' + ViewSelector.rootView().objects.repl.absoluteId"));
         }
     }
 
@@ -132,6 +135,9 @@ namespace Velletra.HoloScript.Tests
                 " n(d.findRoot(cav.data.prop.view(a + '/hub'))), n(d.findDescendentComponentById(av, 'wheel')), n(d.findDescendentComponentById(av, 'spoke')), n(d.findDescendentComponentByNameIncludes(av, 'hee'))," +
                 " n(d.findDescendentComponentByNameEquals(av, 'Wheel')), d.findAllDescendentComponentsByNameIncludes(av, 'Whe').length, d.findAllDescendentComponentsByNameEquals(av, 'Whee').length," +
                 " n(d.findParent(cav.data.prop.view(a + '/hub'))), n(d.findParent(cav.data.prop.view(a + '/wheel')))].join('|')"));
+            // The same, exported from a module by its initializer.
+            t.Room.System.Engine.Modules.Add("data-objects", mb => Velletra.HoloScript.Runtime.Data.DataObjects.InitModule(mb, t.Room.System));
+            Assert.Equal("A", await t.Run("n(require('data-objects').DataObjects.findRoot(cav.data.prop.view(a + '/hub')))"));
         }
 
         [Fact]

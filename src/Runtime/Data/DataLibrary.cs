@@ -78,9 +78,9 @@ namespace Velletra.HoloScript.Runtime.Data
             return null;
         }
 
-        public static void InitStatic(Jint.Engine e) { e.SetValue("DataLibrary", new DataLibrary(e)); }
+        public static void InitStatic(RoomScriptingSystem.ScriptingSystem ss) { ss.Engine.SetValue("DataLibrary", new DataLibrary(ss)); }
 
-        public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, Jint.Engine e) { mb.ExportValue("DataLibrary", new DataLibrary(e)); }
+        public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, RoomScriptingSystem.ScriptingSystem ss) { mb.ExportValue("DataLibrary", new DataLibrary(ss)); }
 
         public DataLibrary(Jint.Engine eng) : base(eng) { }
 

@@ -207,12 +207,12 @@ namespace Velletra.HoloScript.Runtime {
     public ViewSelectorJsFactory(Engine eng) : base(eng) {
     }
 
-    public static void InitStatic(Engine e) {
-      e.SetValue("ViewSelector", new ViewSelectorJsFactory(e));
+    public static void InitStatic(Velletra.HoloScript.RoomScriptingSystem.ScriptingSystem ss) {
+      ss.Engine.SetValue("ViewSelector", new ViewSelectorJsFactory(ss));
     }
 
-    public static void InitModule(ModuleBuilder mb, Engine e) {
-      mb.ExportValue("ViewSelector", new ViewSelectorJsFactory(e));
+    public static void InitModule(ModuleBuilder mb, Velletra.HoloScript.RoomScriptingSystem.ScriptingSystem ss) {
+      mb.ExportValue("ViewSelector", new ViewSelectorJsFactory(ss));
     }
 
     public override JsValue Get(JsValue property, JsValue receiver) {

@@ -38,13 +38,13 @@ namespace Velletra.HoloScript.Runtime.Data
     private List<JsValue> keys;
     // constructor used for manual reinitialization.
     public DataRayTest(Engine eng) : base(eng){}
-    public static void InitStatic(Engine e)
+    public static void InitStatic(ScriptingSystem ss)
     {
-        e.SetValue<DataRayTest>("DataRayTest", new DataRayTest(e));
+        ss.Engine.SetValue<DataRayTest>("DataRayTest", new DataRayTest(ss));
     }
-    public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, Engine e)
+    public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, ScriptingSystem ss)
     {
-        mb.ExportValue("DataRayTest", new DataRayTest(e));
+        mb.ExportValue("DataRayTest", new DataRayTest(ss));
     }
         public override JsValue Get(JsValue property, JsValue receiver)
         {
@@ -200,13 +200,13 @@ namespace Velletra.HoloScript.Runtime.Data
     private List<JsValue> keys;
     // constructor used for manual reinitialization.
     public DataRoom(Engine eng) : base(eng){}
-    public static void InitStatic(Engine e)
+    public static void InitStatic(ScriptingSystem ss)
     {
-        e.SetValue<DataRoom>("DataRoom", new DataRoom(e));
+        ss.Engine.SetValue<DataRoom>("DataRoom", new DataRoom(ss));
     }
-    public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, Engine e)
+    public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, ScriptingSystem ss)
     {
-        mb.ExportValue("DataRoom", new DataRoom(e));
+        mb.ExportValue("DataRoom", new DataRoom(ss));
     }
         public override JsValue Get(JsValue property, JsValue receiver)
         {
@@ -309,13 +309,13 @@ namespace Velletra.HoloScript.Runtime.Data
     private List<JsValue> keys;
     // constructor used for manual reinitialization.
     public DataSystem(Engine eng) : base(eng){}
-    public static void InitStatic(Engine e)
+    public static void InitStatic(ScriptingSystem ss)
     {
-        e.SetValue<DataSystem>("DataSystem", new DataSystem(e));
+        ss.Engine.SetValue<DataSystem>("DataSystem", new DataSystem(ss, ss.Engine));
     }
-    public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, Engine e)
+    public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, ScriptingSystem ss)
     {
-        mb.ExportValue("DataSystem", new DataSystem(e));
+        mb.ExportValue("DataSystem", new DataSystem(ss, ss.Engine));
     }
         public override JsValue Get(JsValue property, JsValue receiver)
         {

@@ -24,13 +24,13 @@ namespace Velletra.HoloScript.Runtime.Data
 		{
 			this.ss = ss;
 		}
-		public static void InitStatic(Engine e)
+		public static void InitStatic(ScriptingSystem ss)
 		{
-			e.SetValue(nameof(DataObjects), new DataObjects(e));
+			ss.Engine.SetValue(nameof(DataObjects), new DataObjects(ss));
 		}
-		public static void InitModule(ModuleBuilder mb, Engine e)
+		public static void InitModule(ModuleBuilder mb, ScriptingSystem ss)
 		{
-			mb.ExportValue(nameof(DataObjects), new DataObjects(e));
+			mb.ExportValue(nameof(DataObjects), new DataObjects(ss));
 		}
 		
 		public override JsValue Get(JsValue property, JsValue receiver)

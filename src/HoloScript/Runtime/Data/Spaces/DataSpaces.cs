@@ -84,13 +84,13 @@ namespace Velletra.HoloScript.Runtime.Data
 		public DataSpaces(Engine eng) : base(eng)
 		{
 		}
-		public static void InitStatic(Engine e)
+		public static void InitStatic(ScriptingSystem ss)
 		{
-			e.SetValue<DataSpaces>("DataSpaces", new DataSpaces(e));
+			ss.Engine.SetValue<DataSpaces>("DataSpaces", new DataSpaces(ss));
 		}
-		public static void InitModule(ModuleBuilder mb, Engine e)
+		public static void InitModule(ModuleBuilder mb, ScriptingSystem ss)
 		{
-			mb.ExportValue("DataSpaces", new DataSpaces(e));
+			mb.ExportValue("DataSpaces", new DataSpaces(ss));
 		}
 
 		public override JsValue Get(JsValue property, JsValue receiver)

@@ -103,14 +103,14 @@ public class DataUsers : ObjectInstance
     {
     }
 
-    public static void InitStatic(Engine e)
+    public static void InitStatic(ScriptingSystem ss)
     {
-        e.SetValue("DataUsers", new DataUsers(e));
+        ss.Engine.SetValue("DataUsers", new DataUsers(ss));
     }
 
-    public static void InitModule(ModuleBuilder mb, Engine e)
+    public static void InitModule(ModuleBuilder mb, ScriptingSystem ss)
     {
-        mb.ExportValue("DataUsers", new DataUsers(e));
+        mb.ExportValue("DataUsers", new DataUsers(ss));
     }
 
 

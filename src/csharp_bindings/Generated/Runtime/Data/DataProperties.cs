@@ -165,11 +165,11 @@ namespace Velletra.HoloScript.Runtime.Data {
 
         public DataProperties(Jint.Engine eng) : base(eng) { }
 
-        public static void InitStatic(Jint.Engine e) {
-            e.SetValue("DataProperties", new DataProperties(e));
+        public static void InitStatic(Velletra.HoloScript.RoomScriptingSystem.ScriptingSystem ss) {
+            ss.Engine.SetValue("DataProperties", new DataProperties(ss));
         }
-        public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, Jint.Engine e) {
-            mb.ExportValue("DataProperties", new DataProperties(e));
+        public static void InitModule(Jint.Runtime.Modules.ModuleBuilder mb, Velletra.HoloScript.RoomScriptingSystem.ScriptingSystem ss) {
+            mb.ExportValue("DataProperties", new DataProperties(ss));
         }
 
         #region Generated Code

@@ -160,14 +160,14 @@ namespace Velletra.HoloScript.Runtime.Data
         {
         }
 
-        public static void InitStatic(Engine e)
+        public static void InitStatic(ScriptingSystem ss)
         {
-            e.SetValue(nameof(RuntimeDebugVisualizers), new RuntimeDebugVisualizers(e));
+            ss.Engine.SetValue(nameof(RuntimeDebugVisualizers), new RuntimeDebugVisualizers(ss, ss.Engine));
         }
 
-        public static void InitModule([NotNull] ModuleBuilder mb, [NotNull] Engine e)
+        public static void InitModule([NotNull] ModuleBuilder mb, [NotNull] ScriptingSystem ss)
         {
-            mb.ExportValue(nameof(RuntimeDebugVisualizers), new RuntimeDebugVisualizers(e));
+            mb.ExportValue(nameof(RuntimeDebugVisualizers), new RuntimeDebugVisualizers(ss, ss.Engine));
         }
         
         public override JsValue Get(JsValue property, JsValue receiver)
